@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no behaviour of its own.
+/// </summary>
+public class VertexDisplacementCanvas : MonoBehaviour 
+{
+	void Start () 
+    {
+	
+	}
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class VideoListPageDown : Teleport {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+
+    /// <summary>
+    /// Only fires when someone is subscribed, so the report is skipped when no list listens.
+    /// </summary>
+    public event System.EventHandler eHandleClickPageDown;
+    public override void HandleClick()
+    {
+        if (eHandleClickPageDown != null)
+        {
+            // Page down reports through the same call as page up.
+            ReportMainScene.ReportVideoPageUp();
+            System.EventArgs args = new System.EventArgs();
+            eHandleClickPageDown(this, args);
+        }
+    }
+}

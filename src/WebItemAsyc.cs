@@ -1,0 +1,70 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class WebItemAsyc : Teleport 
+{
+    public Image mImage;            // 图片
+    public Text mName;             // 网站的名称（目前直接用设定的视频名）
+
+    private WebInfo mWebInfo;
+
+    public void ApplyInfo(WebInfo info)
+    {
+        // An empty name returns early, so the icon is never loaded either.
+        if (info.name != string.Empty)
+        {
+            mName.text = info.name;
+        }
+        else
+            return;
+
+        if (info.iconUrlTd != string.Empty)
+        {
+            StartCoroutine(ApplyInfoAsync(info));
+            mWebInfo = info;
+        }
+    }
+
+    private IEnumerator ApplyInfoAsync(WebInfo info)
+    {
+        // Shown as a placeholder until the download finishes; kept if the download fails.
+        mImage.sprite = Resources.Load<Sprite>(info.iconUrlTd);
+        WWW www = new WWW(info.iconUrlTd);
+        yield return www;
+
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
+        if (!www.isDone)
+            yield break;
+
+        var texture = www.texture;
+        Rect rect = new Rect(0, 0, texture.width, texture.height);
+        Vector2 pivot = new Vector2(0.5f, 0.5f);
+        var sprite = Sprite.Create(texture, rect, pivot);
+        mImage.sprite = sprite;
+    }
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override void HandleClick()
+    {
+        // The displayed name, not a URL field, is what is stored under "siteurl" for the web scene
+        // to read.
+        PlayerPrefs.SetString("siteurl", mName.text);
+        VRPresenter.Instance.SwitchScence(SceneSwitcher.SceneEnum.EnWebScene);
+    }
+}
