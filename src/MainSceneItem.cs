@@ -31,7 +31,7 @@ public class MainSceneItem : MonoBehaviour {
     public int mCurrentIndex;
     public int mDestIndex;
 
-    public MainSceneDataType.EContentListType mContentType;
+    public EContentListType mContentType;
 
     public RawImage mImage;
 
@@ -126,7 +126,7 @@ public class MainSceneItem : MonoBehaviour {
     {
         // Web tiles are skipped; their background reports gaze stay and gets its leave message
         // directly.
-        if( mContentType == MainSceneDataType.EContentListType.Web )
+        if( mContentType == EContentListType.Web )
         {
             return;
         }
@@ -246,7 +246,7 @@ public class MainSceneItem : MonoBehaviour {
         mInitContent = true;
         mWebInfo = _info;
 
-        if ( mContentType == MainSceneDataType.EContentListType.Web )
+        if ( mContentType == EContentListType.Web )
         {
             if (mImage)
             {
@@ -293,7 +293,7 @@ public class MainSceneItem : MonoBehaviour {
         
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     if (mImage)
                     {
@@ -305,7 +305,7 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Search:
                 {
                     if (mName)
                     {
@@ -329,7 +329,7 @@ public class MainSceneItem : MonoBehaviour {
                         {
                             _info.videoInfoEvent = new VideoInfo.NotifyTexture((VideoInfo.ENNotifyType type) =>
                             {
-                                if (type == VideoInfo.ENNotifyType.ETexture)
+                                if (type == VideoInfo.ENNotifyType.textureDownloadOK)
                                 {
                                     mImage.texture = _info.texture;
                                 }
@@ -343,7 +343,7 @@ public class MainSceneItem : MonoBehaviour {
                     
                 }
                 break;
-            case MainSceneDataType.EContentListType.Video3D:
+            case EContentListType.Video3D:
                 {
                     if (mImage)
                     {
@@ -377,7 +377,7 @@ public class MainSceneItem : MonoBehaviour {
         mOpenCollider = false;
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     if (mBkImage)
                     {
@@ -388,8 +388,8 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     if (mBkImage)
                     {
@@ -400,7 +400,7 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                     if (mBkImage)
                     {
@@ -430,7 +430,7 @@ public class MainSceneItem : MonoBehaviour {
 
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     if (mBkImage)
                     {
@@ -438,8 +438,8 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     if (mBkImage)
                     {
@@ -447,7 +447,7 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                     if (mBkImage)
                     {
@@ -477,7 +477,7 @@ public class MainSceneItem : MonoBehaviour {
         }
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     if (mImage)
                     {
@@ -493,8 +493,8 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     if (mImage)
                     {
@@ -510,7 +510,7 @@ public class MainSceneItem : MonoBehaviour {
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                     if (mImage)
                     {
@@ -537,7 +537,7 @@ public class MainSceneItem : MonoBehaviour {
         mAnimator.SetBool(mEnterItem, false);
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                     // Web type 1 opens the picture gallery; any other type opens a site and needs
                     // a non-empty URL.
@@ -563,14 +563,14 @@ public class MainSceneItem : MonoBehaviour {
 
                         Snapshot.WebpageInfo.mWebpageUrl = mWebInfo.siteUrl;
                         Snapshot.WebpageInfo.mWebpageTitle = mWebInfo.name;
-                        ReportMainScene.ReportWebSiteClick(mWebInfo.siteUrl, mWebInfo.name );
+                        ReportMainScene.ReportWebSiteClick(mWebInfo.name, mWebInfo.siteUrl );
                         VRPresenter.Instance.SwitchScence(SceneSwitcher.SceneEnum.EnWebScene);
                     }
                 }
                 break;
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     MainSceneDataType.MainSceneButtonArgs _args = new MainSceneDataType.MainSceneButtonArgs();
                     _args.buttonType = MainSceneDataType.EButtonType.ListItemActionButton;
@@ -578,7 +578,7 @@ public class MainSceneItem : MonoBehaviour {
                     _args.index = (int)mVideoInfo.id;
                     // Only Video3D is reported as a video play; VideoVR and Search count as
                     // panorama plays.
-                    if (mContentType == MainSceneDataType.EContentListType.Video3D)
+                    if (mContentType == EContentListType.Video3D)
                     {
                         ReportMainScene.ReportVideoPlayClick(mVideoInfo.name, (int)mVideoInfo.id);
                     }
@@ -603,9 +603,9 @@ public class MainSceneItem : MonoBehaviour {
         
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     mAnimator.SetBool(mEnterDetail, false);
                     mAnimator.SetBool(mEnterItem, false);
@@ -626,9 +626,9 @@ public class MainSceneItem : MonoBehaviour {
     {
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     mAnimator.SetBool(mEnterItem, true);
                     mAnimator.SetBool(mEnterAction, true);
@@ -641,9 +641,9 @@ public class MainSceneItem : MonoBehaviour {
     {
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     mAnimator.SetBool(mEnterItem, true);
                     mAnimator.SetBool(mEnterDetail, true);
@@ -656,9 +656,9 @@ public class MainSceneItem : MonoBehaviour {
     {
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     mAnimator.SetBool(mEnterAction, false);
                 }
@@ -670,9 +670,9 @@ public class MainSceneItem : MonoBehaviour {
     {
         switch (mContentType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     mAnimator.SetBool(mEnterDetail, false);
                 }
@@ -692,24 +692,24 @@ public class MainSceneItem : MonoBehaviour {
     /// Chooses the placeholder shown while a picture is still loading; unknown types fall back to
     /// square.
     /// </summary>
-    private Texture TouchInternetWhileImageUnComplete(MainSceneDataType.EContentListType _type)
+    private Texture TouchInternetWhileImageUnComplete(EContentListType _type)
     {
         Texture tTexture = null;
 
         switch (_type)
         {
-            case MainSceneDataType.EContentListType.Web:
-            case MainSceneDataType.EContentListType.Video3D:
+            case EContentListType.Web:
+            case EContentListType.Video3D:
                 {
                     tTexture = gTouchInternetSpriteSquare;
                 }
                 break;
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     tTexture = gTouchInternetSpriteRectangle;
                 }
                 break;
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Search:
             default:
                 {
                     tTexture = gTouchInternetSpriteSquare;

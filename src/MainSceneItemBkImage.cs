@@ -28,7 +28,7 @@ public class MainSceneItemBkImage : Teleport {
         }
         mParentItem.IHandleMessage(MainSceneItem.EItemChildrenMessageType.ItemBkEnter);
 
-        if (mParentItem.mContentType == MainSceneDataType.EContentListType.Web)
+        if (mParentItem.mContentType == EContentListType.Web)
         {
             return true;
         }
@@ -42,7 +42,7 @@ public class MainSceneItemBkImage : Teleport {
     /// </summary>
     public override bool OnGazeStay(Vector3 intersectionPosition)
     {
-        if (mParentItem.mContentType == MainSceneDataType.EContentListType.Web && !m_disabled )
+        if (mParentItem.mContentType == EContentListType.Web && !m_disabled )
         {
             return true;
         }
@@ -65,7 +65,7 @@ public class MainSceneItemBkImage : Teleport {
     /// </summary>
     public override void HandleClick()
     {
-        if (mParentItem && mParentItem.mContentType == MainSceneDataType.EContentListType.Web)
+        if (mParentItem && mParentItem.mContentType == EContentListType.Web)
         {
             mParentItem.IHandleMessage(MainSceneItem.EItemChildrenMessageType.ItemActionButtonClick);
         }

@@ -8,7 +8,7 @@ public class MainSceneLeftFlipBtn : Teleport {
 
    
     bool m_in = false;
-    private MainSceneDataType.EContentListType mContenteListType;
+    private EContentListType mContenteListType;
     // Use this for initialization
     void Start () {
 
@@ -59,18 +59,18 @@ public class MainSceneLeftFlipBtn : Teleport {
     }
 
 
-    public void SetContentListType(MainSceneDataType.EContentListType _type)
+    public void SetContentListType(EContentListType _type)
     {
         mContenteListType = _type;
         switch (mContenteListType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                 }
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                 }
                 break;

@@ -45,7 +45,7 @@ public class MainSceneList : MonoBehaviour {
 
     private MainSceneDataType.ListRange mRange;
 
-    public MainSceneDataType.EContentListType mContentListType;
+    public EContentListType mContentListType;
     void OnEnable()
     {
     }
@@ -155,7 +155,7 @@ public class MainSceneList : MonoBehaviour {
         }
 
 
-        if (mContentListType == MainSceneDataType.EContentListType.Web)
+        if (mContentListType == EContentListType.Web)
         {
             // Web lists use the range the controller decides, not the fixed page size.
             MainSceneViewController.STRange _requestionRange = MainSceneViewController.Instance.ChildRequstRange(_initiaContentlIndex, mStartContentRange, mContentListType );
@@ -189,7 +189,7 @@ public class MainSceneList : MonoBehaviour {
         try
         {
             MainSceneViewController.Instance.RequestData(mRange.GetStartRange(), mRange.GetEndRange());
-            string _typeKey = mContentListType == MainSceneDataType.EContentListType.Video3D ? "Video3D" : mContentListType == MainSceneDataType.EContentListType.VideoVR ? "VideoVR" : mContentListType == MainSceneDataType.EContentListType.Web ? "Web" : mContentListType == MainSceneDataType.EContentListType.Search ? "Search" : string.Empty;
+            string _typeKey = mContentListType == EContentListType.Video3D ? "Video3D" : mContentListType == EContentListType.VideoVR ? "VideoVR" : mContentListType == EContentListType.Web ? "Web" : mContentListType == EContentListType.Search ? "Search" : string.Empty;
         }
         catch (System.Exception)
         {
@@ -356,23 +356,23 @@ public class MainSceneList : MonoBehaviour {
     /// Page size per type: VideoVR 9, Video3D and Search 8, Web 6 on the first page and 10
     /// otherwise.
     /// </summary>
-    public void SetContentListType( MainSceneDataType.EContentListType _type)
+    public void SetContentListType( EContentListType _type)
     {
         mContentListType = _type;
         switch(_type)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     mStartContentRange = 9;
                 }
                 break;
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 {
                     mStartContentRange = 8;
                 }
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                     if( mStartInContentIndex == 0 )
                     {

@@ -162,11 +162,11 @@ public class MainScenePresenter : CommonPresenter2<ECommonAction, EMainSceneActi
     {
         // Hide when a switch away from main begins and show once main has finished loading, so the
         // menu is never visible during the transition.
-        if (args.unloadedScene == ESceneName.main && args.bStartSwitch)
+        if (args.unloadedScene == SceneSwitcher.SceneEnum.EnMainScene && args.bStartSwitch)
         {
             Hide();
         }
-        if (args.loadedScene == ESceneName.main && !args.bStartSwitch)
+        if (args.loadedScene == SceneSwitcher.SceneEnum.EnMainScene && !args.bStartSwitch)
         {
             Show();
         }

@@ -10,7 +10,7 @@ public class MainSceneRightFlipBtn : Teleport {
     bool m_in = false;
 
 
-    MainSceneDataType.EContentListType mContenteListType;
+    EContentListType mContenteListType;
 
     // Use this for initialization
     void Start()
@@ -64,17 +64,17 @@ public class MainSceneRightFlipBtn : Teleport {
     /// <summary>
     /// Stores the list type; none of the branches act on it yet.
     /// </summary>
-    public void SetContentListType(MainSceneDataType.EContentListType _type)
+    public void SetContentListType(EContentListType _type)
     {
         mContenteListType = _type;
         switch (mContenteListType)
         {
-            case MainSceneDataType.EContentListType.VideoVR:
-            case MainSceneDataType.EContentListType.Video3D:
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.VideoVR:
+            case EContentListType.Video3D:
+            case EContentListType.Search:
                 
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 
                 break;
 

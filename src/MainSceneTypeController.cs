@@ -14,7 +14,7 @@ public class MainSceneTypeController : MonoBehaviour {
 	
 	}
 	
-	public void SetContentListType(MainSceneDataType.EContentListType _type){
+	public void SetContentListType(EContentListType _type){
 		
 		// If any of the four buttons is unassigned, focus is left unchanged, so no tab will be
 		// highlighted.
@@ -35,11 +35,11 @@ public class MainSceneTypeController : MonoBehaviour {
 	/// Every branch sets all four buttons, so the previous highlight is always cleared; a type
 	/// outside these four leaves the highlight as it was.
 	/// </summary>
-	void SetButtonFocus(MainSceneDataType.EContentListType _type){
+	void SetButtonFocus(EContentListType _type){
 		
 		switch (_type)
         {
-            case MainSceneDataType.EContentListType.Video3D:
+            case EContentListType.Video3D:
                 {
                     m3DTypeButton.SetFocusImageEnable(true);
                     mVideoTypeButton.SetFocusImageEnable(false);
@@ -47,7 +47,7 @@ public class MainSceneTypeController : MonoBehaviour {
 			        mSearchTypeButton.SetFocusImageEnable( false );
                 }
                 break;
-            case MainSceneDataType.EContentListType.VideoVR:
+            case EContentListType.VideoVR:
                 {
                     m3DTypeButton.SetFocusImageEnable(false);
                     mVideoTypeButton.SetFocusImageEnable(true);
@@ -55,7 +55,7 @@ public class MainSceneTypeController : MonoBehaviour {
 					mSearchTypeButton.SetFocusImageEnable( false );
                 }
                 break;
-            case MainSceneDataType.EContentListType.Web:
+            case EContentListType.Web:
                 {
                     m3DTypeButton.SetFocusImageEnable(false);
                     mVideoTypeButton.SetFocusImageEnable(false);
@@ -63,7 +63,7 @@ public class MainSceneTypeController : MonoBehaviour {
 				    mSearchTypeButton.SetFocusImageEnable( false );
                 }
                 break;
-            case MainSceneDataType.EContentListType.Search:
+            case EContentListType.Search:
                 {
                     m3DTypeButton.SetFocusImageEnable(false);
                     mVideoTypeButton.SetFocusImageEnable(false);

@@ -12,7 +12,7 @@ public class PlanePresenter : CommonPresenter<EPlaneAction>
 
     public override void Handle_CommonRequest(object sender, Request<EPlaneAction> request)
     {
-        if (request.action == EPlaneAction.UpdateNetworkInfo)
+        if (request.action == EPlaneAction.UpdateNetInfo)
         {
             // The cast assumes each action is always sent with its matching payload type;
             // otherwise info is null.

@@ -575,7 +575,7 @@ public class SceneSwitcher : MonoBehaviour
             imageUrl = jsData["siteurl"].ToString();
             imageTitle = jsData["sitetitle"].ToString();
             PlayerPrefs.SetString("pictype", imageUrl);
-            Snapshot.Pic360Info.mPicTitle = imageUrl;
+            Snapshot.Pic360Info.mPicTitle = imageTitle;
 
             SwitchScene(SceneSwitcher.SceneEnum.EnPictureScene);
         }

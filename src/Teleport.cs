@@ -281,3 +281,100 @@ public enum GvrConnectionState
     Connected = 3,
     Error = 4,
 }
+
+/// <summary>
+/// A control that answers to the gaze. PseudoGazeInputModule calls it through
+/// IPseudoVRGazeResponder: OnGazeEnter when the gaze reaches its collider, OnGazeStay every frame
+/// the gaze stays, OnGazeExit when it leaves, and Click for a click (the trigger, or the gaze resting
+/// waitSeconds). The bool of OnGazeEnter and OnGazeStay says whether the spot looked at can be
+/// clicked: the reticle grows and the rest counts only while it is true. A disabled control takes no
+/// gaze and no click.
+/// </summary>
+public class Teleport : MonoBehaviour, IPseudoVRGazeResponder
+{
+    protected bool m_disabled = false;
+
+    // The UI element under the control (GetEventObject) gets pointer enter and exit with the gaze.
+    // The web page surfaces turn it off: the web view follows the hover itself.
+    public bool autoEnterExit = true;
+
+    // The last gaze point.
+    protected Vector3 cz;
+
+    // The object that the synthetic pointer events go to; null means this object.
+    public GameObject m_EventObject;
+
+    // Seconds the gaze rests on a spot that can be clicked before it clicks.
+    public float waitSeconds = 1.0f;
+
+    public virtual bool OnGazeEnter()
+    {
+        return true;
+    }
+
+    public virtual bool OnGazeStay(Vector3 intersectionPosition)
+    {
+        cz = intersectionPosition;
+        return true;
+    }
+
+    public virtual void OnGazeExit()
+    {
+    }
+
+    // The click the input module delivers.
+    public virtual void Click()
+    {
+        HandleClick();
+    }
+
+    // What a click does; the controls write it.
+    public virtual void HandleClick()
+    {
+    }
+
+    public void disabled(bool disabled)
+    {
+        m_disabled = disabled;
+    }
+
+    public bool get_disabled()
+    {
+        return m_disabled;
+    }
+
+    public GameObject GetEventObject()
+    {
+        return m_EventObject ? m_EventObject : gameObject;
+    }
+
+    // Sends a pointer click to the event object, so a Button there runs its onClick.
+    public void TeleportClick()
+    {
+        ExecuteEvents.ExecuteHierarchy(GetEventObject(), new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+    }
+
+    bool IPseudoVRGazeResponder.OnGazeEnter()
+    {
+        if (autoEnterExit)
+        {
+            ExecuteEvents.Execute(GetEventObject(), new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        }
+        return OnGazeEnter();
+    }
+
+    bool IPseudoVRGazeResponder.OnGazeExit()
+    {
+        OnGazeExit();
+        if (autoEnterExit)
+        {
+            ExecuteEvents.Execute(GetEventObject(), new PointerEventData(EventSystem.current), ExecuteEvents.pointerExitHandler);
+        }
+        return false;
+    }
+
+    void IPseudoVRGazeResponder.OnGazeTrigger()
+    {
+        Click();
+    }
+}

@@ -3,10 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
-using Google.ProtocolBuffers;
-using Pb = global::Com.MelbeTia.Senseglasses.Pkcommon;
-using EbPb = global::Com.MelbeTia.Senseglasses.Pkebookdevice;
-using BoardPb = global::Com.MelbeTia.Senseglasses.Pkboard;
 
 
 

@@ -4,13 +4,11 @@ using System.Collections;
 using System.Collections.Generic;
 using Basic.StateMachine;
 using LitJson;
-using Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using Snapshot;
 using Assets.eagleeyes;
-using Com.Eagleeyes.Openapi.Link.Tv.Nano.Idl.Message;
 
 /// <summary>
 /// Receives speech service callbacks through OnCmd and OnString, tracks them in an EVoiceState
@@ -434,7 +432,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         {
             if( CheckAndroidEnv() )
             {
-                VRPresenter.Instance.androidUnityCall.CallObjectMethod( "requestHotSearchWord" );
+                AndroidProc.Call_0( "requestHotSearchWord" );
             }
         }//End: PullSugListFrom2D
 
@@ -500,7 +498,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 case ENInternalNotifyType.voiceSearchWindowOpened:
                     ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeCalled, 1 );
 
-                    if( VRPresenter.ENVRScene.ENMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
+                    if( SceneSwitcher.SceneEnum.EnMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
                     {
                         MainSceneViewController.Instance.VoiceControllerNotifyVoiceWindowOpened( true );
                     }
@@ -512,7 +510,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
 
                     ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeClosed, 1 );
 
-                    if( VRPresenter.ENVRScene.ENMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
+                    if( SceneSwitcher.SceneEnum.EnMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
                     {
                         MainSceneViewController.Instance.VoiceControllerNotifyVoiceWindowClosed( true );
                     }

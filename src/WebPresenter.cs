@@ -1,4 +1,3 @@
-using Ctrip.VR;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;

@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    /// <summary>
+    /// Builds each scene's objects when it loads, as the scene files would hold them: only the
+    /// GameObjects, components, names, tags and inspector references that the scripts look up or
+    /// that a job needs, no art. Roots are built inactive and activated once their fields are set.
+    /// </summary>
+    public static class Scenes
+    {
+        static readonly List<GameObject> roots = new List<GameObject>();
+
+        public static IEnumerable<GameObject> Roots()
+        {
+            roots.RemoveAll(g => !g);
+            return roots.ToArray();
+        }
+
+        public static void Build(string scene)
+        {
+            roots.RemoveAll(g => !g);
+            List<GameObject> made = new List<GameObject>();
+            switch (scene)
+            {
+                case "MainScene":
+                    Obj("Helloworld", null, made, typeof(Helloworld));
+                    break;
+            }
+            Common(made);
+            foreach (GameObject g in made) g.SetActive(true);
+        }
+
+        /// <summary>A new inactive root, or a child of parent.</summary>
+        static GameObject Obj(string name, GameObject parent, List<GameObject> made, params Type[] components)
+        {
+            GameObject go = new GameObject(name);
+            if (parent == null)
+            {
+                go.SetActive(false);
+                made.Add(go);
+                roots.Add(go);
+            }
+            else
+            {
+                go.transform.SetParent(parent.transform, false);
+            }
+            foreach (Type t in components) go.AddComponent(t);
+            return go;
+        }
+
+        static Sprite Art(string name)
+        {
+            Sprite s = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0, 0));
+            s.name = name;
+            return s;
+        }
+
+        /// <summary>The objects every scene holds: camera, fade image, reticle and status bar.</summary>
+        static void Common(List<GameObject> made)
+        {
+            GameObject cam = Obj("Main Camera", null, made, typeof(Camera));
+            cam.tag = "MainCamera";
+
+            GameObject canvas = Obj("FadeCanvas", null, made, typeof(Canvas));
+            GameObject fade = Obj("FadeImage", canvas, made, typeof(Image), typeof(BtnColorCtrl));
+            fade.tag = "FadeImage";
+
+            GameObject reticle = Obj("Reticle", cam, made);
+            reticle.tag = "Reticle";
+
+            GameObject bar = Obj("StatusBar", null, made, typeof(PlanePresenter));
+            NetworkSignal net = Obj("Network", bar, made, typeof(Image), typeof(NetworkSignal)).GetComponent<NetworkSignal>();
+            net.noSignal = Art("noSignal");
+            net.hasSignal = Art("hasSignal");
+            net.hasWifi = Art("hasWifi");
+            BatteryStatus battery = Obj("Battery", bar, made, typeof(Image), typeof(BatteryStatus)).GetComponent<BatteryStatus>();
+            battery.green = Art("green");
+            battery.red = Art("red");
+        }
+    }
+}
