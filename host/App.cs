@@ -70,6 +70,25 @@ namespace Host
                 case "wait":
                     Wait(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
                     return;
+                case "look":
+                    Look(line.Substring(5));
+                    RunUntilIdle();
+                    return;
+                case "click":
+                    Click();
+                    return;
+                case "gui":
+                    GUI.Click(line.Substring(4));
+                    RunUntilIdle();
+                    return;
+                case "say":
+                    com.baidu.sw.eagleeyes.EagleEyesMgr.Say(line.Substring(4));
+                    RunUntilIdle();
+                    return;
+                case "voice":
+                    com.baidu.sw.eagleeyes.EagleEyesMgr.Code(int.Parse(parts[1]));
+                    RunUntilIdle();
+                    return;
             }
             if (parts.Length < 2)
             {
@@ -77,6 +96,27 @@ namespace Host
                 return;
             }
             Send(parts[0], parts[1], parts.Length > 2 ? parts[2] : "");
+            RunUntilIdle();
+        }
+
+        /// <summary>The device's part: turns the camera to face the named object (a path as GameObject.Find takes it).</summary>
+        public static void Look(string name)
+        {
+            Camera cam = Camera.main;
+            GameObject target = GameObject.Find(name);
+            if (cam == null || target == null)
+            {
+                Console.WriteLine("[host] cannot look at " + name);
+                return;
+            }
+            cam.transform.LookAt(target.transform.position);
+        }
+
+        /// <summary>Presses the headset's trigger for one frame.</summary>
+        public static void Click()
+        {
+            Input.PressMouseButton(0);
+            EngineLoop.RunFrame();
             RunUntilIdle();
         }
 

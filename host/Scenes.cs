@@ -11,7 +11,7 @@ namespace Host
     /// GameObjects, components, names, tags and inspector references that the scripts look up or
     /// that a job needs, no art. Roots are built inactive and activated once their fields are set.
     /// </summary>
-    public static class Scenes
+    public static partial class Scenes
     {
         static readonly List<GameObject> roots = new List<GameObject>();
 
@@ -32,11 +32,29 @@ namespace Host
                     break;
             }
             Common(made);
+            Gaze(scene, made);
+            Menu(scene, made);
+            Player(scene, made);
+            Web(scene, made);
+            Bookmarks(scene, made);
+            Voice(scene, made);
+            Settings(scene, made);
+            Grids(scene, made);
             foreach (GameObject g in made) g.SetActive(true);
         }
 
+        // Each part of the app adds its objects to the scenes that hold it, in host/Scenes.*.cs.
+        static partial void Gaze(string scene, List<GameObject> made);
+        static partial void Menu(string scene, List<GameObject> made);
+        static partial void Player(string scene, List<GameObject> made);
+        static partial void Web(string scene, List<GameObject> made);
+        static partial void Bookmarks(string scene, List<GameObject> made);
+        static partial void Voice(string scene, List<GameObject> made);
+        static partial void Settings(string scene, List<GameObject> made);
+        static partial void Grids(string scene, List<GameObject> made);
+
         /// <summary>A new inactive root, or a child of parent.</summary>
-        static GameObject Obj(string name, GameObject parent, List<GameObject> made, params Type[] components)
+        internal static GameObject Obj(string name, GameObject parent, List<GameObject> made, params Type[] components)
         {
             GameObject go = new GameObject(name);
             if (parent == null)
@@ -53,7 +71,7 @@ namespace Host
             return go;
         }
 
-        static Sprite Art(string name)
+        internal static Sprite Art(string name)
         {
             Sprite s = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0, 0));
             s.name = name;
