@@ -20,7 +20,12 @@ namespace Host
             SceneManager.sceneLoaded += (scene, mode) => Scenes.Build(scene.name);
             SceneManager.LoadScene("MainScene");
             RunFrames(2);
+            // The voice engine, started by the voice controller, reports once it has loaded.
+            com.baidu.sw.eagleeyes.EagleEyesMgr.Code(VOICE_READY);
         }
+
+        // The voice engine's ready notice through callback(int) (Eagle.cs Notify.VOICE_READY).
+        const int VOICE_READY = 2;
 
         public static void RunFrames(int count)
         {

@@ -34,11 +34,13 @@ namespace Host
             Common(made);
             Gaze(scene, made);
             Menu(scene, made);
+            Voice(scene, made);
+            Settings(scene, made);
+            // The web scene's parts and the player wire the control bar that Settings builds.
             Player(scene, made);
             Web(scene, made);
             Bookmarks(scene, made);
-            Voice(scene, made);
-            Settings(scene, made);
+            SettingsLinks(scene, made);
             Grids(scene, made);
             foreach (GameObject g in made) g.SetActive(true);
         }
@@ -51,6 +53,7 @@ namespace Host
         static partial void Bookmarks(string scene, List<GameObject> made);
         static partial void Voice(string scene, List<GameObject> made);
         static partial void Settings(string scene, List<GameObject> made);
+        static partial void SettingsLinks(string scene, List<GameObject> made);
         static partial void Grids(string scene, List<GameObject> made);
 
         /// <summary>A new inactive root, or a child of parent.</summary>

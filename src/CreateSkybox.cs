@@ -6,13 +6,23 @@ using UnityEngine;
 /// The picture scene's sky: shows on its renderer's material the pictures PlayerPrefs "pictype"
 /// names, and steps through them. "pictype" holds either an image URL (ShowVRSceneImage), which is
 /// downloaded, or the name of a picture gallery (a picture tile of the main menu or the web list),
-/// whose pictures are Resources "name/1", "name/2", ... up to the first missing one. A picture
-/// that cannot be had shows as a blank sky.
+/// whose pictures the scene holds in mGalleries. A picture that cannot be had shows as a blank sky.
 /// It makes the scene's reports: enter at start, the time spent on a picture when leaving it,
 /// next / previous / home on those clicks, and finish when the scene ends or the app pauses.
 /// </summary>
 public class CreateSkybox : MonoBehaviour
 {
+    /// <summary>
+    /// A gallery of the scene: the name its tile stores as "pictype", and its pictures in order.
+    /// </summary>
+    [System.Serializable]
+    public class Gallery
+    {
+        public string name;
+        public Texture[] pictures;
+    }
+
+    public Gallery[] mGalleries;
     private List<Texture> mPics = new List<Texture>();
     private int mIndex = 0;
     /// <summary>
@@ -23,24 +33,23 @@ public class CreateSkybox : MonoBehaviour
     void Start()
     {
         string picType = PlayerPrefs.GetString("pictype", string.Empty);
-        Snapshot.Pic360Info.mPicTitle = picType;
         Snapshot.Pic360Info.mPicID = mIndex;
 
         if (picType.Contains("://"))
         {
+            // The title is the one ShowVRSceneImage stored with the URL.
             mPics.Add(null);
             StartCoroutine(Download(picType));
         }
         else
         {
-            for (int i = 1; ; ++i)
+            Snapshot.Pic360Info.mPicTitle = picType;
+            foreach (Gallery gallery in mGalleries)
             {
-                Texture pic = Resources.Load<Texture>(picType + "/" + i);
-                if (pic == null)
+                if (gallery.name == picType)
                 {
-                    break;
+                    mPics.AddRange(gallery.pictures);
                 }
-                mPics.Add(pic);
             }
             if (mPics.Count == 0)
             {

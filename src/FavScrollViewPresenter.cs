@@ -259,7 +259,7 @@ public class FavScrollViewPresenter : CommonPresenter<EFavScrollAction>
         }
 
         // process page scroll button
-        if(this.totCount < scrollViewController_.GetPageItemCount())
+        if(this.totCount <= scrollViewController_.GetPageItemCount())
         {
             mPageUpBtnArea.SetActive(false);
             mPageDownBtnArea.SetActive(false);

@@ -22,6 +22,14 @@ public class MainSceneModule
     }
 
     /// <summary>
+    /// The lists for the paged grids: the 3D video lists for VideoList, the VR (panorama) lists for
+    /// PanoramicList, the sites for WebListContent.
+    /// </summary>
+    public event System.EventHandler<VideoListArgs> eHandleUpdateVRVideoList;
+    public event System.EventHandler<VideoListArgs> eHandleUpdateVRPanoramicList;
+    public event System.EventHandler<WebListArgs> eHandleUpdateVRWebInfoList;
+
+    /// <summary>
     /// A video list of one type and tag: {"type":1,"tag":"...","range":{"x":0,"y":8},"data":[...]}.
     /// The list's type picks the request, VideoVR or Video3D; with _isSearch it is a search result.
     /// </summary>
@@ -60,6 +68,12 @@ public class MainSceneModule
             args.data = new System.Collections.Generic.List<VideoInfo>();
         }
         VRPresenter.Instance.Request(new Request<EMainSceneAction, VideoListArgs>(action, args));
+        System.EventHandler<VideoListArgs> grid = (action == EMainSceneAction.UpdateDataVideo3D) ? eHandleUpdateVRVideoList
+            : (action == EMainSceneAction.UpdateDataVideoVR) ? eHandleUpdateVRPanoramicList : null;
+        if (grid != null)
+        {
+            grid(this, args);
+        }
         return true;
     }
 
@@ -93,6 +107,10 @@ public class MainSceneModule
             args.data = new System.Collections.Generic.List<WebInfo>();
         }
         VRPresenter.Instance.Request(new Request<EMainSceneAction, WebListArgs>(EMainSceneAction.UpdateDataWeb, args));
+        if (eHandleUpdateVRWebInfoList != null)
+        {
+            eHandleUpdateVRWebInfoList(this, args);
+        }
         return true;
     }
 

@@ -72,6 +72,13 @@ public class MainSceneViewController : MonoBehaviour
     /// </summary>
     private Dictionary<string, List<object>> mItems = new Dictionary<string, List<object>>();
 
+    /// <summary>
+    /// Loads the tiles' pictures; the items whose picture is loading, by download number.
+    /// </summary>
+    private AsyncImageDownload mDownload;
+    private Dictionary<int, object> mDownloads = new Dictionary<int, object>();
+    private int mDownloadCount;
+
     void Awake()
     {
         Instance = this;
@@ -82,6 +89,11 @@ public class MainSceneViewController : MonoBehaviour
         mRightFlipBtn = GetComponentInChildren<MainSceneRightFlipBtn>(true);
         mSearchResult = GetComponentInChildren<MainSceneSearchResult>(true);
         mDetail = GetComponentInChildren<MainSceneDetail>(true);
+        mDownload = GetComponent<AsyncImageDownload>();
+        if (mDownload)
+        {
+            mDownload.eventHandleDownloadFinish += OnPictureDownloaded;
+        }
     }
 
     void Start()
@@ -165,10 +177,13 @@ public class MainSceneViewController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Shows a type from its first page, the current one too.
+    /// </summary>
     public void RequestSwitchType(RequestMainSceneSwitchTypeInfo _info)
     {
         EContentListType type = _info.toSwitchType;
-        if (type == EContentListType.Undefined || type == mContentType)
+        if (type == EContentListType.Undefined)
         {
             return;
         }
@@ -180,7 +195,7 @@ public class MainSceneViewController : MonoBehaviour
     public void RequestSwitchTag(RequestMainSceneSwitchCategoryInfo _info)
     {
         List<string> names = CategoryNames(mContentType);
-        if (names == null || _info.index < 0 || _info.index >= names.Count || _info.index == mCategoryIndex)
+        if (names == null || _info.index < 0 || _info.index >= names.Count)
         {
             return;
         }
@@ -288,9 +303,7 @@ public class MainSceneViewController : MonoBehaviour
         // The results of a former search are dropped; the new ones come through
         // MsgCenter.onUpdateSearchResult.
         mItems.Remove(DataKey(EContentListType.Search, null));
-        // No scene yet means the first one, the main scene, is still shown.
-        SceneSwitcher.SceneEnum scene = VRPresenter.Instance.mSceneSwitcher.GetCurrentScene();
-        if (scene != SceneSwitcher.SceneEnum.EnMainScene && scene != SceneSwitcher.SceneEnum.EnNoScene)
+        if (VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() != SceneSwitcher.SceneEnum.EnMainScene)
         {
             VRPresenter.Instance.SwitchScence(SceneSwitcher.SceneEnum.EnMainScene);
         }
@@ -452,6 +465,7 @@ public class MainSceneViewController : MonoBehaviour
     /// </summary>
     private void Store(EContentListType _type, string _tag, int _start, System.Collections.IList _data)
     {
+        DownloadPictures(_data);
         List<object> items = Items(DataKey(_type, _tag));
         for (int i = 0; i < _data.Count; i++)
         {
@@ -475,6 +489,86 @@ public class MainSceneViewController : MonoBehaviour
         foreach (MainSceneList list in CurrentLists())
         {
             if (list.GetContentLowRange() < end && _start < list.GetContentMaxRange())
+            {
+                FillList(list);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Starts loading the pictures the items do not have yet: a video's first small thumbnail, a
+    /// site's icon.
+    /// </summary>
+    private void DownloadPictures(System.Collections.IList _data)
+    {
+        if (!mDownload)
+        {
+            return;
+        }
+
+        List<string> urls = new List<string>();
+        List<int> customs = new List<int>();
+        foreach (object item in _data)
+        {
+            VideoInfo video = item as VideoInfo;
+            WebInfo web = item as WebInfo;
+            string url = null;
+            if (video != null && video.texture == null && video.smallThumbnails != null && video.smallThumbnails.Length > 0)
+            {
+                url = video.smallThumbnails[0];
+            }
+            else if (web != null && web.texture == null)
+            {
+                url = web.iconUrlTd;
+            }
+            if (string.IsNullOrEmpty(url))
+            {
+                continue;
+            }
+            mDownloadCount++;
+            mDownloads[mDownloadCount] = item;
+            urls.Add(url);
+            customs.Add(mDownloadCount);
+        }
+        mDownload.Load(urls.ToArray(), customs.ToArray());
+    }
+
+    /// <summary>
+    /// A loaded picture goes to its item, whose video tile waits for it (VideoInfo.videoInfoEvent),
+    /// and to the pages that show the item.
+    /// </summary>
+    private void OnPictureDownloaded(int _custom, bool _isDone, Texture2D _texture, string _error)
+    {
+        object item;
+        if (!mDownloads.TryGetValue(_custom, out item))
+        {
+            return;
+        }
+        mDownloads.Remove(_custom);
+        if (!_isDone || _texture == null || !string.IsNullOrEmpty(_error))
+        {
+            return;
+        }
+
+        VideoInfo video = item as VideoInfo;
+        WebInfo web = item as WebInfo;
+        if (video != null)
+        {
+            video.texture = _texture;
+            if (video.videoInfoEvent != null)
+            {
+                video.videoInfoEvent(VideoInfo.ENNotifyType.textureDownloadOK);
+            }
+        }
+        else if (web != null)
+        {
+            web.texture = _texture;
+        }
+
+        int index = CurrentItems().IndexOf(item);
+        foreach (MainSceneList list in CurrentLists())
+        {
+            if (index >= 0 && list.IsInRange(index))
             {
                 FillList(list);
             }

@@ -20,6 +20,7 @@ public class PanoramicList : MonoBehaviour
 
     private void Start()
     {
+        MainSceneModule.Instance.eHandleUpdateVRPanoramicList += EHandleUpdateVRPanoramicList;
         if (null == mPanoramicInfo)
         {
             try
@@ -54,6 +55,7 @@ public class PanoramicList : MonoBehaviour
 
     private void OnDestroy()
     {
+        MainSceneModule.Instance.eHandleUpdateVRPanoramicList -= EHandleUpdateVRPanoramicList;
         if (VRPresenter.Instance == null)
         {
             return;

@@ -60,11 +60,12 @@ public class PanoramicListActionBtn : Teleport
         {
         }
 
-        // Id and title come from the enclosing item, set when ApplyInfo ran.
+        // Id and title come from the enclosing item: the id set when ApplyInfo ran, the title when
+        // its details arrived.
         int id = (int)parentContainer.mId;
         string title = parentContainer.mTitleStr;
 
-        ReportMainScene.ReportVideoPlayClick(title, id);
+        ReportMainScene.ReportPanoPlayClick(title, id);
 
         try
         {

@@ -11,6 +11,10 @@ using UnityEngine.UI;
 public class PanoramicListItem : Teleport
 {
     private const string mApiRequest = "api/v1/movie/";
+    /// <summary>
+    /// The backend the details are fetched from, up to the request path.
+    /// </summary>
+    public static string sApiHost = "https://vr.example/";
 
     public uint mId;
     public string mTitleStr;
@@ -84,7 +88,7 @@ public class PanoramicListItem : Teleport
 
     private IEnumerator RequestPlayData(string id)
     {
-        string requestUrl = "https://vr.example/api/v1/movie/" + id;
+        string requestUrl = sApiHost + mApiRequest + id;
         WWW www = new WWW(requestUrl);
 
         yield return www;
@@ -118,6 +122,7 @@ public class PanoramicListItem : Teleport
             if (null != jsData["data"]["name"])
             {
                 mTitle.text = jsData["data"]["name"].ToString();
+                mTitleStr = mTitle.text;
             }
             else
             {

@@ -60,8 +60,10 @@ public class Player : CommonBehaviour {
                 // Local files (videoFrom == 1) get a disabled seek slider.
                 if (Snapshot.VideoInfo.mPlayInfo.videoFrom == 1) { // local
                     drags[0].disabled(true);
+                    drags[0].disabledEvent(true);
                 } else {
                     drags[0].disabled(false); 
+                    drags[0].disabledEvent(false);
                 }
             }
             m_Slider.value = 0;
@@ -113,6 +115,7 @@ public class Player : CommonBehaviour {
 		this.ShowFtPopupMenu (false);
 		this.ShowEyePopupMenu (false);
         Load();
+        DownloadDetail();
         ResetPos.NotifyReset();
 	}
 

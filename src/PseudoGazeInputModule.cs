@@ -29,12 +29,12 @@ public class PseudoGazeInputModule : MonoBehaviour
     }
 
     /// <summary>
-    /// How many responders take the gaze now; 0 when the gaze is on nothing, on an object without
-    /// responders or on a disabled Teleport.
+    /// How many objects the gaze is on: 1, or 0 when it is on nothing (ResetArea then offers to
+    /// re-centre). A disabled control or a collider without responders is still something.
     /// </summary>
     public static int GetCurrentGazeCount()
     {
-        return s_Current ? s_Current.Responders(s_Current.m_GazeObject).Length : 0;
+        return GetCurrentGazeGameObject() ? 1 : 0;
     }
 
     void OnEnable()

@@ -59,11 +59,11 @@ public class RotateInfo : MonoBehaviour
             return;
         }
 
+        angle = ea.y;
+
         //change sprite
         SetSprite();
         ChangeAlpha();
-
-        angle = ea.y;
     }
 
     /// <summary>

@@ -35,7 +35,7 @@ public class SceneSwitcher : MonoBehaviour
     }
 
     /// 当前/上一次状态
-    private SceneEnum m_destScene = SceneEnum.EnNoScene;
+    private SceneEnum m_destScene = SceneEnum.EnMainScene;
     private SceneEnum m_lastScene = SceneSwitcher.SceneEnum.EnNoScene;
 
     /// 是否切换场景
@@ -176,8 +176,8 @@ public class SceneSwitcher : MonoBehaviour
     ///动画结束, unity 回调
     public void AnimationDone(string _data)
     {
-        // Reloads the scene recorded as current, and does nothing before the first completed
-        // switch. These names must stay in step with AnimationTrans.
+        // Reloads the scene recorded as current. These names must stay in step with
+        // AnimationTrans.
         if (m_destScene == SceneEnum.EnNoScene)
         {
             return;

@@ -11,10 +11,14 @@ public class TestLoadPic : MonoBehaviour
     public GameObject mTitleBK;
     public static float sWidth = 0;
     public static float sHeight = 0;
+    /// <summary>
+    /// The picture loaded at start.
+    /// </summary>
+    public static string sImagePath = @"/storage/emulated/0/Download/baiduvrtest.png";
 
 	void Start () 
     {
-        string imagepath = @"/storage/emulated/0/Download/baiduvrtest.png";
+        string imagepath = sImagePath;
         // Reset so TestCtrl shows no pixel size until this load succeeds.
         sWidth = 0;
         sHeight = 0;

@@ -31,6 +31,7 @@ public class VRPresenter : MonoBehaviour
     public float mSkyboxLightness = -1;
 
     private readonly List<RequestArgs> mRequestStack = new List<RequestArgs>();
+    private readonly HashSet<Type> mReceivedTypes = new HashSet<Type>();
 
     public event EventHandler<RequestArgs> eHandleRequest;
 
@@ -60,15 +61,19 @@ public class VRPresenter : MonoBehaviour
     }
 
     /// <summary>
-    /// 发出请求；尚无同类呈现器接收的请求先保存，由 CheckRequestStack 重发
+    /// 发出请求；同类呈现器还从未接收过的请求先保存，由 CheckRequestStack 重发
     /// </summary>
     public void Request(RequestArgs req)
     {
         if (!HasReceiver(req))
         {
-            mRequestStack.Add(req);
+            if (!mReceivedTypes.Contains(ActionType(req)))
+            {
+                mRequestStack.Add(req);
+            }
             return;
         }
+        mReceivedTypes.Add(ActionType(req));
         if (eHandleRequest != null)
         {
             eHandleRequest(this, req);
@@ -82,9 +87,16 @@ public class VRPresenter : MonoBehaviour
             if (HasReceiver(req))
             {
                 mRequestStack.Remove(req);
+                mReceivedTypes.Add(ActionType(req));
                 eHandleRequest(this, req);
             }
         }
+    }
+
+    private static Type ActionType(RequestArgs req)
+    {
+        Type[] types = req.GetType().GetGenericArguments();
+        return types.Length < 1 ? typeof(RequestArgs) : types[0];
     }
 
     private bool HasReceiver(RequestArgs req)

@@ -17,6 +17,7 @@ public class VideoList : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
+        MainSceneModule.Instance.eHandleUpdateVRVideoList += EHandleUpdateVRVideoList;
         if (mVideoInfo == null)
         {
             try
@@ -49,6 +50,7 @@ public class VideoList : MonoBehaviour {
 	
 	void OnDestroy () 
     {
+        MainSceneModule.Instance.eHandleUpdateVRVideoList -= EHandleUpdateVRVideoList;
         if (VRPresenter.Instance == null)
             return;
 	    if (null == transform || null == transform.FindChild("PageUp") || null == transform.FindChild("PageUp").gameObject)

@@ -8,6 +8,10 @@ using LitJson;
 public class VideoListItem : Teleport {
 
     private const string mApiRequest = "api/v1/movie/";
+    /// <summary>
+    /// The backend the details are fetched from, up to the request path.
+    /// </summary>
+    public static string sApiHost = "https://vr.video.example/";
     public uint mId;
     public string mTitle;
     private VideoInfo mVideoInfo;
@@ -48,7 +52,7 @@ public class VideoListItem : Teleport {
     IEnumerator RequestPlayData(string id)
     {
         // download from backend
-        string requestUrl = "https://vr.video.example/api/v1/movie/" + id;
+        string requestUrl = sApiHost + mApiRequest + id;
         WWW www = new WWW(requestUrl);
         yield return www;
 

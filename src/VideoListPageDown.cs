@@ -20,8 +20,7 @@ public class VideoListPageDown : Teleport {
     {
         if (eHandleClickPageDown != null)
         {
-            // Page down reports through the same call as page up.
-            ReportMainScene.ReportVideoPageUp();
+            ReportMainScene.ReportVideoPageDown();
             System.EventArgs args = new System.EventArgs();
             eHandleClickPageDown(this, args);
         }

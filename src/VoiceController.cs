@@ -442,13 +442,11 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         /// <param name="jsString"></param>
         public void UpdateHotSearchWord( string jsString )
         {
-            // The old list is cleared before parsing, so a non-array reply leaves the suggestions
-            // empty.
-            mSugStringList.Clear();
-
+            // Only an array replaces the list; any other reply leaves it as it was.
             JsonData myJs = JsonMapper.ToObject( jsString );
             if( myJs.IsArray )
             {
+                mSugStringList.Clear();
                 IList forNum = myJs as IList;
                 foreach( JsonData curObj in forNum )
                 {
@@ -619,10 +617,11 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         public void OnCmd( int origin )
         {
             // Load notification: voice starts and any listening requested before load is started
-            // after a delay.
+            // after a delay. The listener is registered already (Start), and this runs inside
+            // EagleMgr's loop over its listeners, so only the state moves here.
             if( origin == listenModuleCanBeUsedAndLoaded )
             {
-                StartVoice();
+                TransToOtherState( EVoiceState.ENVoiceStart );
 
                 if( mNeedListenOnLine )
                 {
@@ -703,6 +702,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 if( str.StartsWith( FINALFLAGFIRSTCHAR ) )
                 {
                     str = str.Substring( 1 );
+                    mListenedString = str;
 
                     Snapshot.VoiceControlInfo.bSpecialCmd = false;
                     SendNoMatch();

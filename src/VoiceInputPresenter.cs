@@ -79,10 +79,6 @@ public class VoiceInputPresenter : MonoBehaviour
 
     void CloseVoiceInputWnd()
     {
-        if( VRPresenter.Instance.voiceInterface != null )
-        {
-            VRPresenter.Instance.voiceInterface.QuitListening();
-        }
         Invoke( "Quit", 1.0f );
     }
 
@@ -120,6 +116,13 @@ public class VoiceInputPresenter : MonoBehaviour
 
     void Quit()
     {
+        // Listening ends here, not at the end of voice input, so the result the engine sends
+        // after ListenEnd still falls in the session.
+        if( VRPresenter.Instance.voiceInterface != null )
+        {
+            VRPresenter.Instance.voiceInterface.QuitListening();
+        }
+
         if( mVoiceCanvas != null )
         {
             mVoiceCanvas.gameObject.SetActive( false );

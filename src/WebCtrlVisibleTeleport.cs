@@ -9,6 +9,7 @@ public class WebCtrlVisibleTeleport : Teleport
     public GameObject m_SceneCtrlCanvas;
 
     public GameObject m_playCtrlArea;
+    public GameObject m_videoName;
 
     public ReticleCtrl m_ReticleCtrl;
 
@@ -157,6 +158,15 @@ public class WebCtrlVisibleTeleport : Teleport
         {
             m_playCtrlArea.SetActive(false);
             m_SceneCtrlCanvas.SetActive(false);
+        }
+    }
+
+    IEnumerator _HideVideoNameArea(float time = 0.1f)
+    {
+        yield return new WaitForSeconds(time);
+        if (m_videoName)
+        {
+            m_videoName.SetActive(false);
         }
     }
 

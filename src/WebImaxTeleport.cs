@@ -6,6 +6,7 @@ public class WebImaxTeleport : Teleport
     public GameObject m_LockObject;
     public GameObject m_UnLockObject;
     public GameObject m_playCtrlArea;
+    public GameObject m_videoName;
     public GameObject m_SceneCtrlCanvas;
     public GameObject m_InputBarCanvas;
     public ReticleCtrl m_ReticleCtrl;
@@ -417,6 +418,15 @@ public class WebImaxTeleport : Teleport
         {
             m_playCtrlArea.SetActive(false);
             m_SceneCtrlCanvas.SetActive(false);
+        }
+    }
+
+    IEnumerator _HideVideoNameArea(float time = 0.1f)
+    {
+        yield return new WaitForSeconds(time);
+        if (m_videoName)
+        {
+            m_videoName.SetActive(false);
         }
     }
 }

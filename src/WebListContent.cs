@@ -14,6 +14,7 @@ public class WebListContent : MonoBehaviour
 	// Use this for initialization
 	void Start () 
     {
+        MainSceneModule.Instance.eHandleUpdateVRWebInfoList += EHandleUpdateVRWebInfoList;
         // FindChild returns null if the child is missing, and .gameObject then throws, so both
         // page buttons must exist as direct children.
         GameObject goNextPage = transform.FindChild("PageUp").gameObject;
@@ -62,7 +63,8 @@ public class WebListContent : MonoBehaviour
 
     void OnDestroy()
     {
-        GameObject goNextPage = transform.FindChild("PageUp").gameObject;
+        MainSceneModule.Instance.eHandleUpdateVRWebInfoList -= EHandleUpdateVRWebInfoList;
+        GameObject goNextPage = transform.FindChild("PageUp") ? transform.FindChild("PageUp").gameObject : null;
         if (goNextPage)
         {
             WebListTurnPageController ctrler = goNextPage.GetComponent<WebListTurnPageController>();
@@ -72,7 +74,7 @@ public class WebListContent : MonoBehaviour
             }
         }
 
-        GameObject goPrewPage = transform.FindChild("PageDown").gameObject;
+        GameObject goPrewPage = transform.FindChild("PageDown") ? transform.FindChild("PageDown").gameObject : null;
         if (goPrewPage)
         {
             WebListTurnPageController ctrler = goPrewPage.GetComponent<WebListTurnPageController>();

@@ -186,7 +186,7 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
         Request<EWebAction, WebLoadUrlArgs> request = req as Request<EWebAction, WebLoadUrlArgs>;
         if (null != mExt && request != null)
         {
-            if (request.data.isSearch)
+            if (request.data.isSearch && !string.IsNullOrEmpty(request.data.url))
             {
                 mExt.NavigateSearch(request.data.url);
                 ShowWebPage(true);
@@ -601,7 +601,7 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
             return;
         }
         // Only the first Text under the tips area is updated.
-        Text text = m_FavTipsArea.GetComponentInChildren<Text>();
+        Text text = m_FavTipsArea.GetComponentInChildren<Text>(true);
         if (text)
         {
             if (add)
@@ -819,7 +819,7 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
 
     public void OnBeginDrag()
     {
-        // The flag is only set here. Clearing it is left to code outside this class.
+        // Cleared again in OnEndDrag.
         Snapshot.VideoInfo.mDragging = true;
     }
 
@@ -842,6 +842,7 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
                 mExt.SeekTo((int)(m_Duration * m_Slider.value / 100.0f));
             }
         }
+        Snapshot.VideoInfo.mDragging = false;
     }
 
 

@@ -17,9 +17,16 @@ namespace com.baidu.bbs.unityplugin
     /// XBaseViewPlugin calls every frame, and the read-only queries (canScrollUp, canScrollDown,
     /// isVideoPlaying, getVideoDuration, getVideoCurrentPosition, getLastPageDwellTime), which the
     /// app polls.
-    /// A page is laid out as one line of LINE_HEIGHT pixels per line of its source. A page with a
-    /// &lt;video&gt; element holds one flat video of VIDEO_DURATION ms, whose position runs with
-    /// Time.time while it plays.
+    /// A page is laid out as one line of LINE_HEIGHT pixels per line of its source, times the zoom.
+    /// A line with a link (&lt;a href="..."&gt;) or the media element can be hovered and clicked:
+    /// a click follows the link or plays the video. The media element is the first &lt;video&gt;
+    /// or the first element with a data-media-type attribute (a panorama picture), from the line
+    /// of its start tag to the line of its end tag; its sniffed media is the WebMediaArgs of its
+    /// data-media-type, data-split-type, data-gyro-type and data-interaction attributes, VIDEO,
+    /// NORMAL_2D, NONE and true when absent. A VIDEO or PANORAMA_VIDEO lasts VIDEO_DURATION ms,
+    /// its position running with Time.time while it plays.
+    /// The answers reach the app in the next frame (at updateWebContentsTexture), as Android's
+    /// UnitySendMessage reaches Unity's main thread later, never inside the call.
     /// </summary>
     public class XBaseViewU3DPlugin
     {
@@ -53,6 +60,14 @@ namespace com.baidu.bbs.unityplugin
         private float m_ScrollY;
         private float m_Zoom = 1f;
 
+        private string[] m_Lines = new string[0];
+        // The sniffed media as WebMediaArgs JSON, or null; the source lines of its element.
+        private string m_Media;
+        private int m_MediaLine = -1;
+        private int m_MediaEndLine = -1;
+        private int m_HoverLine = -1;
+        private readonly Queue<KeyValuePair<string, string>> m_Messages = new Queue<KeyValuePair<string, string>>();
+
         private bool m_HasVideo;
         private bool m_VideoPrepared;
         private bool m_VideoPlaying;
@@ -82,6 +97,11 @@ namespace com.baidu.bbs.unityplugin
         /// </summary>
         public void updateWebContentsTexture()
         {
+            while (m_Messages.Count > 0)
+            {
+                KeyValuePair<string, string> message = m_Messages.Dequeue();
+                UnityPlayer.UnitySendMessage(m_UnityObjectName, message.Key, message.Value);
+            }
             if (m_VideoPlaying && CurrentPosition() >= VIDEO_DURATION)
             {
                 m_VideoPosition = VIDEO_DURATION;
@@ -130,18 +150,24 @@ namespace com.baidu.bbs.unityplugin
         }
 
         /// <summary>
-        /// Loads synchronously and answers: OnPageLoadStarted(url), OnUrlChanged(url), then
+        /// Fetches at once and answers: OnPageLoadStarted(url), OnUrlChanged(url), then
         /// OnTitleReceived(title or, without a title, the url), OnPageLoadStopped(url) and, for a
-        /// page with a video, OnSniffWebInfo(json). A page that cannot be fetched ends with
+        /// page with media, OnSniffWebInfo(json). A page that cannot be fetched ends with
         /// OnPageLoadStopped(url) and SumitReportData({"type":"loadErrorInfo","url":..,"errorCode":..}).
         /// </summary>
         private void Navigate(string url)
         {
+            // The element under the pointer goes with the old page.
+            Hover(-1);
             m_Url = url;
             m_Title = null;
             m_PageStartTime = Time.time;
             m_PageHeight = 0;
             m_ScrollY = 0f;
+            m_Lines = new string[0];
+            m_Media = null;
+            m_MediaLine = -1;
+            m_MediaEndLine = -1;
             m_HasVideo = false;
             m_VideoPrepared = false;
             m_VideoPlaying = false;
@@ -162,22 +188,87 @@ namespace com.baidu.bbs.unityplugin
 
             Match title = Regex.Match(html, @"<title[^>]*>(.*?)</title>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             m_Title = title.Success ? WebUtility.HtmlDecode(title.Groups[1].Value).Trim() : url;
-            m_PageHeight = html.Split('\n').Length * LINE_HEIGHT;
-            m_HasVideo = Regex.IsMatch(html, @"<video[\s>/]", RegexOptions.IgnoreCase);
+            m_Lines = html.Split('\n');
+            m_PageHeight = m_Lines.Length * LINE_HEIGHT;
+            Sniff();
 
             Send("OnTitleReceived", m_Title);
             Send("OnPageLoadStopped", url);
-            if (m_HasVideo)
+            if (m_Media != null)
             {
-                // The fields of WebMediaArgs, as WebExecutor parses them.
-                Send("OnSniffWebInfo", AndroidSide.ToJson(new
-                {
-                    mMediaType = "VIDEO",
-                    mSplitType = "NORMAL_2D",
-                    mGyroType = "NONE",
-                    mInteraction = true
-                }));
+                Send("OnSniffWebInfo", m_Media);
             }
+        }
+
+        private void Sniff()
+        {
+            for (int i = 0; i < m_Lines.Length; i++)
+            {
+                Match tag = Regex.Match(m_Lines[i], @"<(video)[\s>/][^>]*|<(\w+)[^>]*\bdata-media-type\s*=[^>]*", RegexOptions.IgnoreCase);
+                if (!tag.Success)
+                {
+                    continue;
+                }
+                string mediaType = Attribute(tag.Value, "data-media-type", "VIDEO");
+                // The fields of WebMediaArgs, as WebExecutor parses them.
+                m_Media = AndroidSide.ToJson(new
+                {
+                    mMediaType = mediaType,
+                    mSplitType = Attribute(tag.Value, "data-split-type", "NORMAL_2D"),
+                    mGyroType = Attribute(tag.Value, "data-gyro-type", "NONE"),
+                    mInteraction = Attribute(tag.Value, "data-interaction", "true") != "false"
+                });
+                m_MediaLine = i;
+                m_MediaEndLine = i;
+                string end = "</" + tag.Groups[1].Value + tag.Groups[2].Value;
+                while (m_MediaEndLine < m_Lines.Length - 1 && m_Lines[m_MediaEndLine].IndexOf(end, StringComparison.OrdinalIgnoreCase) < 0)
+                {
+                    m_MediaEndLine++;
+                }
+                if (m_Lines[m_MediaEndLine].IndexOf(end, StringComparison.OrdinalIgnoreCase) < 0)
+                {
+                    m_MediaEndLine = i;
+                }
+                m_HasVideo = mediaType == "VIDEO" || mediaType == "PANORAMA_VIDEO";
+                return;
+            }
+        }
+
+        private static string Attribute(string tag, string name, string absent)
+        {
+            Match value = Regex.Match(tag, @"\b" + name + @"\s*=\s*""([^""]*)""", RegexOptions.IgnoreCase);
+            return value.Success ? value.Groups[1].Value : absent;
+        }
+
+        /// <summary>
+        /// The address of the link on a source line, resolved against the page's, or null.
+        /// </summary>
+        private string LinkAt(int line)
+        {
+            if (line < 0 || line >= m_Lines.Length)
+            {
+                return null;
+            }
+            Match href = Regex.Match(m_Lines[line], @"<a\s[^>]*href\s*=\s*""([^""]*)""", RegexOptions.IgnoreCase);
+            Uri link;
+            if (!href.Success || !Uri.TryCreate(new Uri(m_Url), href.Groups[1].Value, out link))
+            {
+                return null;
+            }
+            return link.AbsoluteUri;
+        }
+
+        private bool OnMedia(int line)
+        {
+            return m_MediaLine >= 0 && line >= m_MediaLine && line <= m_MediaEndLine;
+        }
+
+        /// <summary>
+        /// The source line under a point y of the display area.
+        /// </summary>
+        private int LineAt(float y)
+        {
+            return (int)Math.Floor((m_ScrollY + y) / (LINE_HEIGHT * m_Zoom));
         }
 
         /// <summary>
@@ -256,19 +347,63 @@ namespace com.baidu.bbs.unityplugin
             AndroidSide.Record("setWhetherEnableWebInteract", enableInteract);
         }
 
+        /// <summary>
+        /// Leaving the page ends a hover.
+        /// </summary>
         public void setGazeEnterLeaveWebPage(float x, float y, bool enter)
         {
             AndroidSide.Record("setGazeEnterLeaveWebPage", x, y, enter);
+            if (!enter)
+            {
+                Hover(-1);
+            }
         }
 
+        /// <summary>
+        /// On a link: loads it. On the video: plays it.
+        /// </summary>
         public void clickEvent(float x, float y)
         {
             AndroidSide.Record("clickEvent", x, y);
+            int line = LineAt(y);
+            string link = LinkAt(line);
+            if (link != null)
+            {
+                load(link);
+            }
+            else if (OnMedia(line))
+            {
+                Play();
+            }
         }
 
+        /// <summary>
+        /// The pointer moves: onto a link or the video, OnHoverEnterWebElement(the link, or
+        /// "video"); off it, OnHoverExitWebElement.
+        /// </summary>
         public void genericMotionEvent(float x, float y)
         {
             AndroidSide.Record("genericMotionEvent", x, y);
+            int line = LineAt(y);
+            bool clickable = LinkAt(line) != null || (OnMedia(line) && m_HasVideo);
+            Hover(clickable ? line : -1);
+        }
+
+        private void Hover(int line)
+        {
+            if (line == m_HoverLine)
+            {
+                return;
+            }
+            if (m_HoverLine >= 0)
+            {
+                Send("OnHoverExitWebElement", LinkAt(m_HoverLine) ?? "video");
+            }
+            m_HoverLine = line;
+            if (line >= 0)
+            {
+                Send("OnHoverEnterWebElement", LinkAt(line) ?? "video");
+            }
         }
 
         public void enableHighLight()
@@ -310,12 +445,13 @@ namespace com.baidu.bbs.unityplugin
         }
 
         /// <summary>
-        /// Multiplies the zoom by the factor, which is kept within 0.01..100 as WebView.zoomBy does.
+        /// The factor is the page's zoom, kept within 0.01..100: WebExecutor.WebZoom steps it
+        /// 1.1, 1.2, 1 with the size it gives the page.
         /// </summary>
         public void zoomBy(float factor)
         {
             AndroidSide.Record("zoomBy", factor);
-            m_Zoom *= Math.Clamp(factor, 0.01f, 100f);
+            m_Zoom = Math.Clamp(factor, 0.01f, 100f);
             ScrollTo(m_ScrollY);
         }
 
@@ -348,6 +484,11 @@ namespace com.baidu.bbs.unityplugin
         public void startVideo()
         {
             AndroidSide.Record("startVideo");
+            Play();
+        }
+
+        private void Play()
+        {
             if (!m_HasVideo || m_VideoPlaying)
             {
                 return;
@@ -412,12 +553,12 @@ namespace com.baidu.bbs.unityplugin
         }
 
         /// <summary>
-        /// Full-screen video: reports OnEnterVRMode once, only with a video on the page.
+        /// Full-screen media: reports OnEnterVRMode once, only with media on the page.
         /// </summary>
         public void enterVRMode()
         {
             AndroidSide.Record("enterVRMode");
-            if (!m_HasVideo || m_VRMode)
+            if (m_Media == null || m_VRMode)
             {
                 return;
             }
@@ -448,7 +589,7 @@ namespace com.baidu.bbs.unityplugin
 
         private void Send(string method, string arg)
         {
-            UnityPlayer.UnitySendMessage(m_UnityObjectName, method, arg);
+            m_Messages.Enqueue(new KeyValuePair<string, string>(method, arg));
         }
     }
 }

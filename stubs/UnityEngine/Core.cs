@@ -375,7 +375,7 @@ namespace UnityEngine
                             if (copy[i] != null && map.TryGetValue(copy[i], out object ne)) copy[i] = ne;
                         f.SetValue(c, copy);
                     }
-                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.Copy());
+                    else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.Copy(map));
                 }
             }
         }

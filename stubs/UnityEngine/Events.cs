@@ -20,10 +20,11 @@ namespace UnityEngine.Events
         List<Delegate> m_Calls = new List<Delegate>();
         List<Delegate> m_EngineCalls = new List<Delegate>();
 
-        internal UnityEventBase Copy()
+        internal UnityEventBase Copy(IDictionary<object, object> map)
         {
             UnityEventBase copy = (UnityEventBase)MemberwiseClone();
-            copy.m_Calls = new List<Delegate>(m_Calls);
+            // A call to an object of the copied hierarchy goes to its copy, as Unity's persistent calls do.
+            copy.m_Calls = m_Calls.ConvertAll(d => d.Target != null && map.TryGetValue(d.Target, out object t) ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : d);
             copy.m_EngineCalls = new List<Delegate>();
             return copy;
         }

@@ -45,6 +45,10 @@ namespace UnityEngine
         internal float waitUntil = -1f;
         internal object waitFor;
         internal int stepFrame;
+        // A coroutine that waits again at a yield it has waited at before polls for ever (a timer):
+        // like InvokeRepeating it does not keep EngineLoop.Busy.
+        internal bool polling;
+        internal readonly HashSet<(IEnumerator, int)> waitPoints = new HashSet<(IEnumerator, int)>();
     }
 
     public class MonoBehaviour : Behaviour
@@ -128,13 +132,13 @@ namespace UnityEngine
             invokes.Add(new PendingInvoke { target = target, method = method, at = Time.time + time, repeat = repeat });
         }
 
-        /// <summary>True while a coroutine, a one-shot invoke, a destroy or a scene load is pending.</summary>
+        /// <summary>True while a coroutine (other than a polling one), a one-shot invoke, a destroy or a scene load is pending.</summary>
         internal static bool Busy
         {
             get
             {
                 return destroys.Count > 0 || SceneManager.Pending || invokes.Any(i => i.repeat < 0f)
-                    || GameObject.All.Any(g => g.components.OfType<MonoBehaviour>().Any(b => b.coroutines.Count > 0));
+                    || GameObject.All.Any(g => g.components.OfType<MonoBehaviour>().Any(b => b.coroutines.Any(c => !c.polling)));
             }
         }
 
@@ -175,6 +179,8 @@ namespace UnityEngine
 
         static void Start(MonoBehaviour b)
         {
+            // One switched off earlier this frame (by another's Start) waits until it is on again.
+            if (!b.enabled || b.destroyed || !b.gameObject.activeInHierarchy) return;
             b.started = true;
             b.Send("Start");
         }
@@ -255,7 +261,12 @@ namespace UnityEngine
                     c.stack.Push(nested);
                     continue;
                 }
-                if (y is WaitForSeconds w) c.waitUntil = Time.time + w.seconds;
+                if (y is WaitForSeconds w)
+                {
+                    c.waitUntil = Time.time + w.seconds;
+                    System.Reflection.FieldInfo state = top.GetType().GetField("<>1__state", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+                    if (state != null && !c.waitPoints.Add((top, (int)state.GetValue(top)))) c.polling = true;
+                }
                 else c.waitFor = y;
                 return;
             }

@@ -153,11 +153,10 @@ namespace Assets.eagleeyes
         [AOT.MonoPInvokeCallback(typeof(CmdCallback))]
         public static void CmdAction(int cmd)
         {
-            // START_VOICE from native is sent straight back as a control command and is never
-            // passed to listeners.
+            // The ready notice (VOICE_READY, the value of START_VOICE) is answered with START_VOICE
+            // and then passed to the listeners like any other code.
             if(cmd == Instructions.START_VOICE) {
                 getInstance().control(Instructions.START_VOICE);
-                return;
             }
             // A listener that adds or removes a listener inside OnCmd changes the list during this
             // foreach, and the enumeration then throws InvalidOperationException.

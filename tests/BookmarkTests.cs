@@ -1,0 +1,226 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using com.unity3d.player;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Bookmarks of the web scene: add and remove the page, the list a page at a time, open one.</summary>
+public class BookmarkTests
+{
+    const string Canvas = "BookmarkCanvas/FavScrollView";
+
+    /// <summary>
+    /// Runs the test with a fresh Android side that holds the given number of bookmarks, "Bookmark
+    /// 1", "Bookmark 2", ... of pages served on loopback, then puts the former one back.
+    /// </summary>
+    static void WithBookmarks(int count, Action<string[]> test)
+    {
+        UnityPlayerActivity saved = UnityPlayer.currentActivity;
+        UnityPlayer.currentActivity = new UnityPlayerActivity();
+        try
+        {
+            string[] urls = Enumerable.Range(1, count).Select(i => WebPages.Page("bookmark" + i, "Bookmark " + i)).ToArray();
+            if (WebFavPresenter.Instance == null)
+            {
+                // The Android side answers through MsgCenter, which hands the answer to the
+                // bookmarks of the web scene.
+                WebTests.Open(WebPages.Page("blank", "Blank"));
+            }
+            for (int i = 0; i < count; i++)
+            {
+                UnityPlayer.currentActivity.addBookmark(urls[i], "Bookmark " + (i + 1), "");
+            }
+            test(urls);
+        }
+        finally
+        {
+            UnityPlayer.currentActivity = saved;
+        }
+    }
+
+    static bool Shown(string path)
+    {
+        return GameObject.Find(path) != null;
+    }
+
+    static Text Tip
+    {
+        get { return UnityEngine.Object.FindObjectOfType<WebPresenter>().m_FavTipsArea.GetComponentInChildren<Text>(true); }
+    }
+
+    /// <summary>The titles of the rows whose middle lies in the list's view, top to bottom.</summary>
+    static string[] VisibleRows()
+    {
+        ScrollRect view = GameObject.Find(Canvas).GetComponent<ScrollRect>();
+        RectTransform viewRect = (RectTransform)view.transform;
+        Rect r = viewRect.rect;
+        return view.content.GetComponentsInChildren<FavItem>()
+            .Select(item => new { item, y = viewRect.InverseTransformPoint(item.transform.position).y })
+            .Where(p => p.y > r.y && p.y < r.y + r.height)
+            .OrderByDescending(p => p.y)
+            .Select(p => p.item.text_.text)
+            .ToArray();
+    }
+
+    static string[] Names(int first, int last)
+    {
+        return Enumerable.Range(first, last - first + 1).Select(i => "Bookmark " + i).ToArray();
+    }
+
+    /// <summary>
+    /// Looks at the favourite button in the given state and presses it, for one frame: the button
+    /// of the other state takes its place, and the gaze resting there would press it too.
+    /// </summary>
+    static void PressFavourite(string state)
+    {
+        App.Line("look SearchAndFavCanvas/" + state);
+        Input.PressMouseButton(0);
+        App.RunFrames(1);
+    }
+
+    [Fact]
+    public void FavouriteButtonAddsThePage()
+    {
+        WithBookmarks(0, urls =>
+        {
+            string page = WebPages.Page("favourite", "Favourite");
+            WebTests.Open(page);
+            Assert.True(Shown("SearchAndFavCanvas/NotFav"));
+            List<string> calls = TestApp.Record();
+            PressFavourite("NotFav");
+            Assert.True(Shown("SearchAndFavCanvas/FavTips"));
+            Assert.Equal("已成功收藏", Tip.text);
+            App.Line("look WebPageFlat");
+            TestApp.Stop(calls);
+            Assert.False(Shown("SearchAndFavCanvas/FavTips"));
+            Assert.True(Shown("SearchAndFavCanvas/Fav"));
+            Assert.False(Shown("SearchAndFavCanvas/NotFav"));
+            Assert.Contains("addBookmark(" + page + ", Favourite, )", calls);
+            Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"2403\":\"" + page + "\""));
+
+            // The Android side keeps it: the scene opened again asks for the bookmarks.
+            WebTests.Open(page);
+            Assert.True(Shown("SearchAndFavCanvas/Fav"));
+        });
+    }
+
+    [Fact]
+    public void FavouriteButtonRemovesABookmarkedPage()
+    {
+        WithBookmarks(2, urls =>
+        {
+            WebTests.Open(urls[1]);
+            Assert.True(Shown("SearchAndFavCanvas/Fav"));
+            List<string> calls = TestApp.Record();
+            PressFavourite("Fav");
+            Assert.Equal("已取消收藏", Tip.text);
+            App.Line("look WebPageFlat");
+            TestApp.Stop(calls);
+            Assert.Contains("deleteBookmark(2)", calls);
+            Assert.True(Shown("SearchAndFavCanvas/NotFav"));
+            Assert.False(Shown("SearchAndFavCanvas/Fav"));
+
+            WebTests.Open(urls[1]);
+            Assert.True(Shown("SearchAndFavCanvas/NotFav"));
+        });
+    }
+
+    [Fact]
+    public void ListShowsAPageOfBookmarksAndHeldGazeScrollsToTheEnds()
+    {
+        WithBookmarks(7, urls =>
+        {
+            WebTests.Open(WebPages.Page("list", "List"));
+            List<string> calls = TestApp.Record();
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            TestApp.Stop(calls);
+            Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"2401\":\"1\""));
+            Assert.True(Shown(Canvas));
+            Assert.False(Shown("World/WholeWebView/WebPageFlat"));
+            Assert.Equal(Names(1, 5), VisibleRows());
+            Assert.False(Shown("WebPageCtrl/PageUp"));
+            Assert.True(Shown("WebPageCtrl/PageDown"));
+
+            App.Line("look WebPageCtrl/PageDown");
+            App.Wait(2f);
+            Assert.Equal(Names(3, 7), VisibleRows());
+            Assert.False(Shown("WebPageCtrl/PageDown"));
+            Assert.True(Shown("WebPageCtrl/PageUp"));
+
+            App.Line("look WebPageCtrl/PageUp");
+            App.Wait(2f);
+            Assert.Equal(Names(1, 5), VisibleRows());
+            Assert.False(Shown("WebPageCtrl/PageUp"));
+            Assert.True(Shown("WebPageCtrl/PageDown"));
+        });
+    }
+
+    [Fact]
+    public void OnePageOfBookmarksHasNoPageDownAndOneMoreScrollsOneRow()
+    {
+        WithBookmarks(5, urls =>
+        {
+            WebTests.Open(WebPages.Page("one-page", "One page"));
+            for (int i = 0; i < 2; i++)
+            {
+                WebTests.Press("SearchAndFavCanvas/Bookmarks");
+                Assert.Equal(Names(1, 5), VisibleRows());
+                Assert.False(Shown("WebPageCtrl/PageUp"));
+                Assert.False(Shown("WebPageCtrl/PageDown"));
+                // Back closes the list.
+                WebTests.Press("WebPageCtrl/Back");
+                Assert.False(Shown("BookmarkCanvas"));
+            }
+        });
+        WithBookmarks(6, urls =>
+        {
+            WebTests.Open(WebPages.Page("one-more", "One more"));
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            Assert.Equal(Names(1, 5), VisibleRows());
+            Assert.True(Shown("WebPageCtrl/PageDown"));
+            App.Line("look WebPageCtrl/PageDown");
+            App.Wait(2f);
+            Assert.Equal(Names(2, 6), VisibleRows());
+            Assert.False(Shown("WebPageCtrl/PageDown"));
+        });
+    }
+
+    [Fact]
+    public void ChoosingABookmarkClosesTheListAndLoadsIt()
+    {
+        WithBookmarks(3, urls =>
+        {
+            WebTests.Open(WebPages.Page("choose", "Choose"));
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            FavItem row = GameObject.Find(Canvas).GetComponentsInChildren<FavItem>().Single(i => i.text_.text == "Bookmark 2");
+            List<string> calls = TestApp.Record();
+            WebTests.LookAt(row.transform.Find("Background").position);
+            App.Click();
+            TestApp.Stop(calls);
+            Assert.False(Shown("BookmarkCanvas"));
+            Assert.True(Shown("World/WholeWebView/WebPageFlat"));
+            Assert.Contains("load(" + urls[1] + ")", calls);
+            Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"2402\":\"1\"") && c.Contains(urls[1]));
+            Assert.Equal("Bookmark 2", WebTests.Executor.mWebVideoTitle.text);
+            Assert.True(Shown("SearchAndFavCanvas/Fav"));
+        });
+    }
+
+    [Fact]
+    public void NoBookmarksShowAnEmptyListWithoutPageButtons()
+    {
+        WithBookmarks(0, urls =>
+        {
+            WebTests.Open(WebPages.Page("empty", "Empty"));
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            Assert.True(Shown("BookmarkCanvas/NoData"));
+            Assert.False(Shown(Canvas));
+            Assert.False(Shown("WebPageCtrl/PageUp"));
+            Assert.False(Shown("WebPageCtrl/PageDown"));
+        });
+    }
+
+}

@@ -1,0 +1,396 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The paged grids of MainScene (videos, panoramas, sites), fed by the Android side's lists and a
+/// loopback backend, and the calibration and debug scripts.
+/// </summary>
+public class GridTests
+{
+    static readonly Backend Server = new Backend();
+
+    /// <summary>Runs frames until done holds, for what arrives from other threads (at most some seconds).</summary>
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 2000 && !done(); i++)
+        {
+            App.RunFrames(1);
+            Thread.Sleep(2);
+        }
+        Assert.True(done());
+    }
+
+    static string Label(string path)
+    {
+        return GameObject.Find(path).GetComponent<Text>().text;
+    }
+
+    static Sprite Picture(string path)
+    {
+        return GameObject.Find(path).GetComponent<Image>().sprite;
+    }
+
+    /// <summary>Looks at the control until the resting gaze clicks it, once.</summary>
+    static void Press(string path)
+    {
+        App.Line("look " + path);
+        App.Wait(1.5f);
+        App.RunUntilIdle();
+    }
+
+    /// <summary>A video list of the Android side: ids from 1, titles that the backend's differ from.</summary>
+    static string Videos(int type, int count)
+    {
+        return "{\"type\":" + type + ",\"tag\":\"t\",\"range\":{\"x\":0,\"y\":" + count + "},\"data\":["
+            + string.Join(",", Enumerable.Range(1, count).Select(i => "{\"id\":" + i + ",\"name\":\"v" + i + "\"}")) + "]}";
+    }
+
+    [Fact]
+    public void VideoGridShowsEightCardsPagesAndPlaysOne()
+    {
+        TestApp.Home();
+        VideoListItem.sApiHost = Server.Root;
+        List<string> calls = TestApp.Record();
+        try
+        {
+            App.Line("MsgCenter setNewVideoTagList " + Videos(2, 12));
+            string card = "Grids/VideoList/Video";
+            Until(() => Label(card + "7/MaskImage/VideoInfo/name") == "Movie 8" && Picture(card + "7/BkImage") != null);
+            Assert.Equal("Movie 1", Label(card + "0/MaskImage/VideoInfo/name"));
+            Assert.Equal(new[] { "8.1", "12人播放", "地区：CN", "时长：3分钟" },
+                new[] { "score", "detail0", "detail1", "detail2" }.Select(t => Label(card + "0/MaskImage/VideoInfo/" + t)));
+            Assert.Equal(101, Picture(card + "0/BkImage").texture.width);
+
+            Press("Grids/VideoList/PageDown");
+            Until(() => Label(card + "3/MaskImage/VideoInfo/name") == "Movie 12");
+            Assert.Equal("", Label(card + "4/MaskImage/VideoInfo/name"));
+            Assert.Null(Picture(card + "4/BkImage"));
+            Assert.Contains("loadMoreVideoData()", calls);
+
+            Press("Grids/VideoList/PageUp");
+            Until(() => Label(card + "7/MaskImage/VideoInfo/name") == "Movie 8");
+            Press(card + "1/ActBtn");
+            Assert.Contains("requestNavSceneInfo(2)", calls);
+            Assert.Contains(calls, c => c.Contains("{\"206\":2,\"207\":4}"));
+            Assert.Contains(calls, c => c.Contains("{\"206\":1,\"207\":4}"));
+        }
+        finally
+        {
+            TestApp.Stop(calls);
+            VideoListItem.sApiHost = "https://vr.video.example/";
+        }
+    }
+
+    [Fact]
+    public void PanoramaGridShowsSixCardsPagesAndPlaysOne()
+    {
+        TestApp.Home();
+        PanoramicListItem.sApiHost = Server.Root;
+        List<string> calls = TestApp.Record();
+        try
+        {
+            App.Line("MsgCenter setNewVideoTagList " + Videos(1, 8));
+            string card = "Grids/PanoramicList/Pano";
+            Until(() => Label(card + "5/videoTitle/title") == "Movie 6" && Picture(card + "5/BkImage") != null);
+            Assert.Equal("时长：3分钟", Label(card + "0/MaskImage/VideoInfo/detail2"));
+
+            Press("Grids/PanoramicList/PageDown");
+            Until(() => Label(card + "1/videoTitle/title") == "Movie 8");
+            Assert.Equal("", Label(card + "2/videoTitle/title"));
+            Assert.Contains("loadMorePanoramicData()", calls);
+
+            Press(card + "1/ActBtn");
+            Assert.Contains("requestNavSceneInfo(8)", calls);
+            Assert.Contains(calls, c => c.Contains("{\"204\":1,\"207\":3,\"1\":\"Movie 8\",\"4\":8}"));
+            Press("Grids/PanoramicList/PageUp");
+            Until(() => Label(card + "5/videoTitle/title") == "Movie 6");
+        }
+        finally
+        {
+            TestApp.Stop(calls);
+            PanoramicListItem.sApiHost = "https://vr.example/";
+        }
+    }
+
+    [Fact]
+    public void GridsKeepTheirPageAtTheEnds()
+    {
+        TestApp.Home();
+        VideoListItem.sApiHost = Server.Root;
+        try
+        {
+            App.Line("MsgCenter setNewVideoTagList " + Videos(2, 3));
+            string name = "Grids/VideoList/Video0/MaskImage/VideoInfo/name";
+            Until(() => Label(name) == "Movie 1");
+            Press("Grids/VideoList/PageUp");
+            Press("Grids/VideoList/PageDown");
+            Assert.Equal("Movie 1", Label(name));
+
+            App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":1},\"data\":[{\"id\":0,\"name\":\"S\",\"siteUrl\":\"http://127.0.0.1/s\",\"iconUrlTd\":\"" + Server.Root + "icon/0.png\",\"type\":0}]}");
+            Press("Grids/WebList/PageDown");
+            Assert.True(GameObject.Find("Grids/WebList/PageDown").GetComponent<WebListTurnPageController>().get_disabled());
+            Assert.NotNull(GameObject.Find("Grids/WebList/Item1"));
+        }
+        finally
+        {
+            VideoListItem.sApiHost = "https://vr.video.example/";
+        }
+    }
+
+    /// <summary>Fourteen sites, the second a picture gallery, each with its own icon.</summary>
+    static void SendSites()
+    {
+        App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":14},\"data\":["
+            + string.Join(",", Enumerable.Range(0, 14).Select(i => "{\"id\":" + i + ",\"name\":\"" + (i == 1 ? "Gallery" : "Site " + i)
+                + "\",\"siteUrl\":\"http://127.0.0.1/site" + i + "\",\"iconUrlTd\":\"" + Server.Root + "icon/" + i + ".png\",\"type\":" + (i == 1 ? 1 : 0) + "}")) + "]}");
+        Until(() => Enumerable.Range(0, 12).All(i => Picture("Grids/WebList/Item" + i) != null));
+    }
+
+    [Fact]
+    public void SiteGridShowsTwelveIconsPagesAndOpensASiteOrAGallery()
+    {
+        TestApp.Home();
+        SendSites();
+        Assert.Equal(211, Picture("Grids/WebList/Item11").texture.width);
+
+        Press("Grids/WebList/PageDown");
+        Assert.Equal(213, Picture("Grids/WebList/Item1").texture.width);
+        Assert.Null(GameObject.Find("Grids/WebList/Item2"));
+        Press("Grids/WebList/PageUp");
+        Assert.Equal(202, Picture("Grids/WebList/Item2").texture.width);
+
+        Press("Grids/WebList/Item0");
+        Assert.Equal("WebFlatScene", TestApp.Scene);
+        Assert.Equal("http://127.0.0.1/site0", Snapshot.WebpageInfo.mWebpageUrl);
+        Assert.Equal("Site 0", Snapshot.WebpageInfo.mWebpageTitle);
+
+        TestApp.Home();
+        SendSites();
+        Press("Grids/WebList/Item1");
+        Assert.Equal("360PicScene", TestApp.Scene);
+        Assert.Equal("Gallery", PlayerPrefs.GetString("pictype"));
+    }
+
+    [Fact]
+    public void FpsInfoReportsTheFrameRateOfTheScene()
+    {
+        TestApp.Home();
+        List<string> calls = TestApp.Record();
+        // One report a minute, of the frame rates measured each second.
+        Until(() => calls.Any(c => c.StartsWith("CommonDataReport(" + ReportParam.cmdPerformance + ", {\"6\":") && c.Contains("\"9\":1")));
+        TestApp.Stop(calls);
+    }
+
+    [Fact]
+    public void RotateInfoShowsTheYawOfTheView()
+    {
+        TestApp.Home();
+        App.Line("look Grids/VideoList/Video0");
+        App.Line("look Grids/PanoramicList/Pano0");
+        int yaw = (int)Camera.main.transform.eulerAngles.y;
+        Assert.Equal(new[] { (yaw / 100).ToString(), (yaw / 10 % 10).ToString(), (yaw % 10).ToString() },
+            new[] { "hh", "ht", "hu" }.Select(d => Picture("Extras/RotateInfo/" + d).name));
+        Assert.Equal(0f, GameObject.Find("Extras/RotateInfo/uu").GetComponent<Image>().color.a);
+    }
+
+    [Fact]
+    public void TestBuildsASubdividedSkyCube()
+    {
+        TestApp.Home();
+        Mesh mesh = UnityEngine.Object.FindObjectsOfType<MeshFilter>().Select(f => f.sharedMesh).First(m => m != null && m.name == "New Game Object");
+        Assert.Equal(6 * 5 * 5, mesh.vertices.Length);
+        Assert.Equal(6 * 4 * 4 * 6, mesh.triangles.Length);
+        Assert.Equal(new Vector3(2f, 2f, 2f), mesh.bounds.size);
+    }
+
+    [Fact]
+    public void VoiceBridgeButtonsReachTheVoiceEngineAndItsLabelsFollowIt()
+    {
+        TestApp.Home();
+        List<string> calls = TestApp.Record();
+        Press("Extras/VoiceBridge/Listen");
+        Press("Extras/VoiceBridge/Play");
+        Press("Extras/VoiceBridge/Quit");
+        App.Line("voice " + 0x40000000);
+        Assert.Equal("开始监听", Label("Extras/VoiceBridge/stat"));
+        App.Line("say 你好");
+        TestApp.Stop(calls);
+        Assert.Contains("control(5)", calls);
+        Assert.Contains("msg(savein:/Download/qiyiyou.pcm)", calls);
+        Assert.Contains("control(6)", calls);
+        Assert.Equal("final:你好", Label("Extras/VoiceBridge/disp"));
+    }
+
+    [Fact]
+    public void VoiceCtrlInfoKeepsTheLastRecognisedText()
+    {
+        TestApp.Home();
+        VoiceCtrlInfo info = GameObject.Find("Extras/VoiceCtrlInfo").GetComponent<VoiceCtrlInfo>();
+        App.Line("say 你好");
+        Assert.Equal("你好", typeof(VoiceCtrlInfo).GetField("strName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(info));
+    }
+
+    [Fact]
+    public void TestLoadPicSizesItsImageToThePictureFile()
+    {
+        string file = Path.Combine(Path.GetTempPath(), "grids10-test.png");
+        File.WriteAllBytes(file, Backend.Png(300, 200));
+        TestLoadPic.sImagePath = file;
+        try
+        {
+            // MainScene loads again, and the picture with it.
+            TestApp.Home();
+            App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"" + Server.Root + "big.png\",\"sitetitle\":\"P\"}");
+            TestApp.Home();
+            Until(() => Picture("Extras/TestPanel/Picture") != null);
+            Assert.Equal(new Vector2(300f, 200f), ((RectTransform)GameObject.Find("Extras/TestPanel/Picture").transform).sizeDelta);
+            Assert.Equal(-170f, GameObject.Find("Extras/TestPanel/TitleBK").transform.localPosition.y);
+            Assert.Equal("300/200", Label("Extras/TestPanel/Size"));
+        }
+        finally
+        {
+            TestLoadPic.sImagePath = @"/storage/emulated/0/Download/baiduvrtest.png";
+        }
+    }
+
+    [Fact]
+    public void TestBtnStepsTheScreenWhileLookedAtAndTheFontOnClickAndTestCtrlLabelsThem()
+    {
+        TestApp.Home();
+        Transform screen = GameObject.Find("Extras/TestPanel/Picture").transform;
+        Text sample = GameObject.Find("Extras/TestPanel/Sample").GetComponent<Text>();
+        float scale = screen.localScale.x;
+        float z = screen.localPosition.z;
+        int font = sample.fontSize;
+        App.Line("look Extras/TestPanel/TEST_ZOOM");
+        App.Wait(1f);
+        App.Line("look Extras/TestPanel/TEST_Z");
+        App.Wait(1f);
+        Press("Extras/TestPanel/TEST_FONTSIZE");
+        Assert.True(screen.localScale.x > scale + 0.1f);
+        Assert.Equal(screen.localScale.x.ToString(), Label("Extras/TestPanel/Size"));
+        Assert.True(screen.localPosition.z > z + 0.5f);
+        Assert.Equal(screen.localPosition.z.ToString(), Label("Extras/TestPanel/Distance"));
+        Assert.Equal(font + 1, sample.fontSize);
+        Assert.Equal((font + 1).ToString(), Label("Extras/TestPanel/FontSize"));
+    }
+
+    [Fact]
+    public void VideoTestMovesWhileHeldAndStopsOnRelease()
+    {
+        TestApp.Home();
+        Transform self = GameObject.Find("Extras/VideoTest").transform;
+        float z = self.localPosition.z;
+        App.Line("VideoTest OnIncreaseZStart");
+        App.Wait(1f);
+        App.Line("VideoTest OnIncreaseZEnd");
+        float moved = self.localPosition.z;
+        App.Line("VideoTest OnIncreaseDistanceStart");
+        App.Wait(0.5f);
+        App.Line("VideoTest OnIncreaseDistanceEnd");
+        App.Wait(1f);
+        Assert.True(moved - z >= 5f);
+        Assert.Equal(moved, self.localPosition.z);
+        float left = GameObject.Find("Extras/VideoTest/SphereLeft").transform.localPosition.x;
+        Assert.True(left > 0f);
+        Assert.Equal(-left, GameObject.Find("Extras/VideoTest/SphereRight").transform.localPosition.x);
+    }
+
+    [Fact]
+    public void SetSliderValueControllerSetsTheSliderFromTheInputField()
+    {
+        TestApp.Home();
+        GameObject.Find("Extras/SliderSetter/ValueInput").GetComponent<InputField>().text = "0.4";
+        Press("Extras/SliderSetter/Set");
+        Assert.Equal(0.4f, GameObject.Find("Extras/SliderSetter/ValueSlider").GetComponent<Slider>().value);
+    }
+
+    [Fact]
+    public void AsyncImageDownloadCachesThePictureAndShowsItAsThePlayersDetail()
+    {
+        TestApp.Home();
+        string url = Server.Root + "big.png?" + Guid.NewGuid().ToString("N");
+        string launch = "MsgCenter ShowVRSceneVideo {\"scene\":\"VideoScene\",\"name\":\"d\",\"type\":\"NORMAL_2D\",\"ftType\":\"HIGH\",\"bigThumbnails\":[\"" + url
+            + "\"],\"Fts\":[{\"type\":\"HIGH\",\"playUrl\":\"file:///d.mp4\"}]}";
+        App.Line(launch);
+        Player player = UnityEngine.Object.FindObjectOfType<Player>();
+        Until(() => player.m_DetailImage.activeSelf);
+        Assert.Equal(640, player.m_DetailImage.GetComponent<MeshRenderer>().material.mainTexture.width);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ImageCache", url.GetHashCode().ToString())));
+        TestApp.Home();
+    }
+
+    /// <summary>
+    /// The backend on loopback: a movie's details at api/v1/movie/ID (its name "Movie ID") and
+    /// pictures (thumb/ID.png 100+ID wide, icon/N.png 200+N wide, big.png 640 wide).
+    /// </summary>
+    sealed class Backend
+    {
+        public readonly string Root;
+        readonly HttpListener listener = new HttpListener();
+
+        public Backend()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            Root = "http://127.0.0.1:" + port + "/";
+            listener.Prefixes.Add(Root);
+            listener.Start();
+            new Thread(Serve) { IsBackground = true }.Start();
+        }
+
+        void Serve()
+        {
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                string path = context.Request.Url.AbsolutePath;
+                byte[] body = Answer(path);
+                context.Response.StatusCode = body == null ? 404 : 200;
+                if (body != null)
+                {
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                }
+                context.Response.Close();
+            }
+        }
+
+        byte[] Answer(string path)
+        {
+            string last = path.Substring(path.LastIndexOf('/') + 1);
+            if (path.StartsWith("/api/v1/movie/"))
+            {
+                return Encoding.UTF8.GetBytes("{\"message\":\"ok\",\"data\":{\"name\":\"Movie " + last + "\",\"score\":\"8." + last
+                    + "\",\"playCount\":\"12\",\"area\":\"CN\",\"duration\":\"125\",\"smallThumbnails\":[\"" + Root + "thumb/" + last + ".png\"]}}");
+            }
+            if (path.StartsWith("/thumb/") || path.StartsWith("/icon/"))
+            {
+                return Png((path.StartsWith("/thumb/") ? 100 : 200) + int.Parse(last.Replace(".png", "")), 1);
+            }
+            return last == "big.png" ? Png(640, 360) : null;
+        }
+
+        /// <summary>The head of a PNG file, as far as its size.</summary>
+        public static byte[] Png(int width, int height)
+        {
+            byte[] d = new byte[33];
+            new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R' }.CopyTo(d, 0);
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(width)).CopyTo(d, 16);
+            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(height)).CopyTo(d, 20);
+            return d;
+        }
+    }
+}

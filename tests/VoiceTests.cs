@@ -1,0 +1,164 @@
+using System.Collections.Generic;
+using System.Linq;
+using Basic.StateMachine;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Engine = com.baidu.sw.eagleeyes.EagleEyesMgr;
+
+/// <summary>
+/// The voice window, spoken commands and searches, hot words and the voice tips, with the voice
+/// engine's stand-in hearing what the tests say.
+/// </summary>
+public class VoiceTests
+{
+    const int ListenStart = 0x40000000;
+    const int ListenEnd = 0x50000000;
+    const int BrightCmd = 0x70000000 | 2 << 22;
+    const int ViewCmd = 0x70000000 | 3 << 22;
+    const string Permission = "MsgCenter onUpdatePermission {\"permissionId\":0,\"hasPermission\":true}";
+
+    /// <summary>A MainScene loaded afresh: away to the web scene and home again.</summary>
+    static void FreshHome()
+    {
+        TestApp.Home();
+        App.Line("MsgCenter ShowVRSceneWeb {\"scene\":\"SiteScene\",\"siteurl\":\"http://127.0.0.1:9/a\",\"sitetitle\":\"A\"}");
+        App.Line("MsgCenter ShowVRScene {\"scene\":\"HomeScene\"}");
+        Assert.Equal("MainScene", TestApp.Scene);
+    }
+
+    /// <summary>The voice button, then the Android side grants the microphone.</summary>
+    static void OpenVoiceWindow()
+    {
+        App.Line("look SceneCtrl/Voice");
+        App.Click();
+        App.Line(Permission);
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+
+    [Fact]
+    public void VoiceWindowListensShowsWhatIsHeardAndClosesAfterTheResult()
+    {
+        FreshHome();
+        List<string> calls = TestApp.Record();
+        OpenVoiceWindow();
+        TestApp.Stop(calls);
+        Assert.Contains("getPermissionAllowed(0)", calls);
+        Assert.Contains("control(5)", calls);
+        GameObject window = GameObject.Find("VoicePresenter/VoiceArea");
+        Text status = window.transform.Find("Status").GetComponent<Text>();
+        Text input = window.transform.Find("Input").GetComponent<Text>();
+
+        List<string> shown = new List<string>();
+        System.EventHandler<VoiceInfo> h = (s, e) => shown.Add(status.text + " " + input.text);
+        VRPresenter.Instance.voiceInterface.OnHandleVoice += h;
+        App.Line("say 天气");
+        VRPresenter.Instance.voiceInterface.OnHandleVoice -= h;
+
+        Assert.Equal(new[] { "开始 ", "开始 天气", "结束退出 天气" }, shown.Distinct().ToArray());
+        Assert.False(window.activeSelf);
+        Assert.Equal("", input.text);
+    }
+
+    [Fact]
+    public void SpokenCommandsOpenBrightnessAndReCentreAndAreReported()
+    {
+        TestApp.Home();
+        List<string> calls = TestApp.Record();
+        App.Line("voice " + BrightCmd);
+        Assert.NotNull(GameObject.Find("BrightnessPresenter/BrightnessArea"));
+        App.Line("voice " + ViewCmd);
+        Assert.NotNull(GameObject.Find("ResetPresenter/ResetSphere"));
+        TestApp.Stop(calls);
+        Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"3005\":\"1\""));
+        Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"3006\":\"1\""));
+    }
+
+    [Fact]
+    public void SpokenSentenceIsSearchedAndItsLineOpensTheSearchPage()
+    {
+        string address = VoiceUtils.mSearchAddress;
+        VoiceUtils.mSearchAddress = "http://127.0.0.1:9/s?wd=";
+        try
+        {
+            FreshHome();
+            OpenVoiceWindow();
+            App.Line("say 今天 天气。");
+            MainSceneSearchResult line = Object.FindObjectOfType<MainSceneSearchResult>();
+            Assert.Equal("今天 天气", line.mInputBar.GetComponentInChildren<Text>().text);
+
+            // Looked at and clicked at once: a gaze resting on the line (no gaze control) brings
+            // up the re-centre hint in front of it.
+            App.Look(PathOf(line.transform));
+            App.Click();
+            Assert.Equal("WebFlatScene", TestApp.Scene);
+            Assert.Equal("http://127.0.0.1:9/s?wd=%E4%BB%8A%E5%A4%A9%20%E5%A4%A9%E6%B0%94", PlayerPrefs.GetString("siteurl"));
+            Assert.Equal(PlayerPrefs.GetString("siteurl"), Snapshot.WebpageInfo.mWebpageUrl);
+        }
+        finally
+        {
+            VoiceUtils.mSearchAddress = address;
+        }
+    }
+
+    [Fact]
+    public void HotWordsAreAskedForAtStartAndOnlyAnArrayReplacesThem()
+    {
+        TestApp.Start();
+        Assert.Contains("requestHotSearchWord()", Android.AndroidSide.Calls);
+        App.Line("MsgCenter onUpdateHotSearchWord [\"天气\",\"新闻\"]");
+        App.Line("MsgCenter onUpdateHotSearchWord {\"word\":\"x\"}");
+        App.Line("MsgCenter onUpdateHotSearchWord x");
+        Assert.Equal(new[] { "天气", "新闻" }, VRPresenter.Instance.mVoiceCtrl.GetSugList());
+    }
+
+    [Fact]
+    public void TipsShowThreeSecondsIntoMainSceneUnlessTheWindowOpenedAndHideOnHideTips()
+    {
+        FreshHome();
+        GameObject tips = GameObject.Find("VoicePresenter").transform.Find("VoiceTipsArea").gameObject;
+        Assert.True(tips.activeSelf);
+        // The brightness button hides the control bar, whose SceneCtrl then asks to hide the tips.
+        App.Line("look SceneCtrl/Brightness");
+        App.Click();
+        Assert.False(tips.activeSelf);
+
+        App.Line("MsgCenter ShowVRSceneWeb {\"scene\":\"SiteScene\",\"siteurl\":\"http://127.0.0.1:9/a\",\"sitetitle\":\"A\"}");
+        App.Send("MsgCenter", "ShowVRScene", "{\"scene\":\"HomeScene\"}");
+        for (int i = 0; i < 100 && TestApp.Scene != "MainScene"; i++)
+        {
+            App.RunFrames(1);
+        }
+        // Within the three seconds: the voice window opens.
+        App.RunFrames(2);
+        App.Look("SceneCtrl/Voice");
+        App.Click();
+        Assert.False(GameObject.Find("VoicePresenter").transform.Find("VoiceTipsArea").gameObject.activeSelf);
+    }
+
+    /// <summary>
+    /// Eagle.cs passes the engine's ready notice on, and a session from the voice window to a
+    /// recognised command moves only along the declared states (VoiceTestCo's order: end of
+    /// input, then the result, then the window quits listening).
+    /// </summary>
+    [Fact]
+    public void SessionToARecognisedCommandFollowsTheDeclaredStates()
+    {
+        FreshHome();
+        List<string> path = new List<string>();
+        StateMachine<VoiceController.EVoiceState>.StateChanged h = (from, to) => path.Add(to.ToString());
+        VRPresenter.Instance.voiceInterface.OnStateChanged += h;
+        OpenVoiceWindow();
+        Engine.Code(ListenStart);
+        Engine.Code(ListenEnd);
+        Engine.Code(ViewCmd);
+        App.RunUntilIdle();
+        VRPresenter.Instance.voiceInterface.OnStateChanged -= h;
+        Assert.Equal(new[] { "ENVoiceSessionStart", "ENListening", "ENListeningEnd", "ENRecognize", "ENVoiceSessionEnd" }, path);
+    }
+}
