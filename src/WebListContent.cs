@@ -64,7 +64,7 @@ public class WebListContent : MonoBehaviour
     void OnDestroy()
     {
         MainSceneModule.Instance.eHandleUpdateVRWebInfoList -= EHandleUpdateVRWebInfoList;
-        GameObject goNextPage = transform.FindChild("PageUp") ? transform.FindChild("PageUp").gameObject : null;
+        GameObject goNextPage = transform.FindChild("PageUp").gameObject;
         if (goNextPage)
         {
             WebListTurnPageController ctrler = goNextPage.GetComponent<WebListTurnPageController>();
@@ -74,7 +74,7 @@ public class WebListContent : MonoBehaviour
             }
         }
 
-        GameObject goPrewPage = transform.FindChild("PageDown") ? transform.FindChild("PageDown").gameObject : null;
+        GameObject goPrewPage = transform.FindChild("PageDown").gameObject;
         if (goPrewPage)
         {
             WebListTurnPageController ctrler = goPrewPage.GetComponent<WebListTurnPageController>();

@@ -302,22 +302,29 @@ namespace UnityEngine
             return All.Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
 
+        // The whole hierarchy is disabled, then destroyed, parents before their children, which
+        // still stand while their parents' OnDestroy runs.
         internal void DestroyNow()
         {
             if (destroyed) return;
-            foreach (Transform c in trans.children.ToArray()) c.gameObject.DestroyNow();
-            bool wasActive = activeInHierarchy;
-            foreach (Component c in components.ToArray())
+            List<GameObject> tree = trans.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToList();
+            HashSet<GameObject> wasActive = new HashSet<GameObject>(tree.Where(g => g.activeInHierarchy));
+            foreach (GameObject g in tree)
+                foreach (Component c in g.components.ToArray())
+                {
+                    if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+                    if (wasActive.Contains(g) && c is Behaviour b && b.enabled && b.awakeDone) b.Send("OnDisable");
+                }
+            foreach (GameObject g in tree)
+                foreach (Component c in g.components.ToArray())
+                    if (c is Behaviour b && b.awakeDone) b.Send("OnDestroy");
+            foreach (GameObject g in tree)
             {
-                if (c is MonoBehaviour mb) mb.StopAllCoroutines();
-                if (wasActive && c is Behaviour b && b.enabled && b.awakeDone) b.Send("OnDisable");
+                foreach (Component c in g.components) c.destroyed = true;
+                g.destroyed = true;
+                All.Remove(g);
             }
-            foreach (Component c in components.ToArray())
-                if (c is Behaviour b && b.awakeDone) b.Send("OnDestroy");
-            foreach (Component c in components) c.destroyed = true;
             if (trans.parent != null) trans.parent.children.Remove(trans);
-            destroyed = true;
-            All.Remove(this);
         }
 
         // Copies a GameObject with its children and components; references into the original
