@@ -31,7 +31,7 @@ public class VRPresenter : MonoBehaviour
     public float mSkyboxLightness = -1;
 
     private readonly List<RequestArgs> mRequestStack = new List<RequestArgs>();
-    private readonly HashSet<Type> mReceivedTypes = new HashSet<Type>();
+    private readonly HashSet<Type> mListenedTypes = new HashSet<Type>();
 
     public event EventHandler<RequestArgs> eHandleRequest;
 
@@ -61,19 +61,16 @@ public class VRPresenter : MonoBehaviour
     }
 
     /// <summary>
-    /// 发出请求；同类呈现器还从未接收过的请求先保存，由 CheckRequestStack 重发
+    /// 发出请求；同类呈现器还从未出现过的请求先保存，由 CheckRequestStack 重发
     /// </summary>
     public void Request(RequestArgs req)
     {
-        if (!HasReceiver(req))
+        NoteListeners();
+        if (!mListenedTypes.Contains(ActionType(req)))
         {
-            if (!mReceivedTypes.Contains(ActionType(req)))
-            {
-                mRequestStack.Add(req);
-            }
+            mRequestStack.Add(req);
             return;
         }
-        mReceivedTypes.Add(ActionType(req));
         if (eHandleRequest != null)
         {
             eHandleRequest(this, req);
@@ -82,12 +79,12 @@ public class VRPresenter : MonoBehaviour
 
     public void CheckRequestStack()
     {
+        NoteListeners();
         foreach (RequestArgs req in mRequestStack.ToArray())
         {
-            if (HasReceiver(req))
+            if (mListenedTypes.Contains(ActionType(req)))
             {
                 mRequestStack.Remove(req);
-                mReceivedTypes.Add(ActionType(req));
                 eHandleRequest(this, req);
             }
         }
@@ -99,24 +96,25 @@ public class VRPresenter : MonoBehaviour
         return types.Length < 1 ? typeof(RequestArgs) : types[0];
     }
 
-    private bool HasReceiver(RequestArgs req)
+    /// <summary>
+    /// 记下当前监听者的动作类型
+    /// </summary>
+    private void NoteListeners()
     {
-        Type[] types = req.GetType().GetGenericArguments();
-        if (types.Length < 1 || eHandleRequest == null)
+        if (eHandleRequest == null)
         {
-            return eHandleRequest != null;
+            return;
         }
         foreach (Delegate d in eHandleRequest.GetInvocationList())
         {
             for (Type t = d.Target.GetType(); t != null; t = t.BaseType)
             {
-                if (t.IsGenericType && Array.IndexOf(t.GetGenericArguments(), types[0]) >= 0)
+                if (t.IsGenericType)
                 {
-                    return true;
+                    mListenedTypes.UnionWith(t.GetGenericArguments());
                 }
             }
         }
-        return false;
     }
 
     /// <summary>
