@@ -129,8 +129,8 @@ namespace Host
         public static void Show()
         {
             Console.WriteLine("[scene] " + SceneManager.GetActiveScene().name);
-            foreach (GameObject g in Scenes.Roots())
-                Print(g.transform, 1);
+            foreach (GameObject g in GameObject.All.ToArray())
+                if (g.transform.parent == null) Print(g.transform, 1);
         }
 
         static void Print(Transform t, int depth)

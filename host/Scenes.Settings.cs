@@ -227,7 +227,6 @@ namespace Host
             if (panel)
             {
                 made.Remove(panel);
-                roots.Remove(panel);
                 panel.transform.SetParent(root.transform, false);
             }
             else

@@ -13,17 +13,8 @@ namespace Host
     /// </summary>
     public static partial class Scenes
     {
-        static readonly List<GameObject> roots = new List<GameObject>();
-
-        public static IEnumerable<GameObject> Roots()
-        {
-            roots.RemoveAll(g => !g);
-            return roots.ToArray();
-        }
-
         public static void Build(string scene)
         {
-            roots.RemoveAll(g => !g);
             List<GameObject> made = new List<GameObject>();
             switch (scene)
             {
@@ -64,7 +55,6 @@ namespace Host
             {
                 go.SetActive(false);
                 made.Add(go);
-                roots.Add(go);
             }
             else
             {
