@@ -2,8 +2,8 @@ using LitJson;
 
 /// <summary>
 /// Turns the lists the Android side sends for the main menu (video lists, web sites, list sizes,
-/// search results) into requests for MainScenePresenter. Text that is not a JSON object is
-/// dropped and changes nothing.
+/// search results) into requests for MainScenePresenter. MsgCenter calls it through SafeProc,
+/// so text that does not parse is logged and changes nothing.
 /// </summary>
 public class MainSceneModule
 {
@@ -35,12 +35,7 @@ public class MainSceneModule
     /// </summary>
     public bool UpdateVRList(string jsString, bool _isSearch)
     {
-        VideoListArgs args = Parse<VideoListArgs>(jsString);
-        if (args == null)
-        {
-            return false;
-        }
-
+        VideoListArgs args = JsonMapper.ToObject<VideoListArgs>(jsString);
         if (_isSearch)
         {
             args.type = EContentListType.Search;
@@ -63,10 +58,6 @@ public class MainSceneModule
                 return false;
         }
 
-        if (args.data == null)
-        {
-            args.data = new System.Collections.Generic.List<VideoInfo>();
-        }
         VRPresenter.Instance.Request(new Request<EMainSceneAction, VideoListArgs>(action, args));
         System.EventHandler<VideoListArgs> grid = (action == EMainSceneAction.UpdateDataVideo3D) ? eHandleUpdateVRVideoList
             : (action == EMainSceneAction.UpdateDataVideoVR) ? eHandleUpdateVRPanoramicList : null;
@@ -82,11 +73,7 @@ public class MainSceneModule
     /// </summary>
     public void UpdateDataMaxSize(string jsString)
     {
-        DataMaxCountArgs args = Parse<DataMaxCountArgs>(jsString);
-        if (args == null)
-        {
-            return;
-        }
+        DataMaxCountArgs args = JsonMapper.ToObject<DataMaxCountArgs>(jsString);
         VRPresenter.Instance.Request(new Request<EMainSceneAction, DataMaxCountArgs>(EMainSceneAction.UpdateDataMaxSize, args));
     }
 
@@ -95,17 +82,8 @@ public class MainSceneModule
     /// </summary>
     public bool UpdateWebList(string jsString)
     {
-        WebListArgs args = Parse<WebListArgs>(jsString);
-        if (args == null)
-        {
-            return false;
-        }
-
+        WebListArgs args = JsonMapper.ToObject<WebListArgs>(jsString);
         args.type = EContentListType.Web;
-        if (args.data == null)
-        {
-            args.data = new System.Collections.Generic.List<WebInfo>();
-        }
         VRPresenter.Instance.Request(new Request<EMainSceneAction, WebListArgs>(EMainSceneAction.UpdateDataWeb, args));
         if (eHandleUpdateVRWebInfoList != null)
         {
@@ -120,30 +98,5 @@ public class MainSceneModule
     public void GetSearchContent(string jsString)
     {
         UpdateVRList(jsString, true);
-    }
-
-    /// <summary>
-    /// Null for empty text, text that is not JSON and JSON that is not an object.
-    /// </summary>
-    private static T Parse<T>(string jsString) where T : class
-    {
-        if (string.IsNullOrEmpty(jsString))
-        {
-            return null;
-        }
-
-        try
-        {
-            JsonData jsData = JsonMapper.ToObject(jsString);
-            if (jsData == null || !jsData.IsObject)
-            {
-                return null;
-            }
-            return JsonMapper.ToObject<T>(jsString);
-        }
-        catch (JsonException)
-        {
-            return null;
-        }
     }
 }

@@ -47,15 +47,13 @@ public class MainSceneViewController : MonoBehaviour
     public Texture touchInternetRectangle;
 
     /// <summary>
-    /// Set by a page that went back to its start content; cleared when the pages flip.
+    /// Set by a page when it goes back to its start content (MainSceneList.Reset).
     /// </summary>
     public bool ResetFlag;
 
     private MainSceneList[] mLists;
     private MainSceneTypeController mTypeController;
     private MainSceneTagItem[] mTagItems;
-    private MainSceneLeftFlipBtn mLeftFlipBtn;
-    private MainSceneRightFlipBtn mRightFlipBtn;
     private MainSceneSearchResult mSearchResult;
     private MainSceneDetail mDetail;
 
@@ -85,15 +83,10 @@ public class MainSceneViewController : MonoBehaviour
         mLists = GetComponentsInChildren<MainSceneList>(true);
         mTypeController = GetComponentInChildren<MainSceneTypeController>(true);
         mTagItems = GetComponentsInChildren<MainSceneTagItem>(true);
-        mLeftFlipBtn = GetComponentInChildren<MainSceneLeftFlipBtn>(true);
-        mRightFlipBtn = GetComponentInChildren<MainSceneRightFlipBtn>(true);
         mSearchResult = GetComponentInChildren<MainSceneSearchResult>(true);
         mDetail = GetComponentInChildren<MainSceneDetail>(true);
         mDownload = GetComponent<AsyncImageDownload>();
-        if (mDownload)
-        {
-            mDownload.eventHandleDownloadFinish += OnPictureDownloaded;
-        }
+        mDownload.eventHandleDownloadFinish += OnPictureDownloaded;
     }
 
     void Start()
@@ -111,14 +104,6 @@ public class MainSceneViewController : MonoBehaviour
         if (mShownPageList != Snapshot.PageListInfo.pageList)
         {
             SwitchContent(mContentType, 0);
-        }
-    }
-
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
         }
     }
 
@@ -153,10 +138,7 @@ public class MainSceneViewController : MonoBehaviour
                 AndroidProc.Call_1<int>("requestNavSceneInfo", _args.index);
                 break;
             case MainSceneDataType.EButtonType.ListItemDetailButton:
-                if (_args.mainSceneItem)
-                {
-                    _args.mainSceneItem.ShowDetailContent(mDetail);
-                }
+                _args.mainSceneItem.ShowDetailContent(mDetail);
                 break;
         }
     }
@@ -182,35 +164,18 @@ public class MainSceneViewController : MonoBehaviour
     /// </summary>
     public void RequestSwitchType(RequestMainSceneSwitchTypeInfo _info)
     {
-        EContentListType type = _info.toSwitchType;
-        if (type == EContentListType.Undefined)
-        {
-            return;
-        }
-
-        ReportMainScene.ReportMainTabClick(ReportTabType(type));
-        SwitchContent(type, 0);
+        ReportMainScene.ReportMainTabClick(ReportTabType(_info.toSwitchType));
+        SwitchContent(_info.toSwitchType, 0);
     }
 
     public void RequestSwitchTag(RequestMainSceneSwitchCategoryInfo _info)
     {
-        List<string> names = CategoryNames(mContentType);
-        if (names == null || _info.index < 0 || _info.index >= names.Count)
-        {
-            return;
-        }
-
-        ReportMainScene.ReportSubTagClick(ReportTabType(mContentType), names[_info.index]);
+        ReportMainScene.ReportSubTagClick(ReportTabType(mContentType), CategoryNames(mContentType)[_info.index]);
         SwitchContent(mContentType, _info.index);
     }
 
     public void DistributeVideoListData(VideoListArgs _args)
     {
-        if (_args == null || _args.data == null)
-        {
-            return;
-        }
-
         Store(_args.type, _args.tag, (int)_args.range.x, _args.data);
         if (_args.type == EContentListType.Search)
         {
@@ -220,11 +185,6 @@ public class MainSceneViewController : MonoBehaviour
 
     public void DistributeWebData(WebListArgs _args)
     {
-        if (_args == null || _args.data == null)
-        {
-            return;
-        }
-
         Store(EContentListType.Web, null, (int)_args.range.x, _args.data);
     }
 
@@ -358,7 +318,7 @@ public class MainSceneViewController : MonoBehaviour
     {
         int toFront = _flipType == MainSceneDataType.EPageFlippingType.left ? gNextRotationIndex : gPreviousRotationIndex;
         MainSceneList coming = FindMainSceneListByAnimationRotationIndex(toFront);
-        if (!coming || coming.GetContentLowRange() < 0 || coming.GetContentLowRange() >= GetCategory().count)
+        if (coming.GetContentLowRange() < 0 || coming.GetContentLowRange() >= GetCategory().count)
         {
             return;
         }
@@ -366,10 +326,7 @@ public class MainSceneViewController : MonoBehaviour
         // The page behind moves first: it takes its new content from the page that is still in
         // the slot it moves to.
         MainSceneList behind = FindMainSceneListByAnimationRotationIndex(gBehindRotationIndex);
-        if (behind)
-        {
-            behind.IPageFlip(_flipType);
-        }
+        behind.IPageFlip(_flipType);
         foreach (MainSceneList list in CurrentLists())
         {
             if (list != behind)
@@ -377,7 +334,6 @@ public class MainSceneViewController : MonoBehaviour
                 list.IPageFlip(_flipType);
             }
         }
-        ResetFlag = false;
     }
 
     /// <summary>
@@ -399,25 +355,10 @@ public class MainSceneViewController : MonoBehaviour
             }
         }
 
-        if (mTypeController)
-        {
-            mTypeController.SetContentListType(_type);
-        }
-        if (mLeftFlipBtn)
-        {
-            mLeftFlipBtn.SetContentListType(_type);
-        }
-        if (mRightFlipBtn)
-        {
-            mRightFlipBtn.SetContentListType(_type);
-        }
+        mTypeController.SetContentListType(_type);
         ShowCategories();
-
-        if (mSearchResult)
-        {
-            mSearchResult.gameObject.SetActive(_type == EContentListType.Search);
-            ShowSearchResult();
-        }
+        mSearchResult.gameObject.SetActive(_type == EContentListType.Search);
+        ShowSearchResult();
     }
 
     /// <summary>
@@ -453,7 +394,7 @@ public class MainSceneViewController : MonoBehaviour
 
     private void ShowSearchResult()
     {
-        if (mSearchResult && mContentType == EContentListType.Search)
+        if (mContentType == EContentListType.Search)
         {
             mSearchResult.SetQueryAndResultCount(mQuery, Items(DataKey(EContentListType.Search, null)).Count);
         }
@@ -470,10 +411,6 @@ public class MainSceneViewController : MonoBehaviour
         for (int i = 0; i < _data.Count; i++)
         {
             int index = _start + i;
-            if (index < 0)
-            {
-                continue;
-            }
             while (items.Count <= index)
             {
                 items.Add(null);
@@ -496,16 +433,10 @@ public class MainSceneViewController : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts loading the pictures the items do not have yet: a video's first small thumbnail, a
-    /// site's icon.
+    /// Starts loading the items' pictures: a video's first small thumbnail, a site's icon.
     /// </summary>
     private void DownloadPictures(System.Collections.IList _data)
     {
-        if (!mDownload)
-        {
-            return;
-        }
-
         List<string> urls = new List<string>();
         List<int> customs = new List<int>();
         foreach (object item in _data)
@@ -513,11 +444,11 @@ public class MainSceneViewController : MonoBehaviour
             VideoInfo video = item as VideoInfo;
             WebInfo web = item as WebInfo;
             string url = null;
-            if (video != null && video.texture == null && video.smallThumbnails != null && video.smallThumbnails.Length > 0)
+            if (video != null && video.smallThumbnails != null && video.smallThumbnails.Length > 0)
             {
                 url = video.smallThumbnails[0];
             }
-            else if (web != null && web.texture == null)
+            else if (web != null)
             {
                 url = web.iconUrlTd;
             }
@@ -582,7 +513,7 @@ public class MainSceneViewController : MonoBehaviour
     {
         int start = _list.GetContentLowRange();
         int end = _list.GetContentMaxRange();
-        if (start < 0 || _list.mContentListType != mContentType)
+        if (start < 0)
         {
             return;
         }

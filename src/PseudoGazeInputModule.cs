@@ -53,16 +53,10 @@ public class PseudoGazeInputModule : MonoBehaviour
             m_Reticle = FindObjectOfType<PseudoReticle>();
         }
         GameObject cam = VRPresenter.Instance.GetCurCamera();
-        if (!cam)
-        {
-            return;
-        }
-
         Ray ray = new Ray(cam.transform.position, cam.transform.forward);
-        float maxDistance = m_Reticle ? m_Reticle.GetMaxPointerDistance() : float.PositiveInfinity;
         RaycastHit hit;
         GameObject go = null;
-        if (Physics.Raycast(ray, out hit, maxDistance))
+        if (Physics.Raycast(ray, out hit, m_Reticle.GetMaxPointerDistance()))
         {
             go = hit.collider.gameObject;
         }
@@ -80,7 +74,7 @@ public class PseudoGazeInputModule : MonoBehaviour
             {
                 responder.OnGazeExit();
             }
-            if (old && m_Reticle)
+            if (old)
             {
                 m_Reticle.OnPointerExit(old);
             }
@@ -90,10 +84,7 @@ public class PseudoGazeInputModule : MonoBehaviour
                 {
                     clickable |= responder.OnGazeEnter();
                 }
-                if (m_Reticle)
-                {
-                    m_Reticle.OnPointerEnter(go, hit.point, ray, clickable);
-                }
+                m_Reticle.OnPointerEnter(go, hit.point, ray, clickable);
             }
         }
         else if (go)
@@ -102,10 +93,7 @@ public class PseudoGazeInputModule : MonoBehaviour
             {
                 clickable |= responder.OnGazeStay(hit.point);
             }
-            if (m_Reticle)
-            {
-                m_Reticle.OnPointerHover(go, hit.point, ray, clickable);
-            }
+            m_Reticle.OnPointerHover(go, hit.point, ray, clickable);
         }
 
         if (!go)

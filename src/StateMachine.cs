@@ -100,17 +100,14 @@ namespace Basic.StateMachine
         }
 
         /// <summary>
-        /// Moves the machine from this state to toState and raises OnStateChanged. Does nothing and
-        /// returns false when the move is not declared or the machine is not in this state.
+        /// Moves the machine to toState and raises OnStateChanged; an undeclared move does nothing.
         /// </summary>
-        public bool TransTo(T toState)
+        public void TransTo(T toState)
         {
-            if (mMachine.CurrentStatePrimitive != this || !Can(toState))
+            if (Can(toState))
             {
-                return false;
+                mMachine.MoveTo(toState);
             }
-            mMachine.MoveTo(toState);
-            return true;
         }
     }
 }

@@ -28,7 +28,7 @@ public class VRPresenter : MonoBehaviour
     /// 当前亮度 (0..100) 与天空盒亮度
     /// </summary>
     public float mBrightness = 100;
-    public float mSkyboxLightness = -1;
+    private float mSkyboxLightness = -1;
 
     private readonly List<RequestArgs> mRequestStack = new List<RequestArgs>();
     private readonly HashSet<Type> mListenedTypes = new HashSet<Type>();

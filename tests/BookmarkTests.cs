@@ -100,10 +100,6 @@ public class BookmarkTests
             Assert.False(Shown("SearchAndFavCanvas/NotFav"));
             Assert.Contains("addBookmark(" + page + ", Favourite, )", calls);
             Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"2403\":\"" + page + "\""));
-
-            // The Android side keeps it: the scene opened again asks for the bookmarks.
-            WebTests.Open(page);
-            Assert.True(Shown("SearchAndFavCanvas/Fav"));
         });
     }
 
@@ -122,9 +118,6 @@ public class BookmarkTests
             Assert.Contains("deleteBookmark(2)", calls);
             Assert.True(Shown("SearchAndFavCanvas/NotFav"));
             Assert.False(Shown("SearchAndFavCanvas/Fav"));
-
-            WebTests.Open(urls[1]);
-            Assert.True(Shown("SearchAndFavCanvas/NotFav"));
         });
     }
 

@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Text;
-using System.Threading;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,17 +16,23 @@ using Xunit;
 /// </summary>
 public class GridTests
 {
-    static readonly Backend Server = new Backend();
-
-    /// <summary>Runs frames until done holds, for what arrives from other threads (at most some seconds).</summary>
-    static void Until(Func<bool> done)
+    /// <summary>
+    /// The backend on loopback: a movie's details at api/v1/movie/ID (its name "Movie ID") and
+    /// pictures (thumb/ID.png 100+ID wide, icon/N.png 200+N wide, big.png 640 wide).
+    /// </summary>
+    static GridTests()
     {
-        for (int i = 0; i < 2000 && !done(); i++)
-        {
-            App.RunFrames(1);
-            Thread.Sleep(2);
-        }
-        Assert.True(done());
+        Loopback.Serve("api/v1/movie/", r => Encoding.UTF8.GetBytes("{\"message\":\"ok\",\"data\":{\"name\":\"Movie " + Last(r) + "\",\"score\":\"8." + Last(r)
+            + "\",\"playCount\":\"12\",\"area\":\"CN\",\"duration\":\"125\",\"smallThumbnails\":[\"" + Loopback.Root + "thumb/" + Last(r) + ".png\"]}}"));
+        Loopback.Serve("thumb/", r => Loopback.Png(100 + int.Parse(Last(r)), 1));
+        Loopback.Serve("icon/", r => Loopback.Png(200 + int.Parse(Last(r)), 1));
+        Loopback.Serve("big.png", r => Loopback.Png(640, 360));
+    }
+
+    /// <summary>The last part of the request's path, without an extension.</summary>
+    static string Last(HttpListenerRequest r)
+    {
+        return Path.GetFileNameWithoutExtension(r.Url.AbsolutePath);
     }
 
     static string Label(string path)
@@ -60,26 +64,26 @@ public class GridTests
     public void VideoGridShowsEightCardsPagesAndPlaysOne()
     {
         TestApp.Home();
-        VideoListItem.sApiHost = Server.Root;
+        VideoListItem.sApiHost = Loopback.Root;
         List<string> calls = TestApp.Record();
         try
         {
             App.Line("MsgCenter setNewVideoTagList " + Videos(2, 12));
             string card = "Grids/VideoList/Video";
-            Until(() => Label(card + "7/MaskImage/VideoInfo/name") == "Movie 8" && Picture(card + "7/BkImage") != null);
+            TestApp.Until(() => Label(card + "7/MaskImage/VideoInfo/name") == "Movie 8" && Picture(card + "7/BkImage") != null);
             Assert.Equal("Movie 1", Label(card + "0/MaskImage/VideoInfo/name"));
             Assert.Equal(new[] { "8.1", "12人播放", "地区：CN", "时长：3分钟" },
                 new[] { "score", "detail0", "detail1", "detail2" }.Select(t => Label(card + "0/MaskImage/VideoInfo/" + t)));
             Assert.Equal(101, Picture(card + "0/BkImage").texture.width);
 
             Press("Grids/VideoList/PageDown");
-            Until(() => Label(card + "3/MaskImage/VideoInfo/name") == "Movie 12");
+            TestApp.Until(() => Label(card + "3/MaskImage/VideoInfo/name") == "Movie 12");
             Assert.Equal("", Label(card + "4/MaskImage/VideoInfo/name"));
             Assert.Null(Picture(card + "4/BkImage"));
             Assert.Contains("loadMoreVideoData()", calls);
 
             Press("Grids/VideoList/PageUp");
-            Until(() => Label(card + "7/MaskImage/VideoInfo/name") == "Movie 8");
+            TestApp.Until(() => Label(card + "7/MaskImage/VideoInfo/name") == "Movie 8");
             Press(card + "1/ActBtn");
             Assert.Contains("requestNavSceneInfo(2)", calls);
             Assert.Contains(calls, c => c.Contains("{\"206\":2,\"207\":4}"));
@@ -96,17 +100,17 @@ public class GridTests
     public void PanoramaGridShowsSixCardsPagesAndPlaysOne()
     {
         TestApp.Home();
-        PanoramicListItem.sApiHost = Server.Root;
+        PanoramicListItem.sApiHost = Loopback.Root;
         List<string> calls = TestApp.Record();
         try
         {
             App.Line("MsgCenter setNewVideoTagList " + Videos(1, 8));
             string card = "Grids/PanoramicList/Pano";
-            Until(() => Label(card + "5/videoTitle/title") == "Movie 6" && Picture(card + "5/BkImage") != null);
+            TestApp.Until(() => Label(card + "5/videoTitle/title") == "Movie 6" && Picture(card + "5/BkImage") != null);
             Assert.Equal("时长：3分钟", Label(card + "0/MaskImage/VideoInfo/detail2"));
 
             Press("Grids/PanoramicList/PageDown");
-            Until(() => Label(card + "1/videoTitle/title") == "Movie 8");
+            TestApp.Until(() => Label(card + "1/videoTitle/title") == "Movie 8");
             Assert.Equal("", Label(card + "2/videoTitle/title"));
             Assert.Contains("loadMorePanoramicData()", calls);
 
@@ -114,7 +118,7 @@ public class GridTests
             Assert.Contains("requestNavSceneInfo(8)", calls);
             Assert.Contains(calls, c => c.Contains("{\"204\":1,\"207\":3,\"1\":\"Movie 8\",\"4\":8}"));
             Press("Grids/PanoramicList/PageUp");
-            Until(() => Label(card + "5/videoTitle/title") == "Movie 6");
+            TestApp.Until(() => Label(card + "5/videoTitle/title") == "Movie 6");
         }
         finally
         {
@@ -127,17 +131,17 @@ public class GridTests
     public void GridsKeepTheirPageAtTheEnds()
     {
         TestApp.Home();
-        VideoListItem.sApiHost = Server.Root;
+        VideoListItem.sApiHost = Loopback.Root;
         try
         {
             App.Line("MsgCenter setNewVideoTagList " + Videos(2, 3));
             string name = "Grids/VideoList/Video0/MaskImage/VideoInfo/name";
-            Until(() => Label(name) == "Movie 1");
+            TestApp.Until(() => Label(name) == "Movie 1");
             Press("Grids/VideoList/PageUp");
             Press("Grids/VideoList/PageDown");
             Assert.Equal("Movie 1", Label(name));
 
-            App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":1},\"data\":[{\"id\":0,\"name\":\"S\",\"siteUrl\":\"http://127.0.0.1/s\",\"iconUrlTd\":\"" + Server.Root + "icon/0.png\",\"type\":0}]}");
+            App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":1},\"data\":[{\"id\":0,\"name\":\"S\",\"siteUrl\":\"http://127.0.0.1/s\",\"iconUrlTd\":\"" + Loopback.Root + "icon/0.png\",\"type\":0}]}");
             Press("Grids/WebList/PageDown");
             Assert.True(GameObject.Find("Grids/WebList/PageDown").GetComponent<WebListTurnPageController>().get_disabled());
             Assert.NotNull(GameObject.Find("Grids/WebList/Item1"));
@@ -153,8 +157,8 @@ public class GridTests
     {
         App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":14},\"data\":["
             + string.Join(",", Enumerable.Range(0, 14).Select(i => "{\"id\":" + i + ",\"name\":\"" + (i == 1 ? "Gallery" : "Site " + i)
-                + "\",\"siteUrl\":\"http://127.0.0.1/site" + i + "\",\"iconUrlTd\":\"" + Server.Root + "icon/" + i + ".png\",\"type\":" + (i == 1 ? 1 : 0) + "}")) + "]}");
-        Until(() => Enumerable.Range(0, 12).All(i => Picture("Grids/WebList/Item" + i) != null));
+                + "\",\"siteUrl\":\"http://127.0.0.1/site" + i + "\",\"iconUrlTd\":\"" + Loopback.Root + "icon/" + i + ".png\",\"type\":" + (i == 1 ? 1 : 0) + "}")) + "]}");
+        TestApp.Until(() => Enumerable.Range(0, 12).All(i => Picture("Grids/WebList/Item" + i) != null));
     }
 
     [Fact]
@@ -187,9 +191,10 @@ public class GridTests
     {
         TestApp.Home();
         List<string> calls = TestApp.Record();
-        // One report a minute, of the frame rates measured each second.
-        Until(() => calls.Any(c => c.StartsWith("CommonDataReport(" + ReportParam.cmdPerformance + ", {\"6\":") && c.Contains("\"9\":1")));
+        // One report a minute of game time, of the frame rates measured each second.
+        App.Wait(61f);
         TestApp.Stop(calls);
+        Assert.Contains(calls, c => c.StartsWith("CommonDataReport(" + ReportParam.cmdPerformance + ", {\"6\":") && c.Contains("\"9\":1"));
     }
 
     [Fact]
@@ -245,15 +250,15 @@ public class GridTests
     public void TestLoadPicSizesItsImageToThePictureFile()
     {
         string file = Path.Combine(Path.GetTempPath(), "grids10-test.png");
-        File.WriteAllBytes(file, Backend.Png(300, 200));
+        File.WriteAllBytes(file, Loopback.Png(300, 200));
         TestLoadPic.sImagePath = file;
         try
         {
             // MainScene loads again, and the picture with it.
             TestApp.Home();
-            App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"" + Server.Root + "big.png\",\"sitetitle\":\"P\"}");
+            App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"" + Loopback.Root + "big.png\",\"sitetitle\":\"P\"}");
             TestApp.Home();
-            Until(() => Picture("Extras/TestPanel/Picture") != null);
+            TestApp.Until(() => Picture("Extras/TestPanel/Picture") != null);
             Assert.Equal(new Vector2(300f, 200f), ((RectTransform)GameObject.Find("Extras/TestPanel/Picture").transform).sizeDelta);
             Assert.Equal(-170f, GameObject.Find("Extras/TestPanel/TitleBK").transform.localPosition.y);
             Assert.Equal("300/200", Label("Extras/TestPanel/Size"));
@@ -320,77 +325,14 @@ public class GridTests
     public void AsyncImageDownloadCachesThePictureAndShowsItAsThePlayersDetail()
     {
         TestApp.Home();
-        string url = Server.Root + "big.png?" + Guid.NewGuid().ToString("N");
+        string url = Loopback.Root + "big.png?" + Guid.NewGuid().ToString("N");
         string launch = "MsgCenter ShowVRSceneVideo {\"scene\":\"VideoScene\",\"name\":\"d\",\"type\":\"NORMAL_2D\",\"ftType\":\"HIGH\",\"bigThumbnails\":[\"" + url
             + "\"],\"Fts\":[{\"type\":\"HIGH\",\"playUrl\":\"file:///d.mp4\"}]}";
         App.Line(launch);
         Player player = UnityEngine.Object.FindObjectOfType<Player>();
-        Until(() => player.m_DetailImage.activeSelf);
+        TestApp.Until(() => player.m_DetailImage.activeSelf);
         Assert.Equal(640, player.m_DetailImage.GetComponent<MeshRenderer>().material.mainTexture.width);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ImageCache", url.GetHashCode().ToString())));
         TestApp.Home();
-    }
-
-    /// <summary>
-    /// The backend on loopback: a movie's details at api/v1/movie/ID (its name "Movie ID") and
-    /// pictures (thumb/ID.png 100+ID wide, icon/N.png 200+N wide, big.png 640 wide).
-    /// </summary>
-    sealed class Backend
-    {
-        public readonly string Root;
-        readonly HttpListener listener = new HttpListener();
-
-        public Backend()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Root = "http://127.0.0.1:" + port + "/";
-            listener.Prefixes.Add(Root);
-            listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
-        }
-
-        void Serve()
-        {
-            while (true)
-            {
-                HttpListenerContext context = listener.GetContext();
-                string path = context.Request.Url.AbsolutePath;
-                byte[] body = Answer(path);
-                context.Response.StatusCode = body == null ? 404 : 200;
-                if (body != null)
-                {
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                }
-                context.Response.Close();
-            }
-        }
-
-        byte[] Answer(string path)
-        {
-            string last = path.Substring(path.LastIndexOf('/') + 1);
-            if (path.StartsWith("/api/v1/movie/"))
-            {
-                return Encoding.UTF8.GetBytes("{\"message\":\"ok\",\"data\":{\"name\":\"Movie " + last + "\",\"score\":\"8." + last
-                    + "\",\"playCount\":\"12\",\"area\":\"CN\",\"duration\":\"125\",\"smallThumbnails\":[\"" + Root + "thumb/" + last + ".png\"]}}");
-            }
-            if (path.StartsWith("/thumb/") || path.StartsWith("/icon/"))
-            {
-                return Png((path.StartsWith("/thumb/") ? 100 : 200) + int.Parse(last.Replace(".png", "")), 1);
-            }
-            return last == "big.png" ? Png(640, 360) : null;
-        }
-
-        /// <summary>The head of a PNG file, as far as its size.</summary>
-        public static byte[] Png(int width, int height)
-        {
-            byte[] d = new byte[33];
-            new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R' }.CopyTo(d, 0);
-            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(width)).CopyTo(d, 16);
-            BitConverter.GetBytes(IPAddress.HostToNetworkOrder(height)).CopyTo(d, 20);
-            return d;
-        }
     }
 }

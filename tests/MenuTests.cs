@@ -65,21 +65,9 @@ public class MenuTests
     /// <summary>A PNG file of that size (only its header: what the picture's size is read from).</summary>
     static string Picture(int width, int height)
     {
-        byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R',
-            0, 0, 0, (byte)width, 0, 0, 0, (byte)height, 8, 2, 0, 0, 0, 0, 0, 0, 0 };
         string path = Path.Combine(Path.GetTempPath(), "menu-" + System.Guid.NewGuid() + ".png");
-        File.WriteAllBytes(path, png);
+        File.WriteAllBytes(path, Loopback.Png(width, height));
         return new System.Uri(path).AbsoluteUri;
-    }
-
-    /// <summary>Runs frames until the condition holds (pictures load on a worker thread), at most 3 s.</summary>
-    static void RunUntil(System.Func<bool> condition)
-    {
-        for (int i = 0; i < 300 && !condition(); i++)
-        {
-            App.RunFrames(1);
-            System.Threading.Thread.Sleep(10);
-        }
     }
 
     [Fact]
@@ -93,7 +81,7 @@ public class MenuTests
         App.Line("MsgCenter setNewVideoTagList not json");
         App.Line("MsgCenter setNewVideoTagList [1,2]");
         MainSceneItem alpha = Page(EContentListType.VideoVR, 2).mItems[0];
-        RunUntil(() => alpha.mImage.texture.width == 3);
+        TestApp.Until(() => alpha.mImage.texture.width == 3);
         Assert.Equal(new[] { "Alpha", "Beta" }, Names(Page(EContentListType.VideoVR, 2)).Take(2));
         Assert.Equal(5, alpha.mImage.texture.height);
         Assert.Same(Menu.touchInternetRectangle, Page(EContentListType.VideoVR, 2).mItems[1].mImage.texture);
@@ -103,14 +91,14 @@ public class MenuTests
         App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":1},\"data\":[{\"id\":1,\"name\":\"Site\",\"siteUrl\":\"http://127.0.0.1:9/\",\"iconUrlTd\":\"" + picture + "\",\"type\":0}]}");
         App.Line("MsgCenter updateWebList nothing");
         MainSceneItem site = Page(EContentListType.Web, 2).mItems[0];
-        RunUntil(() => site.mImage.texture.width == 3);
+        TestApp.Until(() => site.mImage.texture.width == 3);
         Assert.Equal("Site", site.mName.text);
         Assert.Equal(3, site.mImage.texture.width);
 
         Press("Types/SearchType");
         App.Line("MsgCenter onUpdateSearchResult " + List(1, "", 0, new[] { Video(9, "Found", ",\"score\":\"8.5\",\"smallThumbnails\":[\"" + picture + "\"]") }));
         MainSceneItem found = Page(EContentListType.Search, 2).mItems[0];
-        RunUntil(() => found.mImage.texture.width == 3);
+        TestApp.Until(() => found.mImage.texture.width == 3);
         Assert.Equal("Found", found.mName.text);
         Assert.Equal("8.5", found.mDescription.text);
         Assert.Equal(3, found.mImage.texture.width);

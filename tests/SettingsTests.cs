@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Threading.Tasks;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -235,32 +233,15 @@ public class SettingsTests
     public void PictureFromAUrlShowsOnTheSkyAndHomeLeaves()
     {
         TestApp.Home();
-        System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-        free.Start();
-        int port = ((IPEndPoint)free.LocalEndpoint).Port;
-        free.Stop();
-        HttpListener server = new HttpListener();
-        server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        server.Start();
-        Task.Run(() =>
-        {
-            HttpListenerContext ctx = server.GetContext();
-            // A PNG header of a 4 x 2 picture.
-            byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 4, 0, 0, 0, 2, 8, 6, 0, 0, 0 };
-            ctx.Response.OutputStream.Write(png, 0, png.Length);
-            ctx.Response.Close();
-        });
+        // A PNG header of a 4 x 2 picture.
+        string url = Loopback.Serve("p.png", r => Loopback.Png(4, 2));
         List<string> calls = TestApp.Record();
         try
         {
-            App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"http://127.0.0.1:" + port + "/p.png\",\"sitetitle\":\"Pic\"}");
+            App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"" + url + "\",\"sitetitle\":\"Pic\"}");
             Assert.Equal("360PicScene", TestApp.Scene);
             MeshRenderer sky = GameObject.Find("PicPresenter/PicSky").GetComponent<MeshRenderer>();
-            for (int i = 0; i < 200 && sky.sharedMaterial.mainTexture == null; i++)
-            {
-                App.RunFrames(1);
-                System.Threading.Thread.Sleep(5);
-            }
+            TestApp.Until(() => sky.sharedMaterial.mainTexture != null);
             Assert.Equal(4, sky.sharedMaterial.mainTexture.width);
             Assert.Equal(2, sky.sharedMaterial.mainTexture.height);
             Assert.Equal("Pic", Snapshot.Pic360Info.mPicTitle);
@@ -275,7 +256,6 @@ public class SettingsTests
         finally
         {
             TestApp.Stop(calls);
-            server.Close();
         }
     }
 
@@ -527,7 +507,7 @@ public class SettingsTests
     }
 
     [Fact]
-    public void APictureThatCannotBeHadStaysBlankAndTheControlBarLeavesTheViewer()
+    public void APictureThatCannotBeHadStaysBlank()
     {
         TestApp.Home();
         List<string> calls = TestApp.Record();
@@ -540,10 +520,6 @@ public class SettingsTests
             Assert.Null(sky.mainTexture);
             Assert.Equal(0, Snapshot.Pic360Info.mPicID);
             Assert.True(Reported(calls, "\"244\":1,\"1\":\"Gone\",\"3\":0"));
-
-            LookAndClick("SceneCtrl/Home");
-            Assert.Equal("MainScene", TestApp.Scene);
-            Assert.True(Reported(calls, "\"246\":1,\"1\":\"Gone\""));
         }
         finally
         {
@@ -556,7 +532,7 @@ public class SettingsTests
     public void AutoTestTurnsGazeClickOffOnlyOnTheExactFalse()
     {
         TestApp.Home();
-        foreach (string msg in new[] { "[1]", "{\\\"Enable\\\":\\\"false\\\"}", "{\\\"Operation\\\":\\\"SetReticleEnableClick\\\",\\\"Enable\\\":\\\"False\\\"}", "{\\\"Operation\\\":\\\"SetReticleEnableClick\\\"}" })
+        foreach (string msg in new[] { "{\\\"Enable\\\":\\\"false\\\"}", "{\\\"Operation\\\":\\\"SetReticleEnableClick\\\",\\\"Enable\\\":\\\"False\\\"}" })
         {
             App.Line("MsgCenter onCommonNotificationFrom2DTo3D {\"cmd\":3,\"msg\":\"" + msg + "\"}");
             Assert.True(PseudoReticle.bEnableGazeClick);

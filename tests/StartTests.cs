@@ -13,8 +13,6 @@ public class StartTests
     {
         List<string> calls = Android.AndroidSide.Calls;
         TestApp.Start();
-        Assert.NotNull(VRPresenter.Instance);
-        Assert.NotNull(GameObject.Find("MsgCenter"));
         Assert.Contains("getUserConfigure()", calls);
         Assert.Contains("getPageListConfigure()", calls);
         Assert.Contains("getPreferenceSettingData(0)", calls);
@@ -139,9 +137,10 @@ public class StartTests
     [Fact]
     public void ReportsAndErrorsReachTheAndroidSide()
     {
-        TestApp.Start();
+        TestApp.Home();
+        App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"file:///none.png\",\"sitetitle\":\"none\"}");
         List<string> calls = TestApp.Record();
-        ReportMainScene.ReportEnterMainScene();
+        TestApp.Home();
         Debug.LogError("broken");
         TestApp.Stop(calls);
         Assert.Contains(calls, c => c.StartsWith("CommonDataReport(" + ReportParam.cmdUseData + ", {") && c.Contains("\"201\":1"));

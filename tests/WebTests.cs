@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -317,27 +315,20 @@ public class WebTests
 }
 
 /// <summary>
-/// Pages served on loopback for the web and bookmark tests by an HttpListener on 127.0.0.1 that
-/// the first test starts: each page is 100 lines, the middle ones (15 to 21, under the centre
-/// of the display area) holding its link or its media element; "/s?wd=QUERY" is the search page,
-/// titled after the query.
+/// Pages served on loopback for the web and bookmark tests: each page is 100 lines, the middle
+/// ones (15 to 21, under the centre of the display area) holding its link or its media element;
+/// "/s?wd=QUERY" is the search page, titled after the query.
 /// </summary>
 public static class WebPages
 {
-    static HttpListener s_Listener;
-    static string s_Root;
-    static readonly Dictionary<string, string> s_Pages = new Dictionary<string, string>();
-
     /// <summary>The address of the search page, for VoiceUtils.mSearchAddress.</summary>
-    public static string SearchAddress
-    {
-        get { return Root + "s?wd="; }
-    }
+    public static readonly string SearchAddress = Loopback.Serve("s", r => Encoding.UTF8.GetBytes("<html><head><title>"
+        + WebUtility.HtmlEncode(r.QueryString["wd"]) + " - search</title></head><body>\n<p>" + WebUtility.HtmlEncode(r.QueryString["wd"]) + "</p>\n</body></html>")) + "?wd=";
 
     /// <summary>An address on the server that answers 404.</summary>
     public static string Missing(string name)
     {
-        return Root + name;
+        return Loopback.Root + name;
     }
 
     /// <summary>
@@ -367,57 +358,7 @@ public static class WebPages
             }
         }
         html.Append("</body></html>");
-        lock (s_Pages)
-        {
-            s_Pages["/" + name] = html.ToString();
-        }
-        return Root + name;
-    }
-
-    static string Root
-    {
-        get
-        {
-            if (s_Listener == null)
-            {
-                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-                s_Root = "http://127.0.0.1:" + port + "/";
-                s_Listener = new HttpListener();
-                s_Listener.Prefixes.Add(s_Root);
-                s_Listener.Start();
-                new Thread(Serve) { IsBackground = true }.Start();
-            }
-            return s_Root;
-        }
-    }
-
-    static void Serve()
-    {
-        while (true)
-        {
-            HttpListenerContext context = s_Listener.GetContext();
-            string html = null;
-            string path = context.Request.Url.AbsolutePath;
-            if (path == "/s")
-            {
-                string query = context.Request.QueryString["wd"];
-                html = "<html><head><title>" + WebUtility.HtmlEncode(query) + " - search</title></head><body>\n<p>" + WebUtility.HtmlEncode(query) + "</p>\n</body></html>";
-            }
-            else
-            {
-                lock (s_Pages)
-                {
-                    s_Pages.TryGetValue(path, out html);
-                }
-            }
-            context.Response.StatusCode = html == null ? 404 : 200;
-            byte[] body = Encoding.UTF8.GetBytes(html ?? "not found");
-            context.Response.ContentType = "text/html; charset=utf-8";
-            context.Response.OutputStream.Write(body, 0, body.Length);
-            context.Response.Close();
-        }
+        byte[] body = Encoding.UTF8.GetBytes(html.ToString());
+        return Loopback.Serve(name, r => body);
     }
 }

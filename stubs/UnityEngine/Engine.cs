@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -78,7 +78,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine
 {
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Debug
     {
@@ -130,14 +130,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) { values[key] = value; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static void SetInt(string key, int value) { values[key] = value; }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     /// <summary>No asset exists here: every Load answers null.</summary>
@@ -145,7 +138,6 @@ namespace UnityEngine
     {
         public static Object Load(string path) { return null; }
         public static T Load<T>(string path) where T : Object { return null; }
-        public static Object Load(string path, Type type) { return null; }
         public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindObjectsOfTypeAll(type); }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
     }

@@ -42,8 +42,6 @@ namespace UnityEngine.Events
 
         internal void AddEngineCall(Delegate call) { m_EngineCalls.Add(call); }
 
-        public void RemoveAllListeners() { m_Calls.Clear(); }
-
         /// <summary>The listeners as they are when Invoke starts; ones added meanwhile wait for the next Invoke.</summary>
         protected Delegate[] Calls()
         {
@@ -57,8 +55,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {

@@ -15,20 +15,15 @@ namespace UnityEngine
         class Presses<T>
         {
             readonly Dictionary<T, int> down = new Dictionary<T, int>();
-            readonly Dictionary<T, int> up = new Dictionary<T, int>();
 
             public void Press(T button) { down[button] = Time.frameCount; }
             public bool IsDown(T button) { return down.ContainsKey(button); }
-            public bool IsUp(T button) { return up.ContainsKey(button); }
 
             public void EndFrame()
             {
-                foreach (T b in up.Where(p => p.Value < Time.frameCount).Select(p => p.Key).ToArray())
-                    up.Remove(b);
                 foreach (T b in down.Where(p => p.Value < Time.frameCount).Select(p => p.Key).ToArray())
                 {
                     down.Remove(b);
-                    up[b] = Time.frameCount;
                 }
             }
         }
@@ -39,12 +34,7 @@ namespace UnityEngine
         /// <summary>Presses a mouse button (0 is the headset trigger) for one frame.</summary>
         internal static void PressMouseButton(int button) { mouse.Press(button); }
 
-        /// <summary>Presses a key for one frame.</summary>
-        internal static void PressKey(KeyCode key) { keys.Press(key); }
-
         public static bool GetMouseButtonDown(int button) { return mouse.IsDown(button); }
-        public static bool GetMouseButton(int button) { return mouse.IsDown(button); }
-        public static bool GetMouseButtonUp(int button) { return mouse.IsUp(button); }
         public static bool GetKey(KeyCode key) { return keys.IsDown(key); }
 
         internal static void EndFrame()

@@ -31,8 +31,6 @@ namespace UnityEngine
     {
         internal bool done;
         public bool isDone { get { return done; } }
-        public float progress { get { return done ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -55,8 +53,6 @@ namespace UnityEngine
     {
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public static void print(object message) { Debug.Log(message); }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Coroutine c = new Coroutine { owner = this, routine = routine };
@@ -78,8 +74,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { Stop(c => c.methodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { Stop(c => c.routine == routine); }
-        public void StopCoroutine(Coroutine routine) { Stop(c => c == routine); }
         public void StopAllCoroutines() { Stop(c => true); }
 
         void Stop(Func<Coroutine, bool> which)
@@ -98,8 +92,6 @@ namespace UnityEngine
         public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => i.target == this); }
 
         public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName); }
-
-        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Any(i => i.target == this && i.method == methodName); }
     }
 
     public static class Time
@@ -108,7 +100,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float realtimeSinceStartup { get { return time; } }
         public static float timeSinceLevelLoad { get { return time - EngineLoop.levelLoadTime; } }
-        public static float timeScale = 1f;
         public static int frameCount { get; internal set; }
     }
 

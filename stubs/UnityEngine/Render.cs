@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public enum TextureFormat { ARGB32 = 5 }
 
-    public enum FilterMode { Point = 0, Bilinear = 1 }
+    public enum FilterMode { Bilinear = 1 }
 
     public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
 

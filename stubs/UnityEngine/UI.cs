@@ -472,7 +472,7 @@ namespace UnityEngine.UI
 
     public class Image : Graphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
+        public enum Type { Simple, Sliced }
 
         Sprite m_Sprite;
         Type m_Type = Type.Simple;
@@ -534,12 +534,6 @@ namespace UnityEngine.UI
     {
         bool m_Interactable = true;
 
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
         /// <summary>Taken from the object's own Graphic in Awake when none is set, as Unity does.</summary>
         public Graphic targetGraphic { get; set; }
 
@@ -580,29 +574,9 @@ namespace UnityEngine.UI
     /// <summary>Left to right. A drag (from ExecuteEvents.dragHandler) sets the value from where the pointer falls on the slider's rect.</summary>
     public class Slider : Selectable, IDragHandler
     {
-        public class SliderEvent : UnityEvent<float> { }
-
         float m_MinValue = 0f;
         float m_MaxValue = 1f;
         float m_Value;
-        SliderEvent m_OnValueChanged = new SliderEvent();
-
-        public SliderEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public float minValue
-        {
-            get { return m_MinValue; }
-            set
-            {
-                if (m_MinValue == value) return;
-                m_MinValue = value;
-                Set(m_Value);
-            }
-        }
 
         public float maxValue
         {
@@ -615,7 +589,7 @@ namespace UnityEngine.UI
             }
         }
 
-        /// <summary>Kept between minValue and maxValue; onValueChanged is raised when it changes.</summary>
+        /// <summary>Kept between 0 and maxValue.</summary>
         public virtual float value
         {
             get { return m_Value; }
@@ -633,7 +607,6 @@ namespace UnityEngine.UI
             float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
             if (m_Value == v) return;
             m_Value = v;
-            m_OnValueChanged.Invoke(v);
         }
 
         // An event without a camera, as here, takes the pointer position as a world x, y looked at
@@ -855,18 +828,9 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public class OnChangeEvent : UnityEvent<string> { }
-
         string m_Text = "";
-        OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        /// <summary>Never null; onValueChanged is raised when it changes.</summary>
+        /// <summary>Never null.</summary>
         public string text
         {
             get { return m_Text; }
@@ -875,7 +839,6 @@ namespace UnityEngine.UI
                 string v = value ?? "";
                 if (m_Text == v) return;
                 m_Text = v;
-                m_OnValueChanged.Invoke(v);
             }
         }
     }
