@@ -7,6 +7,8 @@ namespace Host
         public static void Main(string[] args)
         {
             Android.AndroidSide.Called += call => Console.WriteLine("[android] " + call);
+            // The video details backend is looked for on this machine (VR_API_HOST names another).
+            VideoListItem.sApiHost = PanoramicListItem.sApiHost = Environment.GetEnvironmentVariable("VR_API_HOST") ?? "http://127.0.0.1:8080/";
             App.Start();
             App.RunUntilIdle();
             string line;
