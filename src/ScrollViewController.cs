@@ -366,13 +366,15 @@ public class ScrollViewController : MonoBehaviour {
 
 		// 这里是用当前实例来间接销毁物体的，原因；(When there are multiple expired messages, when the destroy function has not been executed, you add a new message, this time there will appear both sides are exist in value) you may KNOW!
 		int size = itemList_.Count;
-		// Detaches old rows from the content instead of destroying them; they are not reused.
+		// Detaches old rows from the content before destroying them, as Destroy only takes effect
+		// at the end of the frame; they are not reused.
 		for (int i = 0; i < size; i++)
 		{
 			GameObject go = itemList_[i] as GameObject;
 			if (go != null)
 			{
 				go.transform.parent = null;
+				Destroy(go);
 			}
 
 		}
@@ -494,7 +496,8 @@ public class ScrollViewController : MonoBehaviour {
 
 	private void MoveLastToFirst()
 	{
-		if (itemList_ == null || itemList_.Count < 2)
+		// At the first bookmark no row is left to move above it.
+		if (itemList_ == null || itemList_.Count < 2 || range_.beginIndex <= 0)
 			return;
 
 		GameObject lastItem = itemList_[itemList_.Count - 1] as GameObject;
@@ -512,12 +515,8 @@ public class ScrollViewController : MonoBehaviour {
 		itemList_.RemoveAt(itemList_.Count - 1);
 		itemList_.Insert(0, lastItem);
 
-		// beginIndex never goes below 0; at 0 the range is left as is while the row still moves.
-		if (range_.beginIndex > 0)
-		{
-			--range_.beginIndex;
-			--range_.endIndex;
-		}
+		--range_.beginIndex;
+		--range_.endIndex;
 
 
 		Request<EFavScrollAction, int> req = new Request<EFavScrollAction, int>(EFavScrollAction.kLastMovedToFirst, range_.beginIndex);
@@ -566,9 +565,9 @@ public class ScrollViewController : MonoBehaviour {
 		float h = TopClippedHeight();
 
 		float gY = t.offsetMin.y;
-		// Covered by the top edge when the row's bottom lies within the clipped height, or above
-		// the content top.
-		if ( gY < 0 && Mathf.Abs(gY) < h || gY > 0 )
+		// Covered by the top edge when the row's bottom lies within the clipped height, on the top
+		// edge, or at or above the content top.
+		if ( gY < 0 && Mathf.Abs(gY) <= h || gY >= 0 )
 		{
 			f = true;
 		}

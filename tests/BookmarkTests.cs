@@ -152,6 +152,33 @@ public class BookmarkTests
     }
 
     [Fact]
+    public void PagingDownUpAndDownAgainReachesEveryRowAndAReopenedListOpensTheChosenRow()
+    {
+        WithBookmarks(7, urls =>
+        {
+            WebTests.Open(WebPages.Page("round-trip", "Round trip"));
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            foreach (string button in new[] { "PageDown", "PageUp", "PageDown" })
+            {
+                App.Line("look WebPageCtrl/" + button);
+                App.Wait(2f);
+            }
+            Assert.Equal(Names(3, 7), VisibleRows());
+
+            WebTests.Press("WebPageCtrl/Back");
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            Transform content = GameObject.Find(Canvas).GetComponent<ScrollRect>().content;
+            Assert.All(UnityEngine.Object.FindObjectsOfType<FavItem>(), i => Assert.Equal(content, i.transform.parent));
+            FavItem row = content.GetComponentsInChildren<FavItem>().Single(i => i.text_.text == "Bookmark 2");
+            List<string> calls = TestApp.Record();
+            WebTests.LookAt(row.transform.Find("Background").position);
+            App.Click();
+            TestApp.Stop(calls);
+            Assert.Contains("load(" + urls[1] + ")", calls);
+        });
+    }
+
+    [Fact]
     public void OnePageOfBookmarksHasNoPageDownAndOneMoreScrollsOneRow()
     {
         WithBookmarks(5, urls =>
