@@ -20,12 +20,7 @@ namespace Host
             SceneManager.sceneLoaded += (scene, mode) => Scenes.Build(scene.name);
             SceneManager.LoadScene("MainScene");
             RunFrames(2);
-            // The voice engine, started by the voice controller, reports once it has loaded.
-            com.baidu.sw.eagleeyes.EagleEyesMgr.Code(VOICE_READY);
         }
-
-        // The voice engine's ready notice through callback(int) (Eagle.cs Notify.VOICE_READY).
-        const int VOICE_READY = 2;
 
         public static void RunFrames(int count)
         {
@@ -87,11 +82,22 @@ namespace Host
                     RunUntilIdle();
                     return;
                 case "say":
+                    if (parts.Length < 2)
+                    {
+                        Console.WriteLine("[host] expected: say TEXT");
+                        return;
+                    }
                     com.baidu.sw.eagleeyes.EagleEyesMgr.Say(line.Substring(4));
                     RunUntilIdle();
                     return;
                 case "voice":
-                    com.baidu.sw.eagleeyes.EagleEyesMgr.Code(int.Parse(parts[1]));
+                    int code;
+                    if (parts.Length < 2 || !int.TryParse(parts[1], out code))
+                    {
+                        Console.WriteLine("[host] expected: voice CODE");
+                        return;
+                    }
+                    com.baidu.sw.eagleeyes.EagleEyesMgr.Code(code);
                     RunUntilIdle();
                     return;
             }

@@ -65,6 +65,8 @@ namespace Host
             GameObject bar = Obj("InputBar", result, made, typeof(InputBar));
             Obj("Text", bar, made, typeof(Text));
             searchResult.mInputBar = bar.GetComponent<InputBar>();
+            // The bar's voice button, beside the line: the gaze control that InputBar shows and hides.
+            SettingsButton("Voice", bar, made, new Vector3(0.95f, 0f, 0f), new Vector2(0.2f, 0.2f), searchResult.mInputBar.OnVoiceClick);
             result.GetComponent<Button>().onClick.AddListener(searchResult.OnClick);
 
             GameObject detail = Obj("Detail", menu, made, typeof(MainSceneDetail));

@@ -7,16 +7,16 @@ namespace Host
     public static partial class Scenes
     {
         /// <summary>
-        /// MainScene's voice views: VoicePresenter with, among its children (saved hidden, as
+        /// The voice views of every scene whose control bar has the voice button (SceneCtrl/Voice,
+        /// Scenes.Settings.cs): VoicePresenter with, among its children (saved hidden, as
         /// VoicePresenter hides them at start), the voice window VoiceArea, the search area and the
         /// tips. The window is a canvas that listens while it is shown (VoiceBase) and shows the
         /// status and the recognised text (VoiceInputPresenter, which hides it again); the dark voice
-        /// sphere lies inside it, so it goes with the window. The voice button is the control bar's
-        /// (SceneCtrl/Voice, Scenes.Settings.cs).
+        /// sphere lies inside it, so it goes with the window.
         /// </summary>
         static partial void Voice(string scene, List<GameObject> made)
         {
-            if (scene != "MainScene")
+            if (scene != "MainScene" && scene != "IMax3DScene" && scene != "3603DScene" && scene != "360PicScene" && scene != "WebFlatScene")
             {
                 return;
             }

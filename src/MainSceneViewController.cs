@@ -271,22 +271,16 @@ public class MainSceneViewController : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the web scene on _query: the search engine's page for it when _isSearch, else
-    /// _query is the address.
+    /// Opens the web scene on _query: its web presenter loads the search engine's page for it
+    /// when _isSearch.
     /// </summary>
     public void NavigateToXbaseWeb(string _query, bool _isSearch)
     {
-        string url = _isSearch ? VoiceUtils.ConcatenateSearchQuery(_query) : _query;
-        string title = _isSearch ? "百度" : _query;
-
-        PlayerPrefs.SetString("JSContentFilePath", Snapshot.CommonInfo.mXBaseJSFilePath);
-        PlayerPrefs.SetString("XBaseConfigFilePath", Snapshot.CommonInfo.mXBaseConfigFilePath);
-        PlayerPrefs.SetString("siteurl", url);
-        PlayerPrefs.SetString("sitetitle", title);
-
-        Snapshot.WebpageInfo.mWebpageUrl = url;
-        Snapshot.WebpageInfo.mWebpageTitle = title;
         VRPresenter.Instance.SwitchScence(SceneSwitcher.SceneEnum.EnWebScene);
+        WebLoadUrlArgs args = new WebLoadUrlArgs();
+        args.url = _query;
+        args.isSearch = _isSearch;
+        VRPresenter.Instance.Request(new Request<EWebAction, WebLoadUrlArgs>(EWebAction.LoadUrl, args));
     }
 
     /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 全局呈现器：跨场景保留，持有场景切换器与 MsgCenter，转发请求与 2D 端事件
@@ -48,6 +49,8 @@ public class VRPresenter : MonoBehaviour
         Instance.mVoiceCtrl = go.AddComponent<VoiceController>();
         Instance.voiceInterface = Instance.mVoiceCtrl;
         Instance.mVoiceCtrl.OnRequestSearchString += Instance.RequestSearch;
+        // 每个场景载入后重新记下监听者，新场景的请求先保存到其呈现器出现
+        SceneManager.sceneLoaded += (scene, mode) => Instance.mListenedTypes.Clear();
 
         GameObject msg = new GameObject("MsgCenter");
         DontDestroyOnLoad(msg);
@@ -61,7 +64,7 @@ public class VRPresenter : MonoBehaviour
     }
 
     /// <summary>
-    /// 发出请求；同类呈现器还从未出现过的请求先保存，由 CheckRequestStack 重发
+    /// 发出请求；本场景载入后同类呈现器还从未出现过的请求先保存，由 CheckRequestStack 重发
     /// </summary>
     public void Request(RequestArgs req)
     {

@@ -65,6 +65,30 @@ public class VoiceTests
         Assert.Equal("", input.text);
     }
 
+    /// <summary>The web page's control bar opens the voice window too; a sentence said there is searched at home.</summary>
+    [Fact]
+    public void VoiceButtonOfAWebPageListensAndItsSentenceIsSearchedAtHome()
+    {
+        TestApp.Home();
+        App.Line("MsgCenter ShowVRSceneWeb {\"scene\":\"SiteScene\",\"siteurl\":\"http://127.0.0.1:9/a\",\"sitetitle\":\"A\"}");
+        OpenVoiceWindow();
+        Assert.NotNull(GameObject.Find("VoicePresenter/VoiceArea"));
+        App.Line("say 天气");
+        Assert.Equal("MainScene", TestApp.Scene);
+        Assert.Equal("天气", Object.FindObjectOfType<MainSceneSearchResult>().mInputBar.GetComponentInChildren<Text>().text);
+    }
+
+    [Fact]
+    public void InputBarVoiceButtonOpensTheVoiceSearch()
+    {
+        FreshHome();
+        App.Line("look MainMenu/Types/SearchType");
+        App.Click();
+        App.Line("look MainMenu/SearchResult/InputBar/Voice");
+        App.Click();
+        Assert.True(GameObject.Find("VoicePresenter").transform.Find("VoiceSearchArea").gameObject.activeSelf);
+    }
+
     [Fact]
     public void SpokenCommandsOpenBrightnessAndReCentreAndAreReported()
     {
@@ -99,6 +123,8 @@ public class VoiceTests
             Assert.Equal("WebFlatScene", TestApp.Scene);
             Assert.Equal("http://127.0.0.1:9/s?wd=%E4%BB%8A%E5%A4%A9%20%E5%A4%A9%E6%B0%94", PlayerPrefs.GetString("siteurl"));
             Assert.Equal(PlayerPrefs.GetString("siteurl"), Snapshot.WebpageInfo.mWebpageUrl);
+            // The web presenter's search keeps the search page's settings with it.
+            Assert.Equal("False", PlayerPrefs.GetString("hoverable"));
         }
         finally
         {

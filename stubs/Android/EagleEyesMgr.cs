@@ -1,4 +1,4 @@
-// Stand-in for the voice engine com.baidu.sw.eagleeyes.EagleEyesMgr that Assets/eagleeyes/Eagle.cs starts: it records the calls, keeps the callback proxy, and Say/Code let the host/tests hand it what it would have heard.
+// Stand-in for the voice engine com.baidu.sw.eagleeyes.EagleEyesMgr that Assets/eagleeyes/Eagle.cs starts: it records the calls, keeps the callback proxy, reports ready in the frame after start, and Say/Code let the host/tests hand it what it would have heard.
 using Android;
 using UnityEngine;
 
@@ -9,6 +9,8 @@ namespace com.baidu.sw.eagleeyes
         // Codes of the proxy's callback(int), as Eagle.cs's Notify and VoiceController read them.
         public const int LISTEN_START = 0x40000000;
         public const int LISTEN_END = 0x50000000;
+        // The ready notice, once the engine has loaded (Eagle.cs Notify.VOICE_READY).
+        private const int VOICE_READY = 2;
         // First character of a final result (VoiceController.FINALFLAGFIRSTCHAR); a partial result
         // has none.
         private const string FINAL_FLAG = ":";
@@ -38,6 +40,8 @@ namespace com.baidu.sw.eagleeyes
         {
             AndroidSide.Record("start", activity);
             m_Running = true;
+            // The engine loads, then reports ready on the main thread in a later frame.
+            EngineLoop.mainThread.Add(() => Code(VOICE_READY));
         }
 
         public void stop()

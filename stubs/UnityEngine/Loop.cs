@@ -115,6 +115,8 @@ namespace UnityEngine
         }
 
         internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
+        // What a device's stand-in hands to the main thread: run at the start of the next frame.
+        internal static readonly List<Action> mainThread = new List<Action>();
         static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         internal static float levelLoadTime;
 
@@ -147,6 +149,11 @@ namespace UnityEngine
         {
             Time.time += DeltaTime;
             Time.frameCount++;
+            foreach (Action action in mainThread.ToArray())
+            {
+                mainThread.Remove(action);
+                action();
+            }
             foreach (MonoBehaviour b in Live().Where(b => !b.started).ToArray()) Start(b);
             foreach (MonoBehaviour b in Live().ToArray())
             {
