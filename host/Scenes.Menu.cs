@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace Host
@@ -12,8 +12,8 @@ namespace Host
         /// instantiates once. The menu holds MainScenePresenter and the view controller, for each
         /// content type a carousel of four pages of tiles, the type buttons, the category tabs, the
         /// flip buttons, the search-result line and the detail panel. The camera looks along +z from
-        /// the origin: the front pages stand 3 ahead, the others aside and behind, so their colliders
-        /// do not hide one another.
+        /// the origin: the front pages stand 3 ahead, the others aside and behind, facing it, so
+        /// their colliders do not hide one another.
         /// </summary>
         static partial void Menu(string scene, List<GameObject> made)
         {
@@ -107,8 +107,8 @@ namespace Host
             GameObject carousel = Obj(name, menu, made);
             for (int slot = 0; slot < 4; slot++)
             {
-                GameObject page = Obj("Page" + slot, carousel, made, typeof(MainSceneList), typeof(Canvas), typeof(GraphicRaycaster), typeof(Animator));
-                page.transform.localPosition = slotPositions[slot];
+                GameObject page = Obj("Page" + slot, carousel, made, typeof(MainSceneList), typeof(Canvas), typeof(GraphicRaycaster), typeof(Animator), typeof(MenuPageAnimation));
+                Stand(page.transform, slot);
                 MainSceneList list = page.GetComponent<MainSceneList>();
                 list.mContentListType = type;
                 list.mStartInAnimationRotationIndex = slot;
@@ -143,17 +143,26 @@ namespace Host
             GameObject bk = Obj("Bk", go, made, typeof(MainSceneItemBkImage), typeof(BoxCollider));
             Box(bk, 0.7f, 0.7f);
             item.mBkImage = bk.GetComponent<MainSceneItemBkImage>();
-            TileButton("Action", go, MainSceneItem.EItemChildrenMessageType.ItemActionButtonClick, -0.2f, made);
-            TileButton("DetailButton", go, MainSceneItem.EItemChildrenMessageType.ItemDetailButtonClick, 0.2f, made);
+            TileButton("Action", go, -0.2f, () => item.IHandleMessage(MainSceneItem.EItemChildrenMessageType.ItemActionButtonClick), item.HandleActionBtnIn, item.HandleActionBtnLeave, made);
+            TileButton("DetailButton", go, 0.2f, item.HandleDetaiClick, item.HandleDetailBtnIn, item.HandleDetailBtnLeave, made);
             return item;
         }
 
-        static void TileButton(string name, GameObject tile, MainSceneItem.EItemChildrenMessageType click, float x, List<GameObject> made)
+        /// <summary>A tile's play or detail button: its click, and the gaze arriving and leaving, go to the tile.</summary>
+        static void TileButton(string name, GameObject tile, float x, UnityAction click, UnityAction enter, UnityAction exit, List<GameObject> made)
         {
-            GameObject go = Obj(name, tile, made, typeof(MenuTileButton), typeof(BoxCollider));
+            GameObject go = Obj(name, tile, made, typeof(Button), typeof(Teleport), typeof(BoxCollider));
             go.transform.localPosition = new Vector3(x, -0.25f, -0.05f);
             Box(go, 0.15f, 0.15f);
-            go.GetComponent<MenuTileButton>().click = click;
+            go.GetComponent<Button>().onClick.AddListener(click);
+            PointerEntries(go, enter, exit);
+        }
+
+        /// <summary>A page in a rotation slot: slot 2 in front, 1 on the left, 3 on the right, 0 behind.</summary>
+        internal static void Stand(Transform page, int slot)
+        {
+            page.localPosition = slotPositions[slot];
+            page.localRotation = Quaternion.Euler(new Vector3(0f, 90f * (slot - 2), 0f));
         }
 
         static void Box(GameObject go, float width, float height)
@@ -163,16 +172,23 @@ namespace Host
     }
 
     /// <summary>
-    /// The play and detail buttons of a tile pass their click to the tile, as the scene's button
-    /// script (not among the sources) does.
+    /// The carousel animation that the scene plays on a menu page's Animator: a flip trigger takes
+    /// the page to the rotation slot it names ("2and1left" from 2 to 1, "3and2right" from 2 to 3),
+    /// "backToNull" to the slot that "loadState" holds.
     /// </summary>
-    public class MenuTileButton : MonoBehaviour, IPointerClickHandler
+    public class MenuPageAnimation : MonoBehaviour
     {
-        public MainSceneItem.EItemChildrenMessageType click;
+        int played;
 
-        public void OnPointerClick(PointerEventData eventData)
+        void LateUpdate()
         {
-            GetComponentInParent<MainSceneItem>().IHandleMessage(click);
+            Animator animator = GetComponent<Animator>();
+            for (; played < animator.triggers.Count; played++)
+            {
+                string trigger = animator.triggers[played];
+                int slot = trigger == "backToNull" ? animator.ints["loadState"] : trigger[trigger.EndsWith("left") ? 4 : 0] - '0';
+                Scenes.Stand(transform, slot);
+            }
         }
     }
 }

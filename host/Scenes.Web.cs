@@ -68,9 +68,9 @@ namespace Host
             ext.mFullScreen = WebButton("FullScreen", pageCtrl, made, new Vector2(300f, 0f), presenter.HandleEnableWebPageMax);
             ext.mFullScreen.SetActive(false);
             ext.mPageUpBtnArea = WebButton("PageUp", pageCtrl, made, new Vector2(700f, 200f), presenter.HandleWebPageUp);
-            WebHold(ext.mPageUpBtnArea, presenter.HandleWebPageUpStart, presenter.HandleWebPageUpEnd);
+            PointerEntries(ext.mPageUpBtnArea, presenter.HandleWebPageUpStart, presenter.HandleWebPageUpEnd);
             ext.mPageDownBtnArea = WebButton("PageDown", pageCtrl, made, new Vector2(700f, 100f), presenter.HandleWebPageDown);
-            WebHold(ext.mPageDownBtnArea, presenter.HandleWebPageDownStart, presenter.HandleWebPageDownEnd);
+            PointerEntries(ext.mPageDownBtnArea, presenter.HandleWebPageDownStart, presenter.HandleWebPageDownEnd);
             WebPageFlat flat = ext.mWebPage.GetComponent<WebPageFlat>();
             flat.mPageUpBtn = ext.mPageUpBtnArea;
             flat.mPageDownBtn = ext.mPageDownBtnArea;
@@ -205,14 +205,6 @@ namespace Host
             return go;
         }
 
-        /// <summary>The scene's pointer enter and exit entries on a held gaze button.</summary>
-        static void WebHold(GameObject go, UnityAction enter, UnityAction exit)
-        {
-            WebPointerTrigger trigger = go.AddComponent<WebPointerTrigger>();
-            trigger.enter.AddListener(enter);
-            trigger.exit.AddListener(exit);
-        }
-
         /// <summary>A slider from 0 to 100, left to right, dragged by gaze (TeleportDrag), 30 pixels high.</summary>
         static Slider WebSlider(string name, GameObject parent, List<GameObject> made, Vector2 position, float width)
         {
@@ -247,26 +239,6 @@ namespace Host
             }
             mode.GetComponent<Button>().onClick.AddListener(() => menu.ShowPopupArea());
             return mode;
-        }
-    }
-
-    /// <summary>
-    /// The scene's EventTrigger entries for pointer enter and exit (the gaze arriving at and
-    /// leaving a control), as the scene file holds them.
-    /// </summary>
-    public class WebPointerTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
-    {
-        public UnityEvent enter = new UnityEvent();
-        public UnityEvent exit = new UnityEvent();
-
-        public void OnPointerEnter(PointerEventData eventData)
-        {
-            enter.Invoke();
-        }
-
-        public void OnPointerExit(PointerEventData eventData)
-        {
-            exit.Invoke();
         }
     }
 }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Host
@@ -62,6 +64,18 @@ namespace Host
             }
             foreach (Type t in components) go.AddComponent(t);
             return go;
+        }
+
+        /// <summary>The scene's EventTrigger entries on a control: enter runs as the gaze arrives, exit as it leaves.</summary>
+        internal static void PointerEntries(GameObject go, UnityAction enter, UnityAction exit)
+        {
+            EventTrigger trigger = go.AddComponent<EventTrigger>();
+            EventTrigger.Entry arrive = new EventTrigger.Entry { eventID = EventTriggerType.PointerEnter };
+            arrive.callback.AddListener(data => enter());
+            EventTrigger.Entry leave = new EventTrigger.Entry { eventID = EventTriggerType.PointerExit };
+            leave.callback.AddListener(data => exit());
+            trigger.triggers.Add(arrive);
+            trigger.triggers.Add(leave);
         }
 
         internal static Sprite Art(string name)

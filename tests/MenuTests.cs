@@ -176,12 +176,32 @@ public class MenuTests
         Assert.Equal("F" + (last.GetContentLowRange() - 8), Names(Page(EContentListType.Video3D, 2))[0]);
     }
 
+    /// <summary>Twenty sites, W0 to W19, from the Android side.</summary>
+    static void Sites()
+    {
+        App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":20},\"data\":["
+            + string.Join(",", Enumerable.Range(0, 20).Select(i => "{\"id\":" + i + ",\"name\":\"W" + i + "\",\"siteUrl\":\"http://127.0.0.1:9/" + i + "\"}")) + "]}");
+    }
+
+    [Fact]
+    public void AfterAFlipTheNewFrontPageStandsInFrontAndOnlyItsTilesTakeClicks()
+    {
+        Home("WebType");
+        Sites();
+        Press("RightFlip");
+        Assert.Equal(new Vector3(0f, 0f, 3f), Page(EContentListType.Web, 2).transform.localPosition);
+        Press(Page(EContentListType.Web, 1).mItems[0].transform.Find("Action"));
+        Assert.Equal("MainScene", TestApp.Scene);
+        Press(Page(EContentListType.Web, 2).mItems[1].mBkImage.transform);
+        Assert.Equal("WebFlatScene", TestApp.Scene);
+        Assert.Equal("http://127.0.0.1:9/7", Snapshot.WebpageInfo.mWebpageUrl);
+    }
+
     [Fact]
     public void WebPagesHoldSixSitesFirstAndTenOnEachAfter()
     {
         Home("WebType");
-        App.Line("MsgCenter updateWebList {\"range\":{\"x\":0,\"y\":20},\"data\":["
-            + string.Join(",", Enumerable.Range(0, 20).Select(i => "{\"id\":" + i + ",\"name\":\"W" + i + "\",\"siteUrl\":\"http://127.0.0.1:9/" + i + "\"}")) + "]}");
+        Sites();
         string[] first = { "W0", "W1", "W2", "W3", "W4", "W5", "", "", "", "" };
         Assert.Equal(first, Names(Page(EContentListType.Web, 2)));
         Assert.Equal(Enumerable.Range(6, 10).Select(i => "W" + i), Names(Page(EContentListType.Web, 3)));

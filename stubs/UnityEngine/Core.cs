@@ -358,7 +358,7 @@ namespace UnityEngine
             return copy;
         }
 
-        static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+        internal static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
         static void Remap(Component c, Dictionary<object, object> map)
         {
@@ -375,6 +375,7 @@ namespace UnityEngine
                         IList copy = f.FieldType.IsArray ? (IList)((Array)v).Clone() : (IList)Activator.CreateInstance(f.FieldType, v);
                         for (int i = 0; i < copy.Count; i++)
                             if (copy[i] != null && map.TryGetValue(copy[i], out object ne)) copy[i] = ne;
+                            else if (copy[i] is EventSystems.EventTrigger.Entry e) copy[i] = e.Copy(map);
                         f.SetValue(c, copy);
                     }
                     else if (v is Events.UnityEventBase ev) f.SetValue(c, ev.Copy(map));

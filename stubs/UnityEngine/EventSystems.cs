@@ -1,6 +1,7 @@
-// Stand-in for UnityEngine.EventSystems: EventSystem, pointer event data, the handler interfaces and ExecuteEvents dispatch.
+// Stand-in for UnityEngine.EventSystems: EventSystem, pointer event data, the handler interfaces, ExecuteEvents dispatch and EventTrigger.
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -80,6 +81,38 @@ namespace UnityEngine.EventSystems
     public interface IEndDragHandler : IEventSystemHandler
     {
         void OnEndDrag(PointerEventData eventData);
+    }
+
+    public enum EventTriggerType { PointerEnter = 0, PointerExit = 1 }
+
+    /// <summary>The entries set in the inspector: each runs its callback when its event reaches the object.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
+    {
+        public class TriggerEvent : UnityEvent<BaseEventData> { }
+
+        public class Entry
+        {
+            public EventTriggerType eventID = EventTriggerType.PointerEnter;
+            public TriggerEvent callback = new TriggerEvent();
+
+            // A copy made by Instantiate has its own entries, their calls remapped as a UnityEvent's are.
+            internal Entry Copy(IDictionary<object, object> map)
+            {
+                return new Entry { eventID = eventID, callback = (TriggerEvent)callback.Copy(map) };
+            }
+        }
+
+        public List<Entry> triggers { get; set; } = new List<Entry>();
+
+        public virtual void OnPointerEnter(PointerEventData eventData) { Execute(EventTriggerType.PointerEnter, eventData); }
+
+        public virtual void OnPointerExit(PointerEventData eventData) { Execute(EventTriggerType.PointerExit, eventData); }
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers)
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
+        }
     }
 
     public static class ExecuteEvents

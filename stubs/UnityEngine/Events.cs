@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Events: the UnityAction delegates and UnityEvent, holding listeners and calling them on Invoke.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Events
 {
@@ -23,10 +25,29 @@ namespace UnityEngine.Events
         internal UnityEventBase Copy(IDictionary<object, object> map)
         {
             UnityEventBase copy = (UnityEventBase)MemberwiseClone();
-            // A call to an object of the copied hierarchy goes to its copy, as Unity's persistent calls do.
-            copy.m_Calls = m_Calls.ConvertAll(d => d.Target != null && map.TryGetValue(d.Target, out object t) ? Delegate.CreateDelegate(d.GetType(), t, d.Method) : d);
+            copy.m_Calls = m_Calls.ConvertAll(d => Copy(d, map));
             copy.m_EngineCalls = new List<Delegate>();
             return copy;
+        }
+
+        // A call to an object of the copied hierarchy goes to its copy, as Unity's persistent calls
+        // do; a lambda's copy holds the copies of the objects and calls that it holds.
+        static Delegate Copy(Delegate d, IDictionary<object, object> map)
+        {
+            object target = d.Target;
+            if (target == null) return d;
+            if (!map.TryGetValue(target, out object t))
+            {
+                if (!target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false)) return d;
+                t = GameObject.MemberwiseCloneMethod.Invoke(target, null);
+                foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                {
+                    object v = f.GetValue(target);
+                    if (v is Delegate inner) f.SetValue(t, Copy(inner, map));
+                    else if (v != null && map.TryGetValue(v, out object nv)) f.SetValue(t, nv);
+                }
+            }
+            return Delegate.CreateDelegate(d.GetType(), t, d.Method);
         }
 
         protected void AddCall(Delegate call)

@@ -2,6 +2,7 @@
 // test against the enabled BoxColliders of active GameObjects.
 using System;
 using System.Linq;
+using UnityEngine.UI;
 
 namespace UnityEngine
 {
@@ -67,14 +68,17 @@ namespace UnityEngine
     {
         const int IgnoreRaycastLayer = 2;
 
-        /// <summary>The nearest hit within maxDistance, on every layer but "Ignore Raycast".</summary>
+        /// <summary>
+        /// The nearest hit within maxDistance, on every layer but "Ignore Raycast". The gaze finds
+        /// UI objects here too, so one under a canvas whose GraphicRaycaster is off is left out.
+        /// </summary>
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
         {
             hitInfo = new RaycastHit();
             bool found = false;
             foreach (GameObject g in GameObject.All.ToArray())
             {
-                if (!g.activeInHierarchy || g.layer == IgnoreRaycastLayer) continue;
+                if (!g.activeInHierarchy || g.layer == IgnoreRaycastLayer || RaycasterOff(g)) continue;
                 foreach (Collider c in g.GetComponents<Collider>())
                 {
                     float distance;
@@ -87,6 +91,13 @@ namespace UnityEngine
                 }
             }
             return found;
+        }
+
+        static bool RaycasterOff(GameObject g)
+        {
+            Canvas canvas = g.transform is RectTransform ? g.GetComponentInParent<Canvas>() : null;
+            GraphicRaycaster raycaster = canvas ? canvas.GetComponent<GraphicRaycaster>() : null;
+            return raycaster && !raycaster.enabled;
         }
     }
 }
