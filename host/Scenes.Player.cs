@@ -19,7 +19,8 @@ namespace Host
         /// they fade with the scene's control bar ("SceneCtrl", from Settings). The controls: play /
         /// pause, zoom (flat screen only), the stereo mode and quality popup menus, the volume button
         /// with its slider (VolumeAreaTeleport), the seek slider and the time; the name above the
-        /// picture, the buffering image and the two network alerts in front of it.
+        /// picture, the buffering image and the two network alerts in front of it, the not-Wi-Fi one
+        /// with its yes and no buttons.
         /// </summary>
         static partial void Player(string scene, List<GameObject> made)
         {
@@ -82,7 +83,10 @@ namespace Host
             player.m_OfflineAlertArea = PlayerAlert("OfflineAlertArea", typeof(OfflineAlertArea), canvas, made);
             player.m_OfflineAlertArea.GetComponent<OfflineAlertArea>().m_Module = player.m_Module;
             player.m_NotWifiAlertArea = PlayerAlert("NotWifiAlertArea", typeof(NotWifiAlertArea), canvas, made);
-            player.m_NotWifiAlertArea.GetComponent<NotWifiAlertArea>().m_Module = player.m_Module;
+            NotWifiAlertArea notWifi = player.m_NotWifiAlertArea.GetComponent<NotWifiAlertArea>();
+            notWifi.m_Module = player.m_Module;
+            PlayerButton("Yes", player.m_NotWifiAlertArea, made, new Vector2(-100f, -50f), notWifi.OnClickYes);
+            PlayerButton("No", player.m_NotWifiAlertArea, made, new Vector2(100f, -50f), notWifi.OnClickNo);
 
             GameObject area = Obj("PlayCtrlArea", canvas, made, typeof(BtnColorCtrl));
             player.m_PlayStatusBtnArea = PlayerButton("PlayBtn", area, made, new Vector2(-300f, 0f), () => player.StatusSwitch());

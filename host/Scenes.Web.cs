@@ -238,6 +238,9 @@ namespace Host
             menu.m_PopupBk = Obj("PopupBK", mode, made, typeof(Image));
             menu.m_PopupBk.SetActive(false);
             menu.m_PopupArea = Obj("PopupArea", mode, made, typeof(Image), typeof(BtnColorCtrl));
+            // From the button's centre up to the top of the last mode button.
+            ((RectTransform)menu.m_PopupArea.transform).pivot = new Vector2(0.5f, 0f);
+            ((RectTransform)menu.m_PopupArea.transform).sizeDelta = new Vector2(60f, 520f);
             menu.m_PopupArea.SetActive(false);
             menu.m_BtnArray = new GameObject[7];
             for (int i = 0; i < menu.m_BtnArray.Length; i++)

@@ -129,7 +129,7 @@ public class BtnAnim2 : Teleport {
             Awake();                // 只能调用1次
         }
         if (m_btn) {
-            m_btn.GetComponentInChildren<Text>().color = c;
+            m_btn.GetComponentInChildren<Text>(true).color = c;
         }
     }
 

@@ -114,6 +114,17 @@ public class PlayerTests
     }
 
     [Fact]
+    public void A3DVideosControlsComeUpUnderEachEyesPicture()
+    {
+        foreach (string type in new[] { "NORMAL_3D_LR", "NORMAL_3D_TB" })
+        {
+            Launch(type, ",\"ftType\":\"LOW\",\"Fts\":[{\"type\":\"LOW\",\"playUrl\":\"" + Low + "\"}]");
+            Use("PlayBtn");
+            Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Media.GetCurrentState());
+        }
+    }
+
+    [Fact]
     public void VolumeMenuShowsAndSliderSetsTheVolume()
     {
         LaunchRemote();
@@ -198,6 +209,19 @@ public class PlayerTests
         // Back online after a not-Wi-Fi pause does not play on its own.
         App.Line("MsgCenter onCommonNotificationFrom2DTo3D {\"cmd\":2}");
         Assert.Equal(MediaPlayerCtrl.MEDIAPLAYER_STATE.PAUSED, Media.GetCurrentState());
+    }
+
+    [Fact]
+    public void NotWifiAlertClosesByItsYesAndNoButtons()
+    {
+        foreach (string answer in new[] { "Yes", "No" })
+        {
+            LaunchRemote();
+            App.Line("MsgCenter onCommonNotificationFrom2DTo3D {\"cmd\":1}");
+            App.Line("look NotWifiAlertArea/" + answer);
+            App.Click();
+            Assert.False(Active("NotWifiAlertArea"));
+        }
     }
 
     [Fact]

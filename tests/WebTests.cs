@@ -274,6 +274,25 @@ public class WebTests
     }
 
     [Fact]
+    public void ModePopupPicksAModeByGazeAndTheVideoStartsAgainAfterItCloses()
+    {
+        Open(WebPages.Page("modes", "Modes", media: "src=\"v.mp4\""));
+        Press("WebPageFlat");
+        LookAtImaxEdge();
+        Press(VideoArea + "VideoMode");
+        Press(VideoArea + "VideoMode/PopupArea/Mode1");
+        Assert.True(Shown("World/WholeWebView/WebPageMaxRight"));
+
+        // Started again from the page once the popup has closed, the video shows Pause, not Play.
+        LookAtImaxEdge();
+        Tap(VideoArea + "Pause");
+        Press(VideoArea + "ReturnNormal");
+        Press("WebPageFlat");
+        Assert.True(Shown(VideoArea + "Pause"));
+        Assert.False(Shown(VideoArea + "Play"));
+    }
+
+    [Fact]
     public void SearchLoadsTheSearchPageForTheQueryAndAnEmptyQueryNothing()
     {
         string address = VoiceUtils.mSearchAddress;

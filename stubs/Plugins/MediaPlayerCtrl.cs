@@ -45,7 +45,8 @@ public class MediaPlayerCtrl : MonoBehaviour
     public VideoEvent OnVideoFirstFrameReady;
     public VideoError OnVideoError;
 
-    // Every video lasts one minute and is full HD.
+    // Every video lasts one minute and each of its pictures is full HD: two side by side in a
+    // left-right video, one above the other in a top-bottom one.
     private const int DURATION = 60000;
     private const int WIDTH = 1920;
     private const int HEIGHT = 1080;
@@ -53,6 +54,7 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     private MEDIAPLAYER_STATE m_State = MEDIAPLAYER_STATE.NOT_READY;
     private string m_Url = string.Empty;
+    private SOURCE_TYPE m_LoadedType = SOURCE_TYPE.SOURCE_TYPE_NORMAL_2D;
     private bool m_Loading = false;
     private int m_LoadFrame = 0;
     private float m_Position = 0;
@@ -70,6 +72,7 @@ public class MediaPlayerCtrl : MonoBehaviour
     {
         Debug.Log("[player] load " + url + " (name: " + m_VideoName + ", type: " + m_SourceType + ")");
         m_Url = url;
+        m_LoadedType = m_SourceType;
         m_State = MEDIAPLAYER_STATE.NOT_READY;
         m_Position = 0;
         m_SeekDone = true;
@@ -154,12 +157,14 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     public int GetVideoWidth()
     {
-        return IsOpen() ? WIDTH : 0;
+        bool leftRight = m_LoadedType == SOURCE_TYPE.SOURCE_TYPE_NORMAL_3D_LR || m_LoadedType == SOURCE_TYPE.SOURCE_TYPE_PANO_3D_LR;
+        return IsOpen() ? (leftRight ? 2 * WIDTH : WIDTH) : 0;
     }
 
     public int GetVideoHeight()
     {
-        return IsOpen() ? HEIGHT : 0;
+        bool topBottom = m_LoadedType == SOURCE_TYPE.SOURCE_TYPE_NORMAL_3D_TB || m_LoadedType == SOURCE_TYPE.SOURCE_TYPE_PANO_3D_TB;
+        return IsOpen() ? (topBottom ? 2 * HEIGHT : HEIGHT) : 0;
     }
 
     /// <summary>
