@@ -164,7 +164,7 @@ public class VRPresenter : MonoBehaviour
             return;
         }
         float lightness = value < 0 ? 1f : value;
-        float c = lightness * BrightnessPresenter.GetBrightnessColor().r;
+        float c = lightness * (0.2f + 0.8f * mBrightness / 100);
         skybox.SetColor("_Tint", new Color(c, c, c, 1));
     }
 

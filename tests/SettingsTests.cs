@@ -90,6 +90,8 @@ public class SettingsTests
             Assert.Equal(80f, value, 1);
             Assert.Equal(0.84f, RenderSettings.skybox.GetColor("_Tint").r, 3);
             Assert.Equal(0.16f, sphere.material.color.a, 3);
+            VRPresenter.Instance.ApplyBrightness(50f);
+            Assert.Equal(0.6f, RenderSettings.skybox.GetColor("_Tint").r, 3);
             Assert.True(Reported(calls, "\"215\":" + (int)value + ","));
 
             VRPresenter.Instance.Request(new Request<EBrightAction>(EBrightAction.DecreaseBright));

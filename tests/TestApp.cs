@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -51,15 +50,10 @@ public static class TestApp
 
     public static string Scene => SceneManager.GetActiveScene().name;
 
-    /// <summary>Runs frames until done holds, for what arrives from other threads (a fetch, a worker), at most 10 s.</summary>
+    /// <summary>Runs frames until the app is idle, then checks done: frames wait for the fetches and workers the app started.</summary>
     public static void Until(Func<bool> done)
     {
-        Stopwatch clock = Stopwatch.StartNew();
-        while (!done() && clock.Elapsed.TotalSeconds < 10)
-        {
-            App.RunFrames(1);
-            Thread.Sleep(5);
-        }
+        App.RunUntilIdle();
         Assert.True(done());
     }
 }

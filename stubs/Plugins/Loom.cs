@@ -8,6 +8,7 @@ public class Loom : MonoBehaviour
 {
     private static Loom s_Current;
     private static readonly List<Action> s_Queue = new List<Action>();
+    private static readonly List<Thread> s_Workers = new List<Thread>();
 
     /// <summary>
     /// Set on the threads RunAsync starts: they must not make the Loom object themselves.
@@ -43,6 +44,7 @@ public class Loom : MonoBehaviour
         });
         thread.IsBackground = true;
         thread.Start();
+        s_Workers.Add(thread);
     }
 
     private static void Initialize()
@@ -55,8 +57,17 @@ public class Loom : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// First waits in real time, up to 10 s, for the workers started before, so that what they hand
+    /// back does not depend on the machine's load.
+    /// </summary>
     void Update()
     {
+        foreach (Thread worker in s_Workers)
+        {
+            worker.Join(TimeSpan.FromSeconds(10));
+        }
+        s_Workers.Clear();
         List<Action> actions;
         lock (s_Queue)
         {

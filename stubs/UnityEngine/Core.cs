@@ -264,10 +264,13 @@ namespace UnityEngine
             return list.ToArray();
         }
 
+        // As Unity: a message that no script of the object has a method for is logged as an error.
         public void SendMessage(string methodName, object value)
         {
-            foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour mb) mb.Send(methodName, value);
+            MonoBehaviour[] receivers = components.OfType<MonoBehaviour>()
+                .Where(b => (Behaviour.FindMethod(b.GetType(), methodName, 1) ?? Behaviour.FindMethod(b.GetType(), methodName, 0)) != null).ToArray();
+            if (receivers.Length == 0) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            foreach (MonoBehaviour mb in receivers) mb.Send(methodName, value);
         }
 
         public static GameObject Find(string name)

@@ -145,6 +145,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of the game loop with a fixed Time.deltaTime.</summary>
         public static void RunFrame()
         {
+            WWW.WaitInFlight();
             Time.time += DeltaTime;
             Time.frameCount++;
             foreach (MonoBehaviour b in Live().Where(b => !b.started).ToArray()) Start(b);

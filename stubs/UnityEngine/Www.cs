@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): WWW, which really fetches, http(s) with HttpClient on
 // a background task and file:// URLs or plain paths from the disk; isDone turns true when done.
+// Each frame first waits in real time, up to 10 s, for the fetches started before it, so that frames
+// do not outrun them and results do not depend on the machine's load.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -10,6 +13,7 @@ namespace UnityEngine
     public class WWW
     {
         static readonly HttpClient client = new HttpClient();
+        static readonly List<Task> s_InFlight = new List<Task>();
 
         byte[] m_Bytes = new byte[0];
         string m_Error;
@@ -17,7 +21,13 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            Task.Run(() => Fetch(url));
+            s_InFlight.Add(Task.Run(() => Fetch(url)));
+        }
+
+        internal static void WaitInFlight()
+        {
+            Task.WaitAll(s_InFlight.ToArray(), TimeSpan.FromSeconds(10));
+            s_InFlight.Clear();
         }
 
         async Task Fetch(string url)
