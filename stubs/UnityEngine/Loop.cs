@@ -147,6 +147,7 @@ namespace UnityEngine
         /// <summary>Runs one frame of the game loop with a fixed Time.deltaTime.</summary>
         public static void RunFrame()
         {
+            WWW.WaitInFlight();
             Time.time += DeltaTime;
             Time.frameCount++;
             foreach (Action action in mainThread.ToArray())
