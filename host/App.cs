@@ -68,9 +68,20 @@ namespace Host
                     Show();
                     return;
                 case "wait":
-                    Wait(float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture));
+                    float seconds;
+                    if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
+                    {
+                        Console.WriteLine("[host] expected: wait S");
+                        return;
+                    }
+                    Wait(seconds);
                     return;
                 case "look":
+                    if (parts.Length < 2)
+                    {
+                        Console.WriteLine("[host] expected: look NAME");
+                        return;
+                    }
                     Look(line.Substring(5));
                     RunUntilIdle();
                     return;
@@ -78,6 +89,11 @@ namespace Host
                     Click();
                     return;
                 case "gui":
+                    if (parts.Length < 2)
+                    {
+                        Console.WriteLine("[host] expected: gui TEXT");
+                        return;
+                    }
                     GUI.Click(line.Substring(4));
                     RunUntilIdle();
                     return;

@@ -276,6 +276,12 @@ public class MainSceneViewController : MonoBehaviour
     /// </summary>
     public void NavigateToXbaseWeb(string _query, bool _isSearch)
     {
+        // The web scene reports its entry from the saved site, so the search page is saved first.
+        if (_isSearch)
+        {
+            PlayerPrefs.SetString("siteurl", VoiceUtils.ConcatenateSearchQuery(_query));
+            PlayerPrefs.SetString("sitetitle", "百度");
+        }
         VRPresenter.Instance.SwitchScence(SceneSwitcher.SceneEnum.EnWebScene);
         WebLoadUrlArgs args = new WebLoadUrlArgs();
         args.url = _query;

@@ -69,7 +69,9 @@ public class PseudoGazeInputModule : MonoBehaviour
             // Set first, so an OnGazeExit already sees where the gaze went.
             m_GazeObject = go;
             m_RestTime = 0;
-            m_RestClicked = false;
+            // When the click hid or destroyed the object clicked, the gaze rests on: what takes its
+            // place is not clicked by the same rest.
+            m_RestClicked = m_RestClicked && !ReferenceEquals(old, null) && (!old || !old.activeInHierarchy);
             foreach (IPseudoVRGazeResponder responder in Responders(old))
             {
                 responder.OnGazeExit();

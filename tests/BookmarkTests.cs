@@ -72,7 +72,7 @@ public class BookmarkTests
 
     /// <summary>
     /// Looks at the favourite button in the given state and presses it, for one frame: the button
-    /// of the other state takes its place, and the gaze resting there would press it too.
+    /// of the other state takes its place.
     /// </summary>
     static void PressFavourite(string state)
     {
@@ -100,6 +100,22 @@ public class BookmarkTests
             Assert.False(Shown("SearchAndFavCanvas/NotFav"));
             Assert.Contains("addBookmark(" + page + ", Favourite, )", calls);
             Assert.Contains(calls, c => c.StartsWith("CommonDataReport(") && c.Contains("\"2403\":\"" + page + "\""));
+        });
+    }
+
+    /// <summary>One rest, one press: the button that takes the favourite button's place is not pressed by the same rest.</summary>
+    [Fact]
+    public void RestingGazeOnTheFavouriteButtonAddsThePageOnce()
+    {
+        WithBookmarks(0, urls =>
+        {
+            WebTests.Open(WebPages.Page("rest", "Rest"));
+            List<string> calls = TestApp.Record();
+            App.Line("look SearchAndFavCanvas/NotFav");
+            App.Line("wait 5");
+            TestApp.Stop(calls);
+            Assert.Single(calls, c => c.StartsWith("addBookmark("));
+            Assert.DoesNotContain(calls, c => c.StartsWith("deleteBookmark("));
         });
     }
 

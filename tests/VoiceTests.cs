@@ -119,9 +119,14 @@ public class VoiceTests
             // Looked at and clicked at once: a gaze resting on the line (no gaze control) brings
             // up the re-centre hint in front of it.
             App.Look(PathOf(line.transform));
+            List<string> calls = TestApp.Record();
             App.Click();
+            TestApp.Stop(calls);
             Assert.Equal("WebFlatScene", TestApp.Scene);
-            Assert.Equal("http://127.0.0.1:9/s?wd=%E4%BB%8A%E5%A4%A9%20%E5%A4%A9%E6%B0%94", PlayerPrefs.GetString("siteurl"));
+            string url = "http://127.0.0.1:9/s?wd=%E4%BB%8A%E5%A4%A9%20%E5%A4%A9%E6%B0%94";
+            Assert.Equal(url, PlayerPrefs.GetString("siteurl"));
+            // The web scene's entry report names the search page.
+            Assert.Contains("CommonDataReport(2252, {\"222\":1,\"1\":\"\\u767E\\u5EA6\",\"2\":\"" + url + "\"})", calls);
             Assert.Equal(PlayerPrefs.GetString("siteurl"), Snapshot.WebpageInfo.mWebpageUrl);
             // The web presenter's search keeps the search page's settings with it.
             Assert.Equal("False", PlayerPrefs.GetString("hoverable"));
