@@ -68,20 +68,12 @@ namespace Host
                     Show();
                     return;
                 case "wait":
-                    float seconds;
-                    if (parts.Length < 2 || !float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds))
-                    {
-                        Console.WriteLine("[host] expected: wait S");
-                        return;
-                    }
+                    float seconds = 0;
+                    if (!Given(parts.Length > 1 && float.TryParse(parts[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds), "wait S")) return;
                     Wait(seconds);
                     return;
                 case "look":
-                    if (parts.Length < 2)
-                    {
-                        Console.WriteLine("[host] expected: look NAME");
-                        return;
-                    }
+                    if (!Given(parts.Length > 1, "look NAME")) return;
                     Look(line.Substring(5));
                     RunUntilIdle();
                     return;
@@ -89,41 +81,35 @@ namespace Host
                     Click();
                     return;
                 case "gui":
-                    if (parts.Length < 2)
-                    {
-                        Console.WriteLine("[host] expected: gui TEXT");
-                        return;
-                    }
+                    if (!Given(parts.Length > 1, "gui TEXT")) return;
                     GUI.Click(line.Substring(4));
                     RunUntilIdle();
                     return;
                 case "say":
-                    if (parts.Length < 2)
-                    {
-                        Console.WriteLine("[host] expected: say TEXT");
-                        return;
-                    }
+                    if (!Given(parts.Length > 1, "say TEXT")) return;
                     com.baidu.sw.eagleeyes.EagleEyesMgr.Say(line.Substring(4));
                     RunUntilIdle();
                     return;
                 case "voice":
-                    int code;
-                    if (parts.Length < 2 || !int.TryParse(parts[1], out code))
-                    {
-                        Console.WriteLine("[host] expected: voice CODE");
-                        return;
-                    }
+                    int code = 0;
+                    if (!Given(parts.Length > 1 && int.TryParse(parts[1], out code), "voice CODE")) return;
                     com.baidu.sw.eagleeyes.EagleEyesMgr.Code(code);
                     RunUntilIdle();
                     return;
             }
-            if (parts.Length < 2)
-            {
-                Console.WriteLine("[host] expected: OBJECT METHOD ARG");
-                return;
-            }
+            if (!Given(parts.Length > 1, "OBJECT METHOD ARG")) return;
             Send(parts[0], parts[1], parts.Length > 2 ? parts[2] : "");
             RunUntilIdle();
+        }
+
+        /// <summary>Whether the line gave what its command takes; if not, says what was expected.</summary>
+        static bool Given(bool given, string expected)
+        {
+            if (!given)
+            {
+                Console.WriteLine("[host] expected: " + expected);
+            }
+            return given;
         }
 
         /// <summary>The device's part: turns the camera to face the named object (a path as GameObject.Find takes it).</summary>
