@@ -132,7 +132,7 @@ public class AsyncImageDownload : MonoBehaviour {
         WWW www = new WWW(url);
         yield return www;
         Texture2D image = null;
-        if(www.isDone) {
+        if(string.IsNullOrEmpty(www.error)) {
             byte[] bytes = www.bytes;
 
             // The cache write runs off the main thread and IOException is ignored, so a failed
@@ -157,7 +157,7 @@ public class AsyncImageDownload : MonoBehaviour {
         } else {
             Loom.QueueOnMainThread(() => {
                 if (eventHandleDownloadFinish != null) {
-                    eventHandleDownloadFinish(custom, www.isDone, image, www.error);
+                    eventHandleDownloadFinish(custom, false, image, www.error);
                 }
                 LoadNext();
             });

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 
 /// <summary>
-/// Shows one video's details; the info must be set through ShowDetail before activation, because
-/// formatting runs on enable.
+/// Shows one video's details; formatting runs on enable, and in ShowDetail when already shown.
 /// </summary>
 public class Detail : CommonBehaviour {
 
@@ -16,6 +15,11 @@ public class Detail : CommonBehaviour {
 	public void ShowDetail(VideoInfo info)
 	{
 		mVideoInfo = info;
+		// Already shown: no enable event follows, so the new info is formatted here.
+		if (gameObject.activeInHierarchy && m_DetailFormat)
+		{
+			m_DetailFormat.Format(mVideoInfo);
+		}
 		gameObject.SetActive(true);
 	}
 	

@@ -17,9 +17,6 @@ public class MainSceneDetail : MonoBehaviour
         Detail detail = GetComponentInChildren<Detail>(true);
         if (detail)
         {
-            // Detail formats when it is enabled, so an open panel is closed first to show the
-            // new video.
-            detail.HideDetail();
             detail.ShowDetail(_info);
         }
         gameObject.SetActive(true);

@@ -112,6 +112,12 @@ public class PanoramicList : MonoBehaviour
 
     public void EHandlePageDown(object sender, System.EventArgs args)
     {
+        // No list has arrived yet, so there is nothing to page.
+        if (null == mPanoramicInfo)
+        {
+            return;
+        }
+
         uint pageIndex = mCurrPage + 1;
 
         ApplyListInfoByPage(pageIndex);

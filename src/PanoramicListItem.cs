@@ -93,6 +93,12 @@ public class PanoramicListItem : Teleport
 
         yield return www;
 
+        // ApplyInfo or ClearData gave the slot over to another video, or to none, meanwhile.
+        if (null == mVideoInfo || mVideoInfo.id.ToString() != id)
+        {
+            yield break;
+        }
+
         if (!string.IsNullOrEmpty(www.error))
         {
             yield break;
@@ -112,14 +118,14 @@ public class PanoramicListItem : Teleport
         JsonData jsData = JsonMapper.ToObject(jsString);
 
         // Any message other than "ok" leaves the slot's text unchanged.
-        if (null != jsData["message"] && !string.Equals(jsData["message"].ToString(), "ok"))
+        if (jsData.Keys.Contains("message") && null != jsData["message"] && !string.Equals(jsData["message"].ToString(), "ok"))
         {
             yield break;
         }
 
         if (mTitle)
         {
-            if (null != jsData["data"]["name"])
+            if (jsData["data"].Keys.Contains("name") && null != jsData["data"]["name"])
             {
                 mTitle.text = jsData["data"]["name"].ToString();
                 mTitleStr = mTitle.text;
@@ -132,7 +138,7 @@ public class PanoramicListItem : Teleport
 
         if (mName)
         {
-            if (null != jsData["data"]["name"])
+            if (jsData["data"].Keys.Contains("name") && null != jsData["data"]["name"])
             {
                 mName.text = jsData["data"]["name"].ToString();
             }
@@ -144,7 +150,7 @@ public class PanoramicListItem : Teleport
 
         if (mScore)
         {
-            if (null != jsData["data"]["score"])
+            if (jsData["data"].Keys.Contains("score") && null != jsData["data"]["score"])
             {
                 mScore.text = jsData["data"]["score"].ToString();
             }
@@ -158,28 +164,29 @@ public class PanoramicListItem : Teleport
         // slot, so there are at most three.
         int index = 0;
 
-        if (mDetail[index] && null != jsData["data"]["playCount"] && !string.IsNullOrEmpty(jsData["data"]["playCount"].ToString()))
+        if (mDetail[index] && jsData["data"].Keys.Contains("playCount") && null != jsData["data"]["playCount"] && !string.IsNullOrEmpty(jsData["data"]["playCount"].ToString()))
         {
             mDetail[index].text = jsData["data"]["playCount"].ToString() + "人播放";
             ++index;
         }
 
-        if (mDetail[index] && null != jsData["data"]["area"] && !string.IsNullOrEmpty(jsData["data"]["area"].ToString()))
+        if (mDetail[index] && jsData["data"].Keys.Contains("area") && null != jsData["data"]["area"] && !string.IsNullOrEmpty(jsData["data"]["area"].ToString()))
         {
             mDetail[index].text = "地区：" + jsData["data"]["area"].ToString();
             ++index;
         }
 
         int second = 0;
-        if (mDetail[index] && null != jsData["data"]["duration"] && int.TryParse(jsData["data"]["duration"].ToString(), out second))
+        if (mDetail[index] && jsData["data"].Keys.Contains("duration") && null != jsData["data"]["duration"] && int.TryParse(jsData["data"]["duration"].ToString(), out second))
         {
             //second to minute
-            int minute = second / 60 + 1; // + 1 include remainder
+            int minute = (second + 59) / 60; // + 59 rounds up a remainder
             mDetail[index].text = "时长：" + minute + "分钟";
         }
 
         // Only the first small thumbnail is loaded, in a second request after the details.
-        if (null == jsData["data"]["smallThumbnails"][0])
+        if (!jsData["data"].Keys.Contains("smallThumbnails") || 0 == jsData["data"]["smallThumbnails"].Count
+            || null == jsData["data"]["smallThumbnails"][0])
         {
             yield break;
         }
@@ -187,6 +194,11 @@ public class PanoramicListItem : Teleport
         WWW wwwImage = new WWW(jsData["data"]["smallThumbnails"][0].ToString());
 
         yield return wwwImage;
+
+        if (null == mVideoInfo || mVideoInfo.id.ToString() != id)
+        {
+            yield break;
+        }
 
         if (!string.IsNullOrEmpty(wwwImage.error))
         {
@@ -206,17 +218,19 @@ public class PanoramicListItem : Teleport
         Texture2D texture = wwwImage.texture;
         Rect rect = new Rect(0, 0, texture.width, texture.height);
         Vector2 pivot = new Vector2(0.5f, 0.5f);
-        // The sprite covers the whole texture with a centered pivot.
+        // The sprite covers the whole texture with a centered pivot; ClearData destroys both.
         Sprite sprite = Sprite.Create(texture, rect, pivot);
         mBkImage.sprite = sprite;
     }
 
     /// <summary>
     /// Resets text, background and the bInitialized state only if data was applied since the last
-    /// clear.
+    /// clear; a request still on its way is dropped.
     /// </summary>
     public void ClearData()
     {
+        mVideoInfo = null;
+
         //Initialized information
         if (mInitialized)
         {
@@ -232,6 +246,11 @@ public class PanoramicListItem : Teleport
                 mTitle.text = null;
             }
 
+            if (mName)
+            {
+                mName.text = null;
+            }
+
             if (mScore)
             {
                 mScore.text = null;
@@ -242,8 +261,10 @@ public class PanoramicListItem : Teleport
                 item.text = null;
             }
 
-            if (mBkImage)
+            if (mBkImage && mBkImage.sprite)
             {
+                Destroy(mBkImage.sprite.texture);
+                Destroy(mBkImage.sprite);
                 mBkImage.sprite = null;
             }
 

@@ -58,7 +58,7 @@ public class Player : CommonBehaviour {
                 drags[0].eventHandleEndDrag = OnEndDrag;
                 drags[0].eventHandleClick = OnHandleClick;
                 // Local files (videoFrom == 1) get a disabled seek slider.
-                if (Snapshot.VideoInfo.mPlayInfo.videoFrom == 1) { // local
+                if (Snapshot.VideoInfo.mPlayInfo != null && Snapshot.VideoInfo.mPlayInfo.videoFrom == 1) { // local
                     drags[0].disabled(true);
                     drags[0].disabledEvent(true);
                 } else {

@@ -266,11 +266,12 @@ public class ReportPlayerScene : DataReport
             return;
 
         Dictionary<string, object> param = new Dictionary<string, object>();
-        param.Add(m_cmdClickFt, ft);
+        param.Add(m_cmdClickFt, 1);
         param.Add(ReportPlayerScene.m_cmdTitle, m_curTitle);
         param.Add(ReportPlayerScene.m_cmdVideoId, m_curVideoId);
         param.Add(ReportPlayerScene.m_cmdModule, m_curModule);
         param.Add(m_cmdCategory, m_curCategory);
+        param.Add(ReportPlayerScene.m_cmdFt, ft);
         DataReport.Report(m_cmdUseData, param);
     }
 

@@ -318,18 +318,18 @@ public class SceneSwitcher : MonoBehaviour
         {
             return false;
         }
-        // Dispatches on the "scene" value. Anything other than the three names goes to the home
-        // scene.
+        // Dispatches on the "scene" value. Anything other than the three names, or no scene,
+        // goes to the home scene.
         JsonData jsData = JsonMapper.ToObject(jsString);
-        if (jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "VideoScene") == 0)
+        if (jsData.Keys.Contains("scene") && jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "VideoScene") == 0)
         {
             SceneSwitcherShowVRSceneVideo(jsString);
         }
-        else if (jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "SiteScene") == 0)
+        else if (jsData.Keys.Contains("scene") && jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "SiteScene") == 0)
         {
             SceneSwitcherShowVRSceneWeb(jsString);
         }
-        else if (jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "ImageScene") == 0)
+        else if (jsData.Keys.Contains("scene") && jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "ImageScene") == 0)
         {
             SceneSwitcherShowVRSceneImage(jsString);
         }
@@ -373,7 +373,7 @@ public class SceneSwitcher : MonoBehaviour
         {
             JsonData jsData = JsonMapper.ToObject(jsString); ;
 
-            if (jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "VideoScene") != 0)
+            if (jsData.Keys.Contains("scene") && jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "VideoScene") != 0)
             {
                 return;
             }
@@ -390,13 +390,12 @@ public class SceneSwitcher : MonoBehaviour
                 Dictionary<string, FtInfo> ftdic = new Dictionary<string, FtInfo>();
                 foreach (FtInfo info in playInfo.Fts)
                 {
-                    // Collection stops at the first format with neither URL, and later formats are
-                    // dropped. A repeated type makes Add throw, which the JsonException catch does
-                    // not cover.
+                    // A format with neither URL is skipped. A repeated type makes Add throw, which
+                    // the JsonException catch does not cover.
                     if (string.IsNullOrEmpty(info.playUrl)
                         && string.IsNullOrEmpty(info.fullUrl))
                     {
-                        break;
+                        continue;
                     }
                     ftdic.Add(info.type, info);
                 }
@@ -564,16 +563,19 @@ public class SceneSwitcher : MonoBehaviour
     public void SceneSwitcherShowVRSceneImage(string jsString)
     {
         JsonData jsData = JsonMapper.ToObject(jsString);
-        if (jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "ImageScene") != 0) { return; }
+        if (jsData.Keys.Contains("scene") && jsData["scene"] != null && string.Compare(jsData["scene"].ToString(), "ImageScene") != 0) { return; }
 
         string imageUrl = string.Empty;
         string imageTitle = string.Empty;
 
         // Nothing is stored and no switch happens without siteurl.
-        if (jsData["siteurl"] != null)
+        if (jsData.Keys.Contains("siteurl") && jsData["siteurl"] != null)
         {
             imageUrl = jsData["siteurl"].ToString();
-            imageTitle = jsData["sitetitle"].ToString();
+            if (jsData.Keys.Contains("sitetitle") && jsData["sitetitle"] != null)
+            {
+                imageTitle = jsData["sitetitle"].ToString();
+            }
             PlayerPrefs.SetString("pictype", imageUrl);
             Snapshot.Pic360Info.mPicTitle = imageTitle;
 

@@ -96,6 +96,9 @@ public class VideoList : MonoBehaviour {
     // 下一页按钮
     public void EHandlePageDown(object sender, System.EventArgs args)
     {
+        // No list has arrived yet, so there is nothing to page.
+        if (mVideoInfo == null)
+            return;
         uint tPageIndex = mCurrPage + 1;       
         ApplyListInfoByPage(tPageIndex);
 

@@ -56,6 +56,9 @@ public class VideoListItem : Teleport {
         WWW www = new WWW(requestUrl);
         yield return www;
 
+        // ApplyInfo or ClearData gave the item over to another video, or to none, meanwhile.
+        if (mVideoInfo == null || mVideoInfo.id.ToString() != id)
+            yield break;
         if (!string.IsNullOrEmpty(www.error))
             yield break;
         if (!(www.isDone))
@@ -67,14 +70,14 @@ public class VideoListItem : Teleport {
         string jsString = www.text;
         JsonData jsData = JsonMapper.ToObject(jsString);
 
-        if (jsData["message"] != null && 
+        if (jsData.Keys.Contains("message") && jsData["message"] != null && 
             !string.Equals(jsData["message"].ToString(), "ok"))
             yield break;
 
         // name
         if (mName != null)
         {
-            if (jsData["data"]["name"] != null)
+            if (jsData["data"].Keys.Contains("name") && jsData["data"]["name"] != null)
             {
                 mName.text = jsData["data"]["name"].ToString();
                 mTitle = mName.text;
@@ -85,7 +88,7 @@ public class VideoListItem : Teleport {
         // score
         if (mScore != null)
         {
-            if (jsData["data"]["score"] != null)
+            if (jsData["data"].Keys.Contains("score") && jsData["data"]["score"] != null)
             {
                     mScore.text =jsData["data"]["score"].ToString();
             }
@@ -97,7 +100,7 @@ public class VideoListItem : Teleport {
         // when play count is absent.
         int index = 0;
         // playCount 
-        if (mDetail[index] != null && jsData["data"]["playCount"] != null 
+        if (mDetail[index] != null && jsData["data"].Keys.Contains("playCount") && jsData["data"]["playCount"] != null 
 		    && !string.IsNullOrEmpty(jsData["data"]["playCount"].ToString()))
         {
             mDetail[index].text = jsData["data"]["playCount"].ToString() + "人播放";
@@ -105,7 +108,7 @@ public class VideoListItem : Teleport {
         }
 
         // area
-        if (mDetail[index] != null && jsData["data"]["area"] != null
+        if (mDetail[index] != null && jsData["data"].Keys.Contains("area") && jsData["data"]["area"] != null
             && !string.IsNullOrEmpty(jsData["data"]["area"].ToString()))
         {
             mDetail[index].text = "地区：" + jsData["data"]["area"].ToString();
@@ -114,22 +117,24 @@ public class VideoListItem : Teleport {
 
         // duration
         int second = 0;
-        if (mDetail[index] != null && jsData["data"]["duration"] != null
+        if (mDetail[index] != null && jsData["data"].Keys.Contains("duration") && jsData["data"]["duration"] != null
             && int.TryParse(jsData["data"]["duration"].ToString(), out second))
         {
-            // Always rounds up by adding a minute; e.g. 125 seconds shows 3 minutes, and exactly
-            // 120 also shows 3.
-            int minute = second / 60 + 1;
+            // Rounds up a part minute; e.g. 125 seconds shows 3 minutes, and exactly 120 shows 2.
+            int minute = (second + 59) / 60;
             mDetail[index].text = "时长：" + minute + "分钟";
         }
 
         // thumb picture
-        if (jsData["data"]["smallThumbnails"][0] == null)
+        if (!jsData["data"].Keys.Contains("smallThumbnails") || jsData["data"]["smallThumbnails"].Count == 0
+            || jsData["data"]["smallThumbnails"][0] == null)
             yield break;
          // Only the first thumbnail is used, as the item background.
          WWW wwwImage = new WWW(jsData["data"]["smallThumbnails"][0].ToString());
          yield return wwwImage;
 
+         if (mVideoInfo == null || mVideoInfo.id.ToString() != id)
+             yield break;
          if (!string.IsNullOrEmpty(wwwImage.error))
              yield break;
          if (!(wwwImage.isDone))
@@ -139,8 +144,7 @@ public class VideoListItem : Teleport {
          Texture2D tex = wwwImage.texture;
          Rect rec = new Rect(0, 0, tex.width, tex.height);
          Vector2 pivot = new Vector2(0.5f, 0.5f);
-         // A new sprite and texture are made per load and the old one is only dropped, not
-         // destroyed.
+         // A new sprite and texture are made per load; ClearData destroys them.
          Sprite tmpSprite = Sprite.Create(tex, rec, pivot);
 
          mBkImage.sprite = tmpSprite;
@@ -150,6 +154,7 @@ public class VideoListItem : Teleport {
     // 浏览结束清空数据
     public void ClearData()
     {
+        mVideoInfo = null;
         if (!mInitialized)
             return;
         if (!mAnimator)
@@ -166,8 +171,12 @@ public class VideoListItem : Teleport {
         {
             it.text = null;
         }
-        if (mBkImage != null)
+        if (mBkImage != null && mBkImage.sprite != null)
+        {
+            Destroy(mBkImage.sprite.texture);
+            Destroy(mBkImage.sprite);
             mBkImage.sprite = null;
+        }
         mInitialized = false;
     }
 
@@ -201,8 +210,7 @@ public class VideoListItem : Teleport {
     /// <param name="info">浏览信息</param>
 	public   void ApplyInfo(VideoInfo info)
     {
-        // Each call starts a new request; a slower earlier request can still land after a page
-        // change and overwrite this item.
+        // Each call starts a new request; an earlier one still on its way is dropped when it lands.
         StartCoroutine(RequestPlayData(info.id.ToString()));
         mVideoInfo = info;
 		mId = info.id;

@@ -77,7 +77,7 @@ public class VideoTeleport : Teleport
     /// </summary>
     public override bool OnGazeStay(Vector3 intersectionPosition)
     {
-        Vector3 local = gameObject.transform.InverseTransformVector(intersectionPosition.x, intersectionPosition.y, intersectionPosition.z);
+        Vector3 local = gameObject.transform.InverseTransformPoint(intersectionPosition);
         float val_x = 0.4f;
         float val_y = 0.3f;
         float playeronly_y = 0.5f;
@@ -120,6 +120,9 @@ public class VideoTeleport : Teleport
 
     public override void OnGazeExit()
     {
+        // Off the screen counts as outside the central box.
+        ShowVideoNameArea();
+        ShowReticle();
     }
 
     private void ShowReticle()

@@ -141,6 +141,10 @@ public class GazeTests
         Assert.False(look.enabled);
         App.Line("look PlayCtrlCanvas");
         Assert.True(look.enabled);
+        // A screen off the eye line hides it over its centre too.
+        GameObject.Find("Zoom").transform.localPosition = new Vector3(0f, 2f, 10f);
+        App.Line("look VideoManager");
+        Assert.False(look.enabled);
     }
 
     [Fact]

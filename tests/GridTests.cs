@@ -17,13 +17,15 @@ using Xunit;
 public class GridTests
 {
     /// <summary>
-    /// The backend on loopback: a movie's details at api/v1/movie/ID (its name "Movie ID") and
-    /// pictures (thumb/ID.png 100+ID wide, icon/N.png 200+N wide, big.png 640 wide).
+    /// The backend on loopback: a movie's details at api/v1/movie/ID (its name "Movie ID"; movie 12
+    /// without area and pictures) and pictures (thumb/ID.png 100+ID wide, icon/N.png 200+N wide,
+    /// big.png 640 wide).
     /// </summary>
     static GridTests()
     {
         Loopback.Serve("api/v1/movie/", r => Encoding.UTF8.GetBytes("{\"message\":\"ok\",\"data\":{\"name\":\"Movie " + Last(r) + "\",\"score\":\"8." + Last(r)
-            + "\",\"playCount\":\"12\",\"area\":\"CN\",\"duration\":\"125\",\"smallThumbnails\":[\"" + Loopback.Root + "thumb/" + Last(r) + ".png\"]}}"));
+            + "\",\"playCount\":\"12\"" + (Last(r) == "12" ? "" : ",\"area\":\"CN\"") + ",\"duration\":\"125\",\"smallThumbnails\":["
+            + (Last(r) == "12" ? "" : "\"" + Loopback.Root + "thumb/" + Last(r) + ".png\"") + "]}}"));
         Loopback.Serve("thumb/", r => Loopback.Png(100 + int.Parse(Last(r)), 1));
         Loopback.Serve("icon/", r => Loopback.Png(200 + int.Parse(Last(r)), 1));
         Loopback.Serve("big.png", r => Loopback.Png(640, 360));
@@ -60,6 +62,14 @@ public class GridTests
             + string.Join(",", Enumerable.Range(1, count).Select(i => "{\"id\":" + i + ",\"name\":\"v" + i + "\"}")) + "]}";
     }
 
+    /// <summary>The list arrives and, in the same frame, the user pages down: the first page's replies land after.</summary>
+    static void ListAndPageDown(string grid, int type, int count)
+    {
+        App.Line("look Grids/" + grid + "/PageDown");
+        App.Send("MsgCenter", "setNewVideoTagList", Videos(type, count));
+        App.Click();
+    }
+
     [Fact]
     public void VideoGridShowsEightCardsPagesAndPlaysOne()
     {
@@ -78,6 +88,7 @@ public class GridTests
 
             Press("Grids/VideoList/PageDown");
             TestApp.Until(() => Label(card + "3/MaskImage/VideoInfo/name") == "Movie 12");
+            Assert.Equal("时长：3分钟", Label(card + "3/MaskImage/VideoInfo/detail1"));
             Assert.Equal("", Label(card + "4/MaskImage/VideoInfo/name"));
             Assert.Null(Picture(card + "4/BkImage"));
             Assert.Contains("loadMoreVideoData()", calls);
@@ -88,6 +99,11 @@ public class GridTests
             Assert.Contains("requestNavSceneInfo(2)", calls);
             Assert.Contains(calls, c => c.Contains("{\"206\":2,\"207\":4}"));
             Assert.Contains(calls, c => c.Contains("{\"206\":1,\"207\":4}"));
+
+            ListAndPageDown("VideoList", 2, 12);
+            TestApp.Until(() => Label(card + "0/MaskImage/VideoInfo/name") == "Movie 9");
+            Assert.Equal("", Label(card + "4/MaskImage/VideoInfo/name"));
+            Assert.Null(Picture(card + "4/BkImage"));
         }
         finally
         {
@@ -119,6 +135,11 @@ public class GridTests
             Assert.Contains(calls, c => c.Contains("{\"204\":1,\"207\":3,\"1\":\"Movie 8\",\"4\":8}"));
             Press("Grids/PanoramicList/PageUp");
             TestApp.Until(() => Label(card + "5/videoTitle/title") == "Movie 6");
+
+            ListAndPageDown("PanoramicList", 1, 8);
+            TestApp.Until(() => Label(card + "0/videoTitle/title") == "Movie 7");
+            Assert.Equal("", Label(card + "2/videoTitle/title"));
+            Assert.Null(Picture(card + "2/BkImage"));
         }
         finally
         {
@@ -130,10 +151,17 @@ public class GridTests
     [Fact]
     public void GridsKeepTheirPageAtTheEnds()
     {
+        // MainScene loads again: its grids have no list yet, and paging does nothing.
+        TestApp.Home();
+        App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"file:///none.png\",\"sitetitle\":\"none\"}");
         TestApp.Home();
         VideoListItem.sApiHost = Loopback.Root;
+        List<string> calls = TestApp.Record();
         try
         {
+            Press("Grids/VideoList/PageDown");
+            Press("Grids/PanoramicList/PageDown");
+            Assert.DoesNotContain(calls, c => c.StartsWith("uploadUnityException"));
             App.Line("MsgCenter setNewVideoTagList " + Videos(2, 3));
             string name = "Grids/VideoList/Video0/MaskImage/VideoInfo/name";
             TestApp.Until(() => Label(name) == "Movie 1");
@@ -148,6 +176,7 @@ public class GridTests
         }
         finally
         {
+            TestApp.Stop(calls);
             VideoListItem.sApiHost = "https://vr.video.example/";
         }
     }
@@ -333,6 +362,13 @@ public class GridTests
         TestApp.Until(() => player.m_DetailImage.activeSelf);
         Assert.Equal(640, player.m_DetailImage.GetComponent<MeshRenderer>().material.mainTexture.width);
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "ImageCache", url.GetHashCode().ToString())));
+
+        // A picture the server does not have: no detail, nothing cached.
+        TestApp.Home();
+        string missing = Loopback.Root + "none.png?" + Guid.NewGuid().ToString("N");
+        App.Line(launch.Replace(url, missing));
+        Assert.False(UnityEngine.Object.FindObjectOfType<Player>().m_DetailImage.activeSelf);
+        Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "ImageCache", missing.GetHashCode().ToString())));
         TestApp.Home();
     }
 }

@@ -219,11 +219,14 @@ public class MenuTests
     public void TilesOpenTheirVideoSitePictureOrDetailAndTheSearchLineSearchesTheWeb()
     {
         Home("3DType");
-        App.Line("MsgCenter setNewVideoTagList " + List(2, "", 0, new[] { Video(42, "Film", ",\"fullDesc\":\"About it\"") }));
+        App.Line("MsgCenter setNewVideoTagList " + List(2, "", 0, new[] { Video(42, "Film", ",\"fullDesc\":\"About it\""), Video(43, "Next") }));
         MainSceneItem film = Page(EContentListType.Video3D, 2).mItems[0];
         Press(film.transform.Find("DetailButton"));
         Assert.Equal("Film", GameObject.Find("Detail/Info/Title").GetComponent<Text>().text);
         Assert.Equal("About it", GameObject.Find("Detail/Info/Describe").GetComponent<Text>().text);
+        // The open detail takes the next tile's video.
+        Press(Page(EContentListType.Video3D, 2).mItems[1].transform.Find("DetailButton"));
+        Assert.Equal("Next", GameObject.Find("Detail/Info/Title").GetComponent<Text>().text);
 
         List<string> calls = TestApp.Record();
         // A tile of the page before the content is empty: its button asks for nothing.

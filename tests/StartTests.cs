@@ -47,9 +47,17 @@ public class StartTests
 
         App.Line("MsgCenter ShowVRScene {\"scene\":\"Other\",\"pagelist\":{\"pagelist\":[]}}");
         Assert.Equal("MainScene", TestApp.Scene);
+
+        // A picture without a title, then a page list without a scene.
+        App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"http://127.0.0.1/q.jpg\"}");
+        Assert.Equal("360PicScene", TestApp.Scene);
+        Assert.Equal("", Snapshot.Pic360Info.mPicTitle);
+        App.Line("MsgCenter ShowVRScene {\"pagelist\":{\"pagelist\":[]}}");
+        Assert.Equal("MainScene", TestApp.Scene);
         VRPresenter.Instance.mSceneSwitcher.eHandleSceneSwitch -= h;
 
-        Assert.Equal(new[] { SceneSwitcher.SceneEnum.EnIMaxScene, SceneSwitcher.SceneEnum.En3DScene, SceneSwitcher.SceneEnum.EnWebScene, SceneSwitcher.SceneEnum.EnPictureScene, SceneSwitcher.SceneEnum.EnMainScene },
+        Assert.Equal(new[] { SceneSwitcher.SceneEnum.EnIMaxScene, SceneSwitcher.SceneEnum.En3DScene, SceneSwitcher.SceneEnum.EnWebScene, SceneSwitcher.SceneEnum.EnPictureScene, SceneSwitcher.SceneEnum.EnMainScene,
+            SceneSwitcher.SceneEnum.EnPictureScene, SceneSwitcher.SceneEnum.EnMainScene },
             events.Where(e => e.Item2).Select(e => e.Item1));
         Assert.Equal(events.Where(e => e.Item2).Select(e => e.Item1), events.Where(e => !e.Item2).Select(e => e.Item1));
     }
