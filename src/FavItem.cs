@@ -44,14 +44,14 @@ public class FavItem : MonoBehaviour
     }
 
     /// <summary>
-    /// A null sprite leaves the previous icon in place, so a recycled row can keep an earlier
-    /// bookmark's icon.
+    /// A null sprite shows defaultImage_, so a recycled row does not keep an earlier bookmark's
+    /// icon.
     /// </summary>
     public void SetFavIcon(Sprite sprite)
     {
-        if(image_ != null && sprite != null)
+        if(image_ != null)
         {
-            image_.sprite = sprite;
+            image_.sprite = sprite != null ? sprite : defaultImage_;
             // Colour is reset to white so the sprite shows without any tint left on the image.
             image_.color = Color.white;
         }

@@ -130,9 +130,9 @@ public class FavScrollViewPresenter : CommonPresenter<EFavScrollAction>
                 scrollValue= scrollBar.value + 0.1f / (totCount - pageItemCount);
             }
 
-            // Rounding to three places keeps repeated additions from drifting around the 0 and 1
-            // limits.
-            scrollValue = (float)System.Math.Round(scrollValue, 3);
+            // Rounding to six places keeps repeated additions from drifting around the 0 and 1
+            // limits; three places would round away the step of a list some 200 rows past a page.
+            scrollValue = (float)System.Math.Round(scrollValue, 6);
             scrollBar.value = Mathf.Min(1.0f, scrollValue);
         }
 
@@ -161,7 +161,7 @@ public class FavScrollViewPresenter : CommonPresenter<EFavScrollAction>
                 scrollValue= scrollBar.value - 0.1f / (totCount - pageItemCount);
             }
 
-            scrollValue = (float)System.Math.Round(scrollValue, 3);
+            scrollValue = (float)System.Math.Round(scrollValue, 6);
 
             scrollBar.value = Mathf.Max(0.0f, scrollValue);
         }    

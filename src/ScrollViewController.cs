@@ -116,18 +116,20 @@ public class ScrollViewController : MonoBehaviour {
 			yChanged = false;
 		}
 		// 主要处理 y轴改变时
-		if (pos.y >= 1f || verticalSB_.value >= 1)
+		if (pos.y >= 1f || verticalSB_ != null && verticalSB_.value >= 1)
 		{
-			// Clamps the content back to the top when the list is pulled past it.
+			// Moves the content back to the top when the list is pulled past it, keeping its height.
+			scrollRect_.content.offsetMin = new Vector2(0f, -ContentHeight());
 			scrollRect_.content.offsetMax = new Vector2(0f, 0f);
 
 			Request<EFavScrollAction> req = new Request<EFavScrollAction>(EFavScrollAction.kReachScrollTop);
 			VRPresenter.Instance.Request(req);
 		} 
-		else if (pos.y <= 0f || verticalSB_.value <= 0) 
+		else if (pos.y <= 0f || verticalSB_ != null && verticalSB_.value <= 0) 
 		{
-			// Pins the content bottom one viewport below the top anchor when the bottom is
-			// reached.
+			// Moves the content bottom to one viewport below the top anchor when the bottom is
+			// reached, keeping its height; a list shorter than the viewport stays at the top.
+			scrollRect_.content.offsetMax = new Vector2(0f, Mathf.Max(0f, ContentHeight() - ViewportHeight()));
 			scrollRect_.content.offsetMin = new Vector2(0f, -ViewportHeight());
 		
 			Request<EFavScrollAction> req = new Request<EFavScrollAction>(EFavScrollAction.kReachScrollBottom);
@@ -258,10 +260,14 @@ public class ScrollViewController : MonoBehaviour {
 				for (int i = 0; i < size; i++)
 				{
 					// Only one row is rotated at most, since the loop breaks after the first move;
-					// wasItemVisible(0) is rechecked each pass otherwise.
+					// wasItemVisible(0) is rechecked each pass otherwise. The row is placed one gap
+					// below the last row, whose bottom lies at fixSize.
 					if (!wasItemVisible(0))
 					{
 						GameObject go = itemList_[0] as GameObject;
+						RectTransform t = go.GetComponent<RectTransform>();
+						t.offsetMin = new Vector2(0, -(fixSize + itemGap_ + rowHeight_));
+						t.offsetMax = new Vector2(0, -(fixSize + itemGap_));
 						itemList_.RemoveAt(0);
 						itemList_.Add(go);
 						break;
@@ -394,7 +400,7 @@ public class ScrollViewController : MonoBehaviour {
 
 		// 计算大概需要多少个 item 满足 viewport
 		// 只会大和等于 viewport,因为好计算
-		int count = Mathf.RoundToInt(ViewportHeight()/(rowHeight_+itemGap_));
+		int count = Mathf.CeilToInt(ViewportHeight()/(rowHeight_+itemGap_));
 
 		Vector3 p = new Vector3(0,0,0);
 		// One extra row so a partly scrolled viewport still has a row to fill both clipped edges.
@@ -467,7 +473,8 @@ public class ScrollViewController : MonoBehaviour {
 	// 把最上面的 item 放到最后面
 	private void MoveFirstToLast()
 	{
-		if (itemList_ == null || itemList_.Count < 2)
+		// At the last bookmark no row is left to move below it.
+		if (itemList_ == null || itemList_.Count < 2 || range_.endIndex >= rowCount_ - 1)
 			return;
 		GameObject firstItem = itemList_[0] as GameObject;
 		GameObject lastItem = itemList_[itemList_.Count - 1] as GameObject;
@@ -553,7 +560,7 @@ public class ScrollViewController : MonoBehaviour {
 		if (go == null)
 			return f;
 
-		if (verticalSB_ == null)
+		if (scrollRect_ == null)
 			return f;
 
 

@@ -65,6 +65,32 @@ public class BookmarkTests
             .ToArray();
     }
 
+    /// <summary>
+    /// Asserts that each row of the list shows the bookmark of the 50 pixel slot it stands in, and
+    /// that rows stand in every slot the view shows a part of.
+    /// </summary>
+    static void RowsShowTheirSlots()
+    {
+        ScrollRect view = GameObject.Find(Canvas).GetComponent<ScrollRect>();
+        float top = view.content.offsetMax.y;
+        Dictionary<int, string> rows = view.content.GetComponentsInChildren<FavItem>()
+            .ToDictionary(i => Mathf.RoundToInt(-((RectTransform)i.transform).offsetMax.y / 50f), i => i.text_.text);
+        Assert.All(rows, r => Assert.Equal("Bookmark " + (r.Key + 1), r.Value));
+        for (int slot = (int)(top / 50f); slot * 50f < top + ((RectTransform)view.transform).rect.height; slot++)
+        {
+            Assert.True(rows.ContainsKey(slot), "no row in slot " + slot);
+        }
+    }
+
+    /// <summary>Moves the list's content up by dy for a frame, as a drag past an end does; returns its height after.</summary>
+    static float Pull(float dy)
+    {
+        RectTransform content = GameObject.Find(Canvas).GetComponent<ScrollRect>().content;
+        content.localPosition += new Vector3(0f, dy, 0f);
+        App.RunFrames(1);
+        return content.rect.height;
+    }
+
     static string[] Names(int first, int last)
     {
         return Enumerable.Range(first, last - first + 1).Select(i => "Bookmark " + i).ToArray();
@@ -156,14 +182,20 @@ public class BookmarkTests
             App.Line("look WebPageCtrl/PageDown");
             App.Wait(2f);
             Assert.Equal(Names(3, 7), VisibleRows());
+            RowsShowTheirSlots();
             Assert.False(Shown("WebPageCtrl/PageDown"));
             Assert.True(Shown("WebPageCtrl/PageUp"));
+            // A pull past the bottom moves the list back, its height kept.
+            Assert.Equal(350f, Pull(30f));
+            Assert.Equal(Names(3, 7), VisibleRows());
 
             App.Line("look WebPageCtrl/PageUp");
             App.Wait(2f);
             Assert.Equal(Names(1, 5), VisibleRows());
             Assert.False(Shown("WebPageCtrl/PageUp"));
             Assert.True(Shown("WebPageCtrl/PageDown"));
+            Assert.Equal(350f, Pull(-30f));
+            Assert.Equal(Names(1, 5), VisibleRows());
         });
     }
 
@@ -221,6 +253,42 @@ public class BookmarkTests
             App.Wait(2f);
             Assert.Equal(Names(2, 6), VisibleRows());
             Assert.False(Shown("WebPageCtrl/PageDown"));
+        });
+    }
+
+    /// <summary>
+    /// A long list pages down; in a view of 4.4 rows, jumps of the scrollbar and a scroll without
+    /// a scrollbar leave each row in its slot and no slot of the view empty.
+    /// </summary>
+    [Fact]
+    public void ALongListPagesAndJumpsKeepEachRowInItsSlot()
+    {
+        WithBookmarks(206, urls =>
+        {
+            WebTests.Open(WebPages.Page("long", "Long"));
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            App.Line("look WebPageCtrl/PageDown");
+            App.Wait(1f);
+            Assert.NotEqual(Names(1, 5), VisibleRows());
+
+            GameObject view = GameObject.Find(Canvas);
+            ((RectTransform)view.transform).sizeDelta = new Vector2(600f, 220f);
+            WebTests.Press("WebPageCtrl/Back");
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            // The content is 10300 pixels, 10080 more than the view; each jump gives the pixels
+            // clipped off the top.
+            Scrollbar bar = view.GetComponent<ScrollRect>().verticalScrollbar;
+            foreach (float clipped in new[] { 40f, 6010f, 5065f })
+            {
+                bar.value = 1f - clipped / 10080f;
+                App.RunFrames(1);
+                RowsShowTheirSlots();
+            }
+            // The scrollbar is optional: a scroll without it still recycles the rows.
+            view.GetComponent<ScrollViewController>().verticalSB_ = null;
+            view.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f - 5140f / 10080f;
+            App.RunFrames(1);
+            RowsShowTheirSlots();
         });
     }
 
