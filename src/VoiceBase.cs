@@ -45,8 +45,8 @@ public class VoiceBase : CommonBehaviour
         {
             if (args.hasPermission)
             {
-                // Each grant adds the voice handlers again. Two grants without a disable in
-                // between would deliver every event twice.
+                // A grant while the handlers are added already replaces them, so a second grant
+                // delivers no event twice.
                 StartOnlineListening();
             }
 
@@ -74,6 +74,8 @@ public class VoiceBase : CommonBehaviour
 
     void StartOnlineListening()
     {
+        VRPresenter.Instance.voiceInterface.OnStateChanged -= EHandleOnStateChanged;
+        VRPresenter.Instance.voiceInterface.OnHandleVoice -= EHandleOnHandleVoice;
         VRPresenter.Instance.voiceInterface.OnStateChanged += EHandleOnStateChanged;
         VRPresenter.Instance.voiceInterface.OnHandleVoice += EHandleOnHandleVoice;
         //开始监听

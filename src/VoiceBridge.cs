@@ -18,6 +18,11 @@ public class VoiceBridge : MonoBehaviour, EagleListener {
         EagleMgr.getInstance().addListener(this);
     }
 
+    void OnDestroy()
+    {
+        EagleMgr.getInstance().removeListener(this);
+    }
+
     public void OnCmd(int origin)
     {
         // The top 4 bits hold the status kind and the low 28 bits hold a value; e.g. 0x6000002A
@@ -133,7 +138,8 @@ public class VoiceBridge : MonoBehaviour, EagleListener {
     }
 
     /// <summary>
-    /// Not a Unity message name, so the engine never calls it on its own.
+    /// Not a Unity message name, so the engine never calls it on its own; OnDestroy leaves the
+    /// recognizer running, as the app's VoiceController listens to it too.
     /// </summary>
     void Destroy()
     {

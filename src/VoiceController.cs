@@ -162,10 +162,6 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
 
             PullSugListFrom2D();
 
-            // Set before registering the listener; StartOnlineListening checks it to choose
-            // between listening now or deferring until the service reports it is loaded.
-            mStartVoice = true;
-
             EagleMgr.getInstance().addListener( this );
         }
 
@@ -192,7 +188,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
             {
                 // If the service never started, resuming must not start voice ahead of the load
                 // notification in OnCmd.
-                if( mVoiceStateM == null || mVoiceStateM.CurrentStatePrimitive.State == EVoiceState.ENServiceCreated )
+                if( !mStartVoice )
                 {
                     return;
                 }
@@ -246,7 +242,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         public void StartOnlineListening()
         {
             // mListeningStart guards against starting a second session while one is open;
-            // QuitListening clears it.
+            // QuitListening clears it, and so does the load notification for a deferred start.
             if( mListeningStart )
             {
                 return;
@@ -420,7 +416,8 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         private void QuiteVoice()
         {
             TransToOtherState( EVoiceState.ENVoiceEnd );
-            // The listener is removed only once Start has run, which is when it was added.
+            // The listener is removed only once the service has loaded; a pause before that leaves
+            // it in place, as resuming then adds none.
             if( mStartVoice )
             {
                 EagleMgr.getInstance().removeListener( this );
@@ -622,9 +619,14 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
             if( origin == listenModuleCanBeUsedAndLoaded )
             {
                 TransToOtherState( EVoiceState.ENVoiceStart );
+                // StartOnlineListening checks it to choose between listening now or deferring
+                // until this notification.
+                mStartVoice = true;
 
                 if( mNeedListenOnLine )
                 {
+                    // The deferred call must pass StartOnlineListening's guard.
+                    mListeningStart = false;
                     Invoke( "StartOnlineListening", 2.0f );
                 }
 

@@ -56,8 +56,8 @@ public class WebCtrlVisibleTeleport : Teleport
             }
         }
 
-        // While the lock object is inactive the controls are kept shown every frame, so gaze exit
-        // only hides them briefly.
+        // While the lock object is inactive the controls are kept shown every frame, so the next
+        // frame stops a gaze exit's hide.
         if (!isPlayer)
         {
             ShowPlayCtrlArea();
@@ -86,6 +86,9 @@ public class WebCtrlVisibleTeleport : Teleport
         if (m_stop)
             return;
 
+        // Marked hidden at once, so a gaze that comes back during the fade shows the controls
+        // again and stops the hide.
+        m_showPlayCtrl = 0;
         HideCtrlArea(0.1f);
     }
 

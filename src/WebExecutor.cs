@@ -96,6 +96,8 @@ public class WebExecutor : MonoBehaviour
 		string JSFilePath = Snapshot.CommonInfo.mXBaseJSFilePath;
 		string XBaseConfigFilePath = Snapshot.CommonInfo.mXBaseConfigFilePath;
 
+		m_iDisplayWidth = Screen.width;
+		m_iDisplayHeight = Screen.height;
 		// The view is initialized before the clients are built, because both clients are built on
 		// the view.
 		mXBaseView.Initialize(m_iDisplayWidth, m_iDisplayHeight, JSFilePath, XBaseConfigFilePath);
@@ -147,6 +149,8 @@ public class WebExecutor : MonoBehaviour
 
 	public void WebEnablePage()
 	{
+		// The plain page is the bottom of the mode history, so a revert after it stays on the page.
+		mWebTypeStack.Clear ();
 		SetActivity (EWEBTYPE.EWebPage, EWEBCTRLTYPE.EWebCtrlPage, new WebMediaArgs ());
 	}
 
@@ -868,7 +872,7 @@ public class WebExecutor : MonoBehaviour
 	private bool SetActivity(EWEBTYPE eWebType, EWEBCTRLTYPE eCtrlType, WebMediaArgs webMediaParams)
 	{
 		// Every call pushes a new state, even when activation fails. RevertActivity pops one state
-		// per call, so calls to the two methods pair up.
+		// per call, so calls to the two methods pair up; WebEnablePage empties the history first.
 		SWebType webType = new SWebType(eWebType, eCtrlType, webMediaParams.mMediaType);
 		mWebTypeStack.Push (webType);
 
@@ -1313,8 +1317,8 @@ public class WebExecutor : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// The display size is read once, when the component is created.
+	/// The display size is read once, in Start: Unity refuses Screen in a field initializer.
 	/// </summary>
-	private int m_iDisplayWidth = Screen.width;
-	private int m_iDisplayHeight = Screen.height;
+	private int m_iDisplayWidth;
+	private int m_iDisplayHeight;
 }

@@ -11,6 +11,8 @@ public class WebFlatEnviro : MonoBehaviour
     /// counted.
     /// </summary>
     private TimeSpan currTime;
+    // Set while paused, when the running span is reported already.
+    private bool mPaused;
 
     void OnEnable()
     {
@@ -26,6 +28,7 @@ public class WebFlatEnviro : MonoBehaviour
     /// </summary>
     void OnApplicationPause(bool bPause)
     {
+        mPaused = bPause;
         if (bPause)
         {
             ReportCurrDuration();
@@ -40,7 +43,8 @@ public class WebFlatEnviro : MonoBehaviour
     void OnDisable()
     {
         // 上报本次时长
-        ReportCurrDuration();
+        if (!mPaused)
+            ReportCurrDuration();
     }
 
     private void RecordCurrentTime()

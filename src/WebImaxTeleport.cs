@@ -44,7 +44,7 @@ public class WebImaxTeleport : Teleport
         mWorldQuaternion = VRPresenter.Instance.rot;
 
         mSelfTransform = transform;
-        mSelfMesh = GetComponent<MeshFilter>().mesh;
+        mSelfMesh = GetComponent<MeshFilter>().sharedMesh;
 
         // The page surface keeps gaze focus itself instead of entering and exiting automatically.
         autoEnterExit = false;

@@ -33,8 +33,11 @@ public class WebItem : Teleport
     private IEnumerator ApplyInfoAsync(WebInfo info)
     {
         // A resource sprite loaded from the same path is shown first, then replaced if the
-        // download succeeds; on a download error it stays.
-        mImage.sprite = Resources.Load<Sprite>(info.iconUrlTd);
+        // download succeeds; on a download error it stays. A web address names no resource, and
+        // then the image keeps its own.
+        Sprite placeholder = Resources.Load<Sprite>(info.iconUrlTd);
+        if (placeholder)
+            mImage.sprite = placeholder;
         WWW www = new WWW(info.iconUrlTd);
         yield return www;
 

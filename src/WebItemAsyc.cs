@@ -15,6 +15,7 @@ public class WebItemAsyc : Teleport
         if (info.name != string.Empty)
         {
             mName.text = info.name;
+            mWebInfo = info;
         }
         else
             return;
@@ -22,14 +23,16 @@ public class WebItemAsyc : Teleport
         if (info.iconUrlTd != string.Empty)
         {
             StartCoroutine(ApplyInfoAsync(info));
-            mWebInfo = info;
         }
     }
 
     private IEnumerator ApplyInfoAsync(WebInfo info)
     {
-        // Shown as a placeholder until the download finishes; kept if the download fails.
-        mImage.sprite = Resources.Load<Sprite>(info.iconUrlTd);
+        // Shown as a placeholder until the download finishes; kept if the download fails. A web
+        // address names no resource, and then the image keeps its own.
+        Sprite placeholder = Resources.Load<Sprite>(info.iconUrlTd);
+        if (placeholder)
+            mImage.sprite = placeholder;
         WWW www = new WWW(info.iconUrlTd);
         yield return www;
 
@@ -62,9 +65,9 @@ public class WebItemAsyc : Teleport
 
     public override void HandleClick()
     {
-        // The displayed name, not a URL field, is what is stored under "siteurl" for the web scene
-        // to read.
-        PlayerPrefs.SetString("siteurl", mName.text);
+        // The site's address goes where the web scene reads it.
+        PlayerPrefs.SetString("siteurl", mWebInfo.siteUrl);
+        Snapshot.WebpageInfo.mWebpageUrl = mWebInfo.siteUrl;
         VRPresenter.Instance.SwitchScence(SceneSwitcher.SceneEnum.EnWebScene);
     }
 }

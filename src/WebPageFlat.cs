@@ -21,7 +21,7 @@ public class WebPageFlat : Teleport
 
 		mWorldQuaternion = VRPresenter.Instance.rot;
         mSelfTransform = transform;
-        mSelfMesh = GetComponent<MeshFilter>().mesh;
+        mSelfMesh = GetComponent<MeshFilter>().sharedMesh;
         mGoWidth = mSelfMesh.bounds.size.x * mSelfTransform.localScale.x;
         mGoHeight = mSelfMesh.bounds.size.y * mSelfTransform.localScale.y;
 
@@ -34,6 +34,7 @@ public class WebPageFlat : Teleport
         // Corners are built from the local position plus half the scaled mesh size, then rotated
         // by the world rotation. Only three corners are kept, because the left edge and the top
         // edge are enough to measure the page coordinates.
+        mMeshPosition = mSelfTransform.localPosition;
         mMeshTopLeft.x = mSelfTransform.localPosition.x - mGoWidth / 2.0f; mMeshTopLeft.y = mSelfTransform.localPosition.y + mGoHeight / 2.0f; mMeshTopLeft.z = mSelfTransform.localPosition.z; mMeshTopLeft = worldQuaternion * mMeshTopLeft;
         mMeshBottomLeft.x = mSelfTransform.localPosition.x - mGoWidth / 2.0f; mMeshBottomLeft.y = mSelfTransform.localPosition.y - mGoHeight / 2.0f; mMeshBottomLeft.z = mSelfTransform.localPosition.z; mMeshBottomLeft = worldQuaternion * mMeshBottomLeft;
         mMeshTopRight.x = mSelfTransform.localPosition.x + mGoWidth / 2.0f; mMeshTopRight.y = mSelfTransform.localPosition.y + mGoHeight / 2.0f; mMeshTopRight.z = mSelfTransform.localPosition.z; mMeshTopRight = worldQuaternion * mMeshTopRight;
@@ -112,9 +113,9 @@ public class WebPageFlat : Teleport
             if (rot != mLastRotation && mXBaseView)
             {
                 Quaternion worldQuaternion = mWorldTransform.localRotation;
-                // The corners are cached, and they are rebuilt only when the World rotation
-                // changes.
-                if (mWorldQuaternion != worldQuaternion)
+                // The corners are cached, and they are rebuilt only when the World rotation or the
+                // page's place (its distance) changes.
+                if (mWorldQuaternion != worldQuaternion || mMeshPosition != mSelfTransform.localPosition)
                 {
                     CaculateMeshPoints(worldQuaternion);
                     mWorldQuaternion = worldQuaternion;
@@ -245,6 +246,7 @@ public class WebPageFlat : Teleport
     Vector3 mMeshTopLeft;
     Vector3 mMeshBottomLeft;
     Vector3 mMeshTopRight;
+    Vector3 mMeshPosition;
 
     private float mGazeStayTime;
     private StatusValue mStatus;

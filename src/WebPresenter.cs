@@ -409,9 +409,10 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
 
     public void HandleWebPageUpEnd()
     {
+        // Cancelled whatever shows now: the list may have closed while the button was held.
+        CancelInvoke("BookmarkPageUp");
         if (isShowBookmark)
         {
-            CancelInvoke("BookmarkPageUp");
         }
         else if (mExt)
         {
@@ -455,9 +456,10 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
 
     public void HandleWebPageDownEnd()
     {
+        // Cancelled whatever shows now: the list may have closed while the button was held.
+        CancelInvoke("BookmarkPageDown");
         if (isShowBookmark)
         {
-            CancelInvoke("BookmarkPageDown");
         }
         else if (mExt)
         {

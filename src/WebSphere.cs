@@ -38,7 +38,7 @@ public class WebSphere : Teleport {
 
         mXBaseView.AddHoverStateObserver(this.HandleHoverEnterWebElement, this.HandleHoverExitWebElement);
 
-        Mesh mesh = meshFilter.mesh;
+        Mesh mesh = meshFilter.sharedMesh;
         // Circumference from mesh diameter; x and z scales are used because the sphere's height
         // axis is not part of the page width.
         mGoWidth = mesh.bounds.size.x * trans.localScale.x * Mathf.PI; // W = π * d
@@ -90,9 +90,9 @@ public class WebSphere : Teleport {
             // events.
             if (currentRotation != mLastRotation && mXBaseView) {
                 Transform trans = GetComponent<Transform>();
-                Mesh mesh = GetComponent<MeshFilter>().mesh;
+                Mesh mesh = GetComponent<MeshFilter>().sharedMesh;
 
-                Vector3 horizontalDir = intersectionPosition - mCenterPoint;
+                Vector3 horizontalDir = intersectionPosition - trans.TransformPoint(mCenterPoint);
                 horizontalDir.y = 0;
                 horizontalDir.Normalize();
 
@@ -102,7 +102,7 @@ public class WebSphere : Teleport {
                 angleH = horizontalDir.z >= 0 ? angleH : 2 * Mathf.PI - angleH;
 
 
-                Vector3 verticalDir = intersectionPosition - mCenterPoint;
+                Vector3 verticalDir = intersectionPosition - trans.TransformPoint(mCenterPoint);
                 verticalDir.x = 0;
                 verticalDir.Normalize();
 

@@ -63,7 +63,7 @@ public class WebVRPageFlat : Teleport
         //GAZE 相关
         mWorldQuaternion = VRPresenter.Instance.rot;
         mSelfTransform = this.transform;
-        mSelfMesh = this.GetComponent<MeshFilter>().mesh;
+        mSelfMesh = this.GetComponent<MeshFilter>().sharedMesh;
         // Size in parent-local units: mesh bounds times local scale, ignoring rotation.
         mGoWidth = mSelfMesh.bounds.size.x * mSelfTransform.localScale.x;
         mGoHeight = mSelfMesh.bounds.size.y * mSelfTransform.localScale.y;

@@ -136,7 +136,8 @@ public class XBaseViewPlugin : MonoBehaviour
 				mDisplayHeight = iDisplayHeight;
 				mIsXBaseViewPluginInitialized = true;
 
-			} catch (Exception) {
+			} catch (Exception e) {
+				Debug.LogException (e);
 			}
 		}
 
@@ -607,6 +608,11 @@ public class XBaseViewPlugin : MonoBehaviour
 				
 				case "loadErrorInfo":{
 						ReportLoadErrorInfo(reportJonData);
+						break;
+					}
+
+				case "pageDwellTime":{
+						ReportPageDwellTime(reportJonData);
 						break;
 					}
 				}

@@ -167,6 +167,26 @@ public class BookmarkTests
         });
     }
 
+    /// <summary>The list closes while page down is held: the gaze leaving the button ends the list's scroll.</summary>
+    [Fact]
+    public void ListClosedWhilePageDownIsHeldScrollsNoMore()
+    {
+        WithBookmarks(7, urls =>
+        {
+            WebTests.Open(WebPages.Page("held", "Held"));
+            WebTests.Press("SearchAndFavCanvas/Bookmarks");
+            App.Line("look WebPageCtrl/PageDown");
+            VRPresenter.Instance.Request(new Request<EWebAction>(EWebAction.Backward));
+            App.Line("look WebPageFlat");
+            Scrollbar bar = UnityEngine.Object.FindObjectOfType<WebPresenter>().m_BookmarkCanvas.GetComponentInChildren<Scrollbar>(true);
+            float value = bar.value;
+            App.Wait(1f);
+            Assert.Equal(value, bar.value);
+            // The page stands at its top.
+            Assert.False(Shown("WebPageCtrl/PageUp"));
+        });
+    }
+
     [Fact]
     public void PagingDownUpAndDownAgainReachesEveryRowAndAReopenedListOpensTheChosenRow()
     {

@@ -222,7 +222,10 @@ public class GridTests
     [Fact]
     public void VoiceBridgeButtonsReachTheVoiceEngineAndItsLabelsFollowIt()
     {
+        // MainScene loaded afresh: the panel of the former one no longer hears the engine.
         TestApp.Home();
+        App.Line("MsgCenter ShowVRSceneWeb {\"scene\":\"SiteScene\",\"siteurl\":\"http://127.0.0.1:9/a\",\"sitetitle\":\"A\"}");
+        App.Line("MsgCenter ShowVRScene {\"scene\":\"HomeScene\"}");
         List<string> calls = TestApp.Record();
         Press("Extras/VoiceBridge/Listen");
         Press("Extras/VoiceBridge/Play");
@@ -230,11 +233,13 @@ public class GridTests
         App.Line("voice " + 0x40000000);
         Assert.Equal("开始监听", Label("Extras/VoiceBridge/stat"));
         App.Line("say 你好");
+        Assert.Equal("final:你好", Label("Extras/VoiceBridge/disp"));
+        App.Line("say 大声");
         TestApp.Stop(calls);
         Assert.Contains("control(5)", calls);
         Assert.Contains("msg(savein:/Download/qiyiyou.pcm)", calls);
         Assert.Contains("control(6)", calls);
-        Assert.Equal("final:你好", Label("Extras/VoiceBridge/disp"));
+        Assert.Single(calls, "control(21)");
     }
 
     [Fact]

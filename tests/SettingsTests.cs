@@ -145,6 +145,12 @@ public class SettingsTests
             Assert.Equal(0, Snapshot.CommonInfo.mDistanceIndex);
             Assert.Contains("setPreferenceSettingData(0, 0)", calls);
             Assert.True(Reported(calls, "\"231\":80"));
+            // The gaze on the moved page reaches the page's point it rests on: a quarter right of
+            // and above the centre of the 2560 x 1440 display area.
+            WebTests.LookAt(page.TransformPoint(new Vector3(0.25f, 0.25f, 0f)));
+            float[] point = calls.Last(c => c.StartsWith("genericMotionEvent(")).Split('(', ',', ')').Skip(1).Take(2).Select(v => float.Parse(v, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.InRange(point[0], 1910f, 1930f);
+            Assert.InRange(point[1], 350f, 370f);
 
             // The Android side's preference places the page when the scene starts.
             App.Line("MsgCenter UpdatePreferenceSettingData {\"cmd\":0,\"msg\":\"2\"}");

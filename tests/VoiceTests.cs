@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Basic.StateMachine;
 using Host;
 using UnityEngine;
@@ -36,6 +37,13 @@ public class VoiceTests
         App.Line(Permission);
     }
 
+    /// <summary>How many voice views (VoiceBase) take the voice controller's events.</summary>
+    static int ListeningViews()
+    {
+        System.Delegate handlers = (System.Delegate)typeof(VoiceController).GetField("eHandleVoiceInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(VRPresenter.Instance.mVoiceCtrl);
+        return handlers == null ? 0 : handlers.GetInvocationList().Count(d => d.Target is VoiceBase);
+    }
+
     static string PathOf(Transform t)
     {
         return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
@@ -47,6 +55,9 @@ public class VoiceTests
         FreshHome();
         List<string> calls = TestApp.Record();
         OpenVoiceWindow();
+        // The Android side grants the microphone once more: the window still takes each event once.
+        App.Line(Permission);
+        Assert.Equal(1, ListeningViews());
         TestApp.Stop(calls);
         Assert.Contains("getPermissionAllowed(0)", calls);
         Assert.Contains("control(5)", calls);
@@ -63,6 +74,30 @@ public class VoiceTests
         Assert.Equal(new[] { "开始 ", "开始 天气", "结束退出 天气" }, shown.Distinct().ToArray());
         Assert.False(window.activeSelf);
         Assert.Equal("", input.text);
+        Assert.Equal(0, ListeningViews());
+    }
+
+    /// <summary>
+    /// Listening asked for after the voice controller starts but before the engine has loaded
+    /// waits for the engine's ready notice (a controller added as VRPresenter adds its own).
+    /// </summary>
+    [Fact]
+    public void ListeningAskedForBeforeTheEngineIsReadyStartsOnceItIs()
+    {
+        TestApp.Home();
+        GameObject go = new GameObject("LateVoice");
+        VoiceController late = go.AddComponent<VoiceController>();
+        App.RunFrames(1);
+        List<string> calls = TestApp.Record();
+        late.StartOnlineListening();
+        List<string> before = calls.ToList();
+        Engine.Code(VoiceController.listenModuleCanBeUsedAndLoaded);
+        App.RunUntilIdle();
+        TestApp.Stop(calls);
+        Object.Destroy(go);
+        App.RunFrames(1);
+        Assert.DoesNotContain("control(5)", before);
+        Assert.Single(calls, "control(5)");
     }
 
     /// <summary>The web page's control bar opens the voice window too; a sentence said there is searched at home.</summary>
@@ -112,7 +147,12 @@ public class VoiceTests
         {
             FreshHome();
             OpenVoiceWindow();
-            App.Line("say 今天 天气。");
+            // The final result, not the partial one before it, is searched.
+            Engine.Code(ListenStart);
+            Engine.Pass("今天");
+            Engine.Code(ListenEnd);
+            Engine.Pass(":今天 天气。");
+            App.RunUntilIdle();
             MainSceneSearchResult line = Object.FindObjectOfType<MainSceneSearchResult>();
             Assert.Equal("今天 天气", line.mInputBar.GetComponentInChildren<Text>().text);
 

@@ -148,8 +148,12 @@ public class WebTests
             calls.Where(c => c == "goBack()" || c == "goForward()" || c == "refresh()"));
         Assert.Equal(6, calls.Count(c => c.StartsWith("CommonDataReport(") && (c.Contains("\"223\":1") || c.Contains("\"224\":1") || c.Contains("\"226\":1"))));
 
+        // Leaving reports the time in the scene and the web view's dwell time on the page.
+        calls = TestApp.Record();
         Press("SceneCtrl/Home");
+        TestApp.Stop(calls);
         Assert.Equal("MainScene", TestApp.Scene);
+        Assert.Equal(2, calls.Count(c => c.StartsWith("CommonDataReport(") && c.Contains("{\"238\":") && c.Contains(a)));
     }
 
     [Fact]

@@ -1,4 +1,4 @@
-// Stand-in for the voice engine com.baidu.sw.eagleeyes.EagleEyesMgr that Assets/eagleeyes/Eagle.cs starts: it records the calls, keeps the callback proxy, reports ready in the frame after start, and Say/Code let the host/tests hand it what it would have heard.
+// Stand-in for the voice engine com.baidu.sw.eagleeyes.EagleEyesMgr that Assets/eagleeyes/Eagle.cs starts: it records the calls, keeps the callback proxy, reports ready in the frame after start, and Say/Code/Pass let the host/tests hand it what it would have heard.
 using Android;
 using UnityEngine;
 
@@ -91,7 +91,11 @@ namespace com.baidu.sw.eagleeyes
             }
         }
 
-        private static void Pass(string text)
+        /// <summary>
+        /// A raw result through passmsg(text): partial, or final with FINAL_FLAG first, as the
+        /// engine's partial results may differ from its final one.
+        /// </summary>
+        public static void Pass(string text)
         {
             if (s_Instance != null && s_Instance.m_Running && s_Instance.m_Callback != null)
             {
