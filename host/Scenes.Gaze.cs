@@ -11,9 +11,9 @@ namespace Host
         /// Every scene is gazed at: the "EventSystem" with the gaze input module, and the reticle
         /// (under the camera, made in Common) with its look and ReticleCtrl on the camera. MainScene
         /// also holds the gaze controls that no other part places there: a BtnAnim button (its click
-        /// plays the reticle's click), a BtnAnim2 button with its hover sprites and a scroll step
-        /// button (UpDownBtn) with its scrollbar, on a canvas high in front (its centre 6 up, 4
-        /// ahead), above the menu.
+        /// plays the reticle's click), a BtnAnim2 button with its hover sprites, a round
+        /// BtnNormalNotRender button with its own, and a scroll step button (UpDownBtn) with its
+        /// scrollbar, on a canvas high in front (its centre 6 up, 4 ahead), above the menu.
         /// </summary>
         static partial void Gaze(string scene, List<GameObject> made)
         {
@@ -50,6 +50,18 @@ namespace Host
             anim2.m_spriteNormal = Art("normal");
             anim2.m_spriteHover = Art("hover");
             anim2.m_spriteHoverBK = Art("hoverBK");
+
+            // A round BtnNormalNotRender button: hover while the gaze is within its radius, which its
+            // normal sprite's width of 200 px makes 0.15.
+            GameObject round = Obj("RoundBtn", canvas, made, typeof(Image), typeof(Button));
+            Place(round, new Vector2(0f, -150f), new Vector2(50f, 50f), true);
+            Obj("HoverBK", round, made, typeof(Image));
+            BtnNormalNotRender roundBtn = round.AddComponent<BtnNormalNotRender>();
+            roundBtn.m_circle = true;
+            roundBtn.m_spriteNormal = Sprite.Create(new Texture2D(200, 200), new Rect(0, 0, 200, 200), new Vector2(0, 0));
+            roundBtn.m_spriteNormal.name = "normal";
+            roundBtn.m_spriteHover = Art("hover");
+            roundBtn.m_spriteHoverBK = Art("hoverBK");
 
             // A scroll step button and its scrollbar.
             GameObject scrollbar = Obj("Scrollbar", canvas, made, typeof(Scrollbar));

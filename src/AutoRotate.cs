@@ -70,11 +70,11 @@ public class AutoRotate : MonoBehaviour
         }
         else if (direction == ERotateDiretction.EZAntiClock)
         {
-            objectAngles.z -= delta;
+            objectAngles.z += delta;
         }
         else
         {
-            objectAngles.z += delta;
+            objectAngles.z -= delta;
         }
 
         go.transform.localEulerAngles = objectAngles;

@@ -106,10 +106,6 @@ public class BtnAnim2 : Teleport {
             EnableText(false);
         }
 
-        if (m_circle) {
-            return;
-        }
-
         GazeExit();
     }
 

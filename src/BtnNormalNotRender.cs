@@ -23,6 +23,11 @@ public class BtnNormalNotRender : Teleport
 		m_imageHoverBK = GetComponentsInChildren<Image> (true)[1];
 		m_btn = GetComponentInChildren<Button> ();
 		m_btnColorCtrl = GetComponent<BtnColorCtrl> ();
+		if (m_spriteNormal) 
+		{
+			// Hit radius, as for BtnAnim2: half the sprite width times 0.005 times m_scale.
+			m_r = m_spriteNormal.rect.width * 0.005f * m_scale * 0.5f;
+		}
 	}
 
 	void Start()
@@ -35,7 +40,7 @@ public class BtnNormalNotRender : Teleport
 		if (m_disabled)
 			return false;
 
-		// Circle buttons ignore enter and exit and judge hover by distance in OnGazeStay.
+		// Circle buttons ignore enter and judge hover by distance in OnGazeStay; leaving still ends it.
 		if (m_circle == false) 
 		{
 			GazeEnter ();
@@ -75,10 +80,7 @@ public class BtnNormalNotRender : Teleport
 		if (m_disabled)
 			return;
 
-		if (m_circle == false) 
-		{
-			GazeExit ();
-		}
+		GazeExit ();
 	}
 
 	public void SetText(string text)
@@ -161,6 +163,10 @@ public class BtnNormalNotRender : Teleport
 		{
 			if(null != mDestRender){
 				mDestRender.cull = true;
+			}
+			SetHoverBKSprite (null);
+			if (m_spriteHover) {
+				SetBtnSprite (m_spriteNormal);
 			}
 			m_hover = false;
 		}

@@ -48,6 +48,7 @@ public class BtnTipsRecover : Teleport
 	public override bool OnGazeEnter()
 	{
 		StopCoroutine("Delay");
+		m_isDisable = false;
 		return true;
 	}
 	

@@ -263,9 +263,11 @@ public class DataReport
 	{
 		try 
 		{
-			AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-			currentActivity.Call ("CommonDataReport",cmdId, data);
+			using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+			using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				currentActivity.Call ("CommonDataReport",cmdId, data);
+			}
 		}
 		catch (AndroidJavaException)
 		{

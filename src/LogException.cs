@@ -48,9 +48,11 @@ public class LogException
         {
             try
             {
-                AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject jobject = jclass.GetStatic<AndroidJavaObject>("currentActivity");
-                jobject.Call("uploadUnityException", logString, stackTrace);
+                using (AndroidJavaClass jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (AndroidJavaObject jobject = jclass.GetStatic<AndroidJavaObject>("currentActivity"))
+                {
+                    jobject.Call("uploadUnityException", logString, stackTrace);
+                }
             }
             catch (AndroidJavaException)
             {

@@ -136,14 +136,14 @@ public class MainContent : MonoBehaviour
     Stages CalcCameraInStage()
     {
         Vector3 camera = new Vector3(m_cameraTransform.transform.forward.x,
-            m_cameraTransform.transform.forward.z, transform.right.y);
+            transform.right.y, m_cameraTransform.transform.forward.z);
         Vector3 cross = Vector3.Cross(camera, transform.right);
         if (cross.y < 0)
         {
             return Stages.EnNone;
         }
 
-        float diff = CalcAngle(camera.x, camera.y, transform.right.x, transform.right.z);
+        float diff = CalcAngle(camera.x, camera.z, transform.right.x, transform.right.z);
 
         // Seven entries for the six angles of three children: angles below the first boundary map
         // to EnNone, gaps inside a panel and shared edges map to its stage, and anything past the
@@ -206,10 +206,10 @@ public class MainContent : MonoBehaviour
         m_inStageTransfer = true;
 
         Transform dstTransform = m_childTransform[(int)dst].transform;
-        // Both vectors are flattened to this object's height so the rotation stays about the
+        // Both vectors are flattened to the horizontal plane so the rotation stays about the
         // vertical.
-        Vector3 dstFor = new Vector3(dstTransform.position.x, transform.position.y, dstTransform.position.z);
-        Vector3 selfFor = new Vector3(m_cameraTransform.forward.x, transform.position.y, m_cameraTransform.forward.z);
+        Vector3 dstFor = new Vector3(dstTransform.position.x, 0f, dstTransform.position.z);
+        Vector3 selfFor = new Vector3(m_cameraTransform.forward.x, 0f, m_cameraTransform.forward.z);
 
         Quaternion delta = Quaternion.FromToRotation(dstFor, selfFor);
         

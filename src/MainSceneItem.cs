@@ -140,7 +140,7 @@ public class MainSceneItem : MonoBehaviour {
                 MainSceneItem item = go.GetComponentInParent<MainSceneItem>();
                 // Gaze on any child of this same tile still counts as hovering, so nothing is
                 // undone.
-                if (item != null && item.GetInstanceID() != this.GetInstanceID())
+                if (item == null || item.GetInstanceID() != this.GetInstanceID())
                 {
                     needExit = true;
                 }

@@ -185,14 +185,15 @@ public class MainSceneList : MonoBehaviour {
         }
 
 
-        // Any exception from the request is swallowed, so the page just stays empty.
+        // An exception from the request is logged, and the page stays empty.
         try
         {
             MainSceneViewController.Instance.RequestData(mRange.GetStartRange(), mRange.GetEndRange());
             string _typeKey = mContentListType == EContentListType.Video3D ? "Video3D" : mContentListType == EContentListType.VideoVR ? "VideoVR" : mContentListType == EContentListType.Web ? "Web" : mContentListType == EContentListType.Search ? "Search" : string.Empty;
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogException(e);
         }
     }
 

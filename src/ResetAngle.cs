@@ -39,9 +39,10 @@ public class ResetAngle : MonoBehaviour
 		}
 		if(this.mCamera == null || this.mResetSphere == null) return;
 		Vector3 _angle = this.mCamera.transform.eulerAngles;
-		if (Mathf.Abs((int)(_angle.x - angle.x)) > threathold ||
-		    Mathf.Abs((int)(_angle.y - angle.y)) > threathold ||
-		    Mathf.Abs((int)(_angle.z - angle.z)) > threathold)
+		// Each axis's shortest difference counts, so 359 to 1 is a move of 2 degrees.
+		if (Mathf.Abs((int)Mathf.DeltaAngle(angle.x, _angle.x)) > threathold ||
+		    Mathf.Abs((int)Mathf.DeltaAngle(angle.y, _angle.y)) > threathold ||
+		    Mathf.Abs((int)Mathf.DeltaAngle(angle.z, _angle.z)) > threathold)
 		{
 			this.ResetAnimation();
 			angle = _angle;
@@ -57,9 +58,8 @@ public class ResetAngle : MonoBehaviour
 	{
 		if(this.number == null) return;
 		if(this.num.Length == 0) return;
-		// mCamera is read before its null check, so a missing camera throws here.
-		angle = this.mCamera.transform.eulerAngles;
 		if(this.mCamera == null || this.mResetSphere == null)return;
+		angle = this.mCamera.transform.eulerAngles;
 		// The last sprite is the starting digit of the countdown.
 		this.number.sprite = this.num[this.num.Length - 1];
 		time = duration = 0;

@@ -38,11 +38,11 @@ public class ResetArea : Teleport
 		if(!CheckRaycast() || this.mResetAreaCanvas.mShowCanvas)
 		{
 			Vector3 angle1 = this.mCamera.transform.eulerAngles;
-			// Angles are truncated to whole degrees per axis; a wrap such as 359 to 1 counts as a
-			// 358 degree move and hides the hint.
-			if (Mathf.Abs((int)(angle1.x - angle.x)) > threathold ||
-			    Mathf.Abs((int)(angle1.y - angle.y)) > threathold ||
-			    Mathf.Abs((int)(angle1.z - angle.z)) > threathold)
+			// Each axis's shortest difference is truncated to whole degrees; a wrap such as 359 to 1
+			// counts as a 2 degree move.
+			if (Mathf.Abs((int)Mathf.DeltaAngle(angle.x, angle1.x)) > threathold ||
+			    Mathf.Abs((int)Mathf.DeltaAngle(angle.y, angle1.y)) > threathold ||
+			    Mathf.Abs((int)Mathf.DeltaAngle(angle.z, angle1.z)) > threathold)
 			{
 				HideAreaCanvas();
 			}

@@ -44,9 +44,11 @@ public class TestLoadPic : MonoBehaviour
 
             try
             {
-                FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);               
-                bytes = new byte[fs.Length];
-                fs.Read(bytes, 0, (int)fs.Length);
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                {
+                    bytes = new byte[fs.Length];
+                    fs.Read(bytes, 0, (int)fs.Length);
+                }
                 isDone = true;
             }
             catch (IOException ioe)

@@ -42,6 +42,11 @@ public class UICommon : MonoBehaviour
     void OnGUI()
     {
         GUI.skin = m_skin;
+        // While the sensor reports the headset closed, no button is drawn.
+        if (!mShowUIBtn)
+        {
+            return;
+        }
 
         int screenW = Screen.width;
         int screenH = Screen.height;

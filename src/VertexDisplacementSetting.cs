@@ -168,6 +168,11 @@ public class VertexDisplacementSetting : MonoBehaviour
 	{
 		for (int i = 0; i < mCanvasList.Count; ++i)
 		{
+			// A canvas destroyed since the last RebuildAll is skipped.
+			if (null == mCanvasList[i])
+			{
+				continue;
+			}
 			Graphic[] tGraphicArray = mCanvasList[i].GetComponentsInChildren<Graphic>();
 			foreach (Graphic tGraphic in tGraphicArray)
 			{

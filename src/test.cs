@@ -106,6 +106,11 @@ public class test : MonoBehaviour {
 
             //把每个格子分成2个三角形
 			int t2 = (faceIndex) * Num_TrianglePerQuad;
+			// The faces' corners run in different orders, so where this face's cells would face out
+			// of the cube (f = 1) the last two corners of each triangle swap, and every face is seen
+			// from inside.
+			int v0 = faceIndex * Num_VertexPerQuad;
+			int f = Vector3.Dot(Vector3.Cross(vertex[v0 + t] - vertex[v0], vertex[v0 + 1] - vertex[v0]), quad[i]) > 0 ? 1 : 0;
 			for (int m = 0; m < this.segments; m++)
 			{
 				for (int n = 0; n < this.segments; n++)
@@ -113,11 +118,11 @@ public class test : MonoBehaviour {
 				    // Two triangles per cell: (m,n),(m+1,n),(m+1,n+1) and (m+1,n+1),(m,n+1),(m,n).
 				    // Their winding decides which side of the face is visible.
 				    triangles[t2 + 0] = (faceIndex)*Num_VertexPerQuad + (m + 0) * t + (n + 0);
-                    triangles[t2 + 1] = (faceIndex) * Num_VertexPerQuad + (m + 1) * t + (n + 0);
-                    triangles[t2 + 2] = (faceIndex) * Num_VertexPerQuad + (m + 1) * t + (n + 1);
+                    triangles[t2 + 1 + f] = (faceIndex) * Num_VertexPerQuad + (m + 1) * t + (n + 0);
+                    triangles[t2 + 2 - f] = (faceIndex) * Num_VertexPerQuad + (m + 1) * t + (n + 1);
 					triangles[t2 + 3] = (faceIndex)*Num_VertexPerQuad + (m + 1) * t + (n + 1);
-					triangles[t2 + 4] = (faceIndex)*Num_VertexPerQuad + (m + 0) * t + (n + 1);
-					triangles[t2 + 5] = (faceIndex)*Num_VertexPerQuad + (m + 0) * t + (n + 0);
+					triangles[t2 + 4 + f] = (faceIndex)*Num_VertexPerQuad + (m + 0) * t + (n + 1);
+					triangles[t2 + 5 - f] = (faceIndex)*Num_VertexPerQuad + (m + 0) * t + (n + 0);
 					t2 = t2 + 6;
 				}
 			}

@@ -56,6 +56,16 @@ public class GazeTests
         Assert.False(anim.GetBool("Hover"));
         Assert.Null(PseudoGazeInputModule.GetCurrentGazeGameObject());
         Assert.Equal(0, PseudoGazeInputModule.GetCurrentGazeCount());
+
+        // A round button hovers with the gaze at its centre and gives its hover back on leaving.
+        Image round = Get<Image>("GazeCanvas/RoundBtn");
+        Image roundBk = Get<Image>("GazeCanvas/RoundBtn/HoverBK");
+        App.Line("look GazeCanvas/RoundBtn");
+        Assert.Equal("hover", round.sprite.name);
+        Assert.True(roundBk.enabled);
+        LookAtNothing();
+        Assert.Equal("normal", round.sprite.name);
+        Assert.False(roundBk.enabled);
     }
 
     [Fact]

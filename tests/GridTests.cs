@@ -217,6 +217,11 @@ public class GridTests
         Assert.Equal(6 * 5 * 5, mesh.vertices.Length);
         Assert.Equal(6 * 4 * 4 * 6, mesh.triangles.Length);
         Assert.Equal(new Vector3(2f, 2f, 2f), mesh.bounds.size);
+        // Every triangle faces into the cube, where the sky is seen from.
+        Vector3[] v = mesh.vertices;
+        int[] t = mesh.triangles;
+        Assert.All(Enumerable.Range(0, t.Length / 3).Select(i => 3 * i), i =>
+            Assert.True(Vector3.Dot(Vector3.Cross(v[t[i + 1]] - v[t[i]], v[t[i + 2]] - v[t[i]]), v[t[i]]) < 0f));
     }
 
     [Fact]

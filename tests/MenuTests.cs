@@ -281,4 +281,40 @@ public class MenuTests
         Assert.Equal(new[] { menu }, GameObject.FindGameObjectsWithTag("Content"));
         Assert.Equal(0f, menu.transform.position.x);
     }
+
+    [Fact]
+    public void ACarouselTurnsToEachPanelLookedAtAndNotForTheViewBehindIt()
+    {
+        TestApp.Home();
+        Transform carousel = new GameObject("Carousel").transform;
+        // Three panels 3 ahead, 30 degrees apart: the first on the right.
+        carousel.gameObject.AddComponent<MainContent>().m_childTransform = new[] { 30f, 0f, -30f }.Select(yaw =>
+        {
+            RectTransform panel = (RectTransform)new GameObject("Panel").AddComponent<Image>().transform;
+            panel.SetParent(carousel, false);
+            panel.localPosition = Quaternion.Euler(new Vector3(0f, yaw, 0f)) * new Vector3(0f, 0f, 3f);
+            panel.sizeDelta = new Vector2(1.4f, 1f);
+            return panel;
+        }).ToArray();
+        try
+        {
+            Camera.main.transform.rotation = Quaternion.identity;
+            App.RunFrames(2);
+            Camera.main.transform.rotation = Quaternion.Euler(new Vector3(0f, 25f, 0f));
+            App.RunFrames(15);
+            Assert.True(carousel.rotation != Quaternion.identity);
+            // Back to the middle panel, which turns to the view again; behind, nothing turns.
+            Camera.main.transform.rotation = Quaternion.identity;
+            App.RunFrames(15);
+            Assert.True(carousel.rotation == Quaternion.identity);
+            Camera.main.transform.rotation = Quaternion.Euler(new Vector3(0f, 170f, 0f));
+            App.RunFrames(15);
+            Assert.True(carousel.rotation == Quaternion.identity);
+        }
+        finally
+        {
+            Object.Destroy(carousel.gameObject);
+            App.RunFrames(1);
+        }
+    }
 }

@@ -197,6 +197,60 @@ public class SettingsTests
     }
 
     [Fact]
+    public void AHeadRestingWithItsRollAcrossZeroGetsTheHintAndFinishesTheCountdown()
+    {
+        ReloadHome();
+        GameObject hint = GameObject.Find("ResetPresenter/ResetTips/ResetAreaCanvas");
+        GameObject countdown = GameObject.Find("ResetPresenter").transform.Find("ResetSphere").gameObject;
+        // Each frame the roll moves between 0.4 and 359.6 degrees, 0.8 apart.
+        System.Action<float> jitter = seconds =>
+        {
+            for (int i = 0; i < seconds / Time.deltaTime; i++)
+            {
+                Camera.main.transform.rotation = Quaternion.Euler(new Vector3(-40f, 30f, i % 2 == 0 ? 0.4f : -0.4f));
+                App.RunFrames(1);
+            }
+        };
+        try
+        {
+            jitter(2f);
+            Assert.True(hint.activeSelf);
+            App.Click();
+            Assert.True(countdown.activeSelf);
+            jitter(5.5f);
+            Assert.False(countdown.activeSelf);
+        }
+        finally
+        {
+            RecentreAhead();
+        }
+    }
+
+    [Fact]
+    public void AutoRotateTurnsXAndZTheSameWayForTheSameName()
+    {
+        TestApp.Home();
+        AutoRotate rotate = new GameObject("Spinner").AddComponent<AutoRotate>();
+        rotate.go = rotate.gameObject;
+        // A turn in 36 s: half a degree a frame.
+        rotate.speed = 36f;
+        try
+        {
+            rotate.direction = AutoRotate.ERotateDiretction.EXAntiClock;
+            App.RunFrames(1);
+            Assert.Equal(0.5f, rotate.transform.localEulerAngles.x, 3);
+            rotate.transform.localEulerAngles = Vector3.zero;
+            rotate.direction = AutoRotate.ERotateDiretction.EZAntiClock;
+            App.RunFrames(1);
+            Assert.Equal(0.5f, rotate.transform.localEulerAngles.z, 3);
+        }
+        finally
+        {
+            Object.Destroy(rotate.gameObject);
+        }
+    }
+
+    [Fact]
     public void ControlBarGoesHomeAndSendsItsRequests()
     {
         TestApp.Home();
@@ -320,6 +374,7 @@ public class SettingsTests
     {
         TestApp.Home();
         App.Line("MsgCenter ShowVRSceneImage {\"scene\":\"ImageScene\",\"siteurl\":\"file:///none.png\",\"sitetitle\":\"none\"}");
+        List<string> calls = TestApp.Record();
         try
         {
             App.Line("look PicCtrl");
@@ -335,9 +390,22 @@ public class SettingsTests
             App.RunFrames(2);
             Assert.Equal(80, panel.vertices.Count);
             Assert.All(panel.vertices, v => Assert.True(OnGrid(v.position.x, -125f, 50f) && OnGrid(v.position.y, -50f, 25f)));
+
+            // A canvas found by the last rebuild and destroyed since is passed over on the next change.
+            GameObject gone = new GameObject("Gone");
+            gone.AddComponent<Canvas>();
+            setting.Enable = false;
+            setting.Enable = true;
+            Object.Destroy(gone);
+            App.RunFrames(1);
+            setting.VertexQuadY = 50f;
+            App.RunFrames(2);
+            Assert.Equal(40, panel.vertices.Count);
+            Assert.DoesNotContain(calls, c => c.StartsWith("uploadUnityException"));
         }
         finally
         {
+            TestApp.Stop(calls);
             TestApp.Home();
         }
     }

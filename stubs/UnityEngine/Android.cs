@@ -27,7 +27,7 @@ namespace UnityEngine
     /// returning T (any non-primitive, non-string type for T = AndroidJavaObject, which is then
     /// wrapped).
     /// </summary>
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         private readonly Type m_Type;
         private readonly object m_Object;
@@ -55,6 +55,11 @@ namespace UnityEngine
         {
             m_Type = type;
             m_Object = obj;
+        }
+
+        // Unity releases the object's JNI reference here; the stand-in holds none.
+        public void Dispose()
+        {
         }
 
         public void Call(string methodName, params object[] args)

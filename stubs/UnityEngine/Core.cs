@@ -86,6 +86,12 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Thrown where a destroyed object is still used.</summary>
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
+    }
+
     public class GameObject : Object
     {
         internal static readonly List<GameObject> All = new List<GameObject>();
@@ -234,6 +240,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
+            if (destroyed) throw new MissingReferenceException("The object of type 'GameObject' has been destroyed but you are still trying to access it.");
             List<T> list = new List<T>();
             Descend(this, includeInactive, list);
             return list.ToArray();
