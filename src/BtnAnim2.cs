@@ -106,6 +106,11 @@ public class BtnAnim2 : Teleport {
             EnableText(false);
         }
 
+        // A circle button hovered at its last stay frame still ends its hover here.
+        if (m_circle && !m_hover) {
+            return;
+        }
+
         GazeExit();
     }
 

@@ -80,7 +80,10 @@ public class BtnNormalNotRender : Teleport
 		if (m_disabled)
 			return;
 
-		GazeExit ();
+		if (m_circle == false || m_hover) 
+		{
+			GazeExit ();
+		}
 	}
 
 	public void SetText(string text)
