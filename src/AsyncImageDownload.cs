@@ -150,6 +150,7 @@ public class AsyncImageDownload : MonoBehaviour {
                     if (eventHandleDownloadFinish != null) {
                         eventHandleDownloadFinish(custom, www.isDone, www.texture, www.error);
                     }
+                    www.Dispose();
                     Resources.UnloadUnusedAssets();
                     LoadNext();
                 });
@@ -159,6 +160,7 @@ public class AsyncImageDownload : MonoBehaviour {
                 if (eventHandleDownloadFinish != null) {
                     eventHandleDownloadFinish(custom, false, image, www.error);
                 }
+                www.Dispose();
                 LoadNext();
             });
         }

@@ -29,5 +29,6 @@ public class AsyncRequest : MonoBehaviour {
         if (eventHandleRequestFinish != null) {
             eventHandleRequestFinish(custom, www.isDone, www.text, www.error);
         }
+        www.Dispose();
     }
 }

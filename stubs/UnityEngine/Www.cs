@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW
+    public class WWW : IDisposable
     {
         static readonly HttpClient client = new HttpClient();
         static readonly List<Task> s_InFlight = new List<Task>();
@@ -54,6 +54,12 @@ namespace UnityEngine
                 m_Error = e.Message;
             }
             m_Done = true;
+        }
+
+        /// <summary>Releases the downloaded bytes; the object reads as empty afterwards.</summary>
+        public void Dispose()
+        {
+            m_Bytes = new byte[0];
         }
 
         public bool isDone { get { return m_Done; } }
