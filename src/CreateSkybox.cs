@@ -118,6 +118,7 @@ public class CreateSkybox : MonoBehaviour
             mPics[0] = www.texture;
             ShowPic();
         }
+        www.Dispose();
     }
 
     private void ShowPic()

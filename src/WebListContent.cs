@@ -124,13 +124,18 @@ public class WebListContent : MonoBehaviour
 
         if(!string.IsNullOrEmpty(www.error))
         {
+            www.Dispose();
             yield break;
         }
         
         if (!www.isDone)
+        {
+            www.Dispose();
             yield break;
+        }
 
         var texture = www.texture;
+        www.Dispose();
         Rect rect = new Rect(0, 0, texture.width, texture.height);
         Vector2 pivot = new Vector2(0.5f, 0.5f);
         Sprite sprite = Sprite.Create(texture, rect, pivot);
