@@ -149,8 +149,8 @@ public class ReportVoiceHelper : DataReport
             case ENVoiceKey.guideAppearance:    //语音引导
                 Dictionary<string, object> cmdAndParam = new Dictionary<string, object>
                 {
-                    {((int)voiceKey).ToString(), ((int)voiceSubKey).ToString() },
-                    {3001.ToString(), ((int)callOriginReserved).ToString() },
+                    {((int)voiceKey).ToString(), voiceSubKey.ToString() },
+                    {((int)ENVoiceKey.callOrgin).ToString(), ((int)callOriginReserved).ToString() },
                 };
                 Report(m_cmdUseData, cmdAndParam);
                 break;
@@ -166,8 +166,8 @@ public class ReportVoiceHelper : DataReport
                 }
                 Dictionary<string, object> cmdAndParamWordInput = new Dictionary<string, object>
                 {
-                    {((int)voiceKey).ToString(), (object)args[0] },
-                    {3001.ToString(), ((int)callOriginReserved).ToString() },
+                    {((int)voiceKey).ToString(), args[0] },
+                    {((int)ENVoiceKey.callOrgin).ToString(), ((int)callOriginReserved).ToString() },
                 };
                 Report(m_cmdUseData, cmdAndParamWordInput);
                 break;
@@ -182,17 +182,17 @@ public class ReportVoiceHelper : DataReport
                 }
                 Dictionary<string, object> cmdAndParamTextLink = new Dictionary<string, object>
                 {
-                    {((int)voiceKey).ToString(), ((int)voiceSubKey).ToString() },
-                    {3201.ToString(), (object)args[0] },
+                    {((int)voiceKey).ToString(), voiceSubKey.ToString() },
+                    {((int)ENVoiceKey.searchKeyFinal).ToString(), args[0] },
                 };
                 Report(m_cmdUseData, cmdAndParamTextLink);
                 break;
             case ENVoiceKey.mainSceneButtonLinkForBidu:  //按钮点击跳转百度的统计
                 // This report sends a single pair and does not carry the stored wake source.
-                Report(m_cmdUseData, ((int)voiceKey).ToString(), ((int)voiceSubKey).ToString());
+                Report(m_cmdUseData, ((int)voiceKey).ToString(), voiceSubKey.ToString());
                 break;
             case ENVoiceKey.mainSceneNoResultApperance: //主场景无结果的统计
-                Report(m_cmdUseData, ((int)voiceKey).ToString(), ((int)voiceSubKey).ToString());
+                Report(m_cmdUseData, ((int)voiceKey).ToString(), voiceSubKey.ToString());
                 break;
         }
     }

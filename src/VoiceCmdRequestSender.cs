@@ -98,19 +98,19 @@ public class VoiceCmdRequestSender
         {
             case VoiceInfo.ECmdType.Bright:
                 //亮度
-                ReportVoiceHelper.VoiceReport(ReportVoiceHelper.ENVoiceKey.brightnessAdjuster, 1);
+                ReportVoiceHelper.VoiceReport(ReportVoiceHelper.ENVoiceKey.brightnessAdjuster, (int)ReportVoiceHelper.ENBrightnessAdjusterSubKey.brightnessAdjuster);
                 Request<EBrightAction> brightRequest = new Request<EBrightAction>(EBrightAction.ShowBright);
                 VRPresenter.Instance.Request(brightRequest);
                 break;
 
             case VoiceInfo.ECmdType.View:
-                ReportVoiceHelper.VoiceReport(ReportVoiceHelper.ENVoiceKey.viewAdjuster, 1);
+                ReportVoiceHelper.VoiceReport(ReportVoiceHelper.ENVoiceKey.viewAdjuster, (int)ReportVoiceHelper.ENViewAdjusterSubKey.viewAdjuster);
                 Request<EResetAction> viewRequest = new Request<EResetAction>(EResetAction.VoiceShowReset);
                 VRPresenter.Instance.Request(viewRequest);
                 break;
 
             case VoiceInfo.ECmdType.Volumn:
-                ReportVoiceHelper.VoiceReport(ReportVoiceHelper.ENVoiceKey.voiceAdjuster, 1);
+                ReportVoiceHelper.VoiceReport(ReportVoiceHelper.ENVoiceKey.voiceAdjuster, (int)ReportVoiceHelper.ENVoiceAdjusterSubKey.voiceAdjuster);
                 Request<EVolumeAction> volumeRequest = new Request<EVolumeAction>(EVolumeAction.ShowVolume);
                 VRPresenter.Instance.Request(volumeRequest);
                 break;

@@ -491,7 +491,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 // notify VoiceHelperMgr reporting
                 case ENInternalNotifyType.voiceHelperWindowOpened:
                 case ENInternalNotifyType.voiceSearchWindowOpened:
-                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeCalled, 1 );
+                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeCalled, (int)ReportVoiceHelper.ENVoiceHelperBeCalledSubkey.voiceHelperCalled );
 
                     if( SceneSwitcher.SceneEnum.EnMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
                     {
@@ -503,7 +503,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 case ENInternalNotifyType.voiceHelperWindowClosed:
                 case ENInternalNotifyType.voiceSearchWindowClosed:
 
-                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeClosed, 1 );
+                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeClosed, (int)ReportVoiceHelper.ENVoiceHelperBeClosedSubKey.voiceHelperClosed );
 
                     if( SceneSwitcher.SceneEnum.EnMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
                     {
