@@ -31,35 +31,35 @@ public class VoiceBridge : MonoBehaviour, EagleListener {
 
         switch (state)
         {
-        case 0x10000000:
+        case Notify.NO_NET:
             {
                 statStr = "没有网络";
                 break;
             }
-        case 0x20000000:
+        case Notify.NO_SOUND:
             {
                 statStr = "没有声音";
                 break;
             }
-        case 0x30000000:
+        case Notify.NO_PERMISSION:
             {
                 statStr = "没有权限";
                 break;
             }
-        case 0x40000000:
+        case Notify.LISTEN_START:
             {
                 statStr = "开始监听";
                 break;
             }
-        case 0x50000000:
+        case Notify.LISTEN_END:
             {
                 statStr = "监听结束";
                 break;
             }
-        case 0x60000000:
+        case Notify.LISTEN_WAVE:
             {
                 // The volume level is the low 28 bits, so it is never negative.
-                statStr = "音量大小 " + ((int)(origin & 0x0fffffff));
+                statStr = "音量大小 " + (origin & Notify.EAGLE_MASK);
                 break;
             }
         // Unknown status kinds leave the previous status text on screen.
@@ -84,12 +84,12 @@ public class VoiceBridge : MonoBehaviour, EagleListener {
         if (str.Equals(":大声"))
         {
             // 更大声写在这里
-            EagleMgr.getInstance().control(21);
+            EagleMgr.getInstance().control(Instructions.USE_LOUD);
         }
         if (str.Equals(":均衡"))
         {
             // 声音变均衡写在这里
-            EagleMgr.getInstance().control(22);
+            EagleMgr.getInstance().control(Instructions.USE_TOGETHER);
         }
     }
 

@@ -587,7 +587,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         IEnumerator VoiceTestCo()
         {
             yield return new WaitForSeconds( 2.0f );
-            OnCmd( 2 );
+            OnCmd( listenModuleCanBeUsedAndLoaded );
             yield return new WaitForSeconds( 0.5f );
 
             StartOnlineListening();
@@ -635,9 +635,9 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
             {
                 mHeartBeatTime = Time.timeSinceLevelLoad;
             }
-            else if( ( origin & 0X0000F0000000 ) > 0 )
+            else if( ( origin & 0xF0000000 ) > 0 )
             {
-                switch( ( origin & 0X0000F0000000 ) )
+                switch( ( origin & 0xF0000000 ) )
                 {
                     case listenNoMatch:
                         statStr = "没有网络";
@@ -649,7 +649,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                         break;
                     // Permission error only updates the status text; no state change or event is
                     // sent.
-                    case 0x30000000:
+                    case Notify.NO_PERMISSION:
                         statStr = "没有权限";
                         break;
                     case listenStart:
