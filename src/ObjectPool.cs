@@ -21,8 +21,7 @@ public class ObjectPool<T> : IDisposable where T : new() {
     }
 
     public T Get() {
-        T element = mStack.Count == 0 ? new T() : mStack.Pop();
-        return element;
+        return mStack.Count == 0 ? new T() : mStack.Pop();
     }
 
     /// <summary>
