@@ -380,11 +380,8 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 return;
             }
 
-            System.Object t = mParser.GetVoiceCmdInfo( mainCmd, part, firstSubCmd, secondSubCmd );
-
-            // Assumes the parser returns a VoiceInfo; any other type leaves svoiceInfo null and
-            // the next line throws.
-            VoiceInfo svoiceInfo = t as VoiceInfo;
+            // Assumes the parser returns an info; a null one makes the line after this throw.
+            VoiceInfo svoiceInfo = mParser.GetVoiceCmdInfo( mainCmd, part, firstSubCmd, secondSubCmd );
             string scmdStr = svoiceInfo.voice + " cmd: " + svoiceInfo.command + " subject: " + svoiceInfo.subject
                 + " action: " + svoiceInfo.action + " value: " + svoiceInfo.value
                 ;
@@ -444,8 +441,8 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
             if( myJs.IsArray )
             {
                 mSugStringList.Clear();
-                IList forNum = myJs as IList;
-                foreach( JsonData curObj in forNum )
+                IList hotWords = myJs as IList;
+                foreach( JsonData curObj in hotWords )
                 {
                     mSugStringList.Add( curObj.ToString() );
                 }
