@@ -380,11 +380,8 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 return;
             }
 
-            System.Object t = mParser.GetVoiceCmdInfo( mainCmd, part, firstSubCmd, secondSubCmd );
-
-            // Assumes the parser returns a VoiceInfo; any other type leaves svoiceInfo null and
-            // the next line throws.
-            VoiceInfo svoiceInfo = t as VoiceInfo;
+            // Assumes the parser returns an info; a null one makes the line after this throw.
+            VoiceInfo svoiceInfo = mParser.GetVoiceCmdInfo( mainCmd, part, firstSubCmd, secondSubCmd );
             string scmdStr = svoiceInfo.voice + " cmd: " + svoiceInfo.command + " subject: " + svoiceInfo.subject
                 + " action: " + svoiceInfo.action + " value: " + svoiceInfo.value
                 ;
@@ -444,8 +441,8 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
             if( myJs.IsArray )
             {
                 mSugStringList.Clear();
-                IList forNum = myJs as IList;
-                foreach( JsonData curObj in forNum )
+                IList hotWords = myJs as IList;
+                foreach( JsonData curObj in hotWords )
                 {
                     mSugStringList.Add( curObj.ToString() );
                 }
@@ -491,7 +488,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 // notify VoiceHelperMgr reporting
                 case ENInternalNotifyType.voiceHelperWindowOpened:
                 case ENInternalNotifyType.voiceSearchWindowOpened:
-                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeCalled, 1 );
+                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeCalled, (int)ReportVoiceHelper.ENVoiceHelperBeCalledSubkey.voiceHelperCalled );
 
                     if( SceneSwitcher.SceneEnum.EnMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
                     {
@@ -503,7 +500,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                 case ENInternalNotifyType.voiceHelperWindowClosed:
                 case ENInternalNotifyType.voiceSearchWindowClosed:
 
-                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeClosed, 1 );
+                    ReportVoiceHelper.VoiceReport( ReportVoiceHelper.ENVoiceKey.voiceHelperBeClosed, (int)ReportVoiceHelper.ENVoiceHelperBeClosedSubKey.voiceHelperClosed );
 
                     if( SceneSwitcher.SceneEnum.EnMainScene == VRPresenter.Instance.mSceneSwitcher.GetCurrentScene() )
                     {
@@ -587,7 +584,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
         IEnumerator VoiceTestCo()
         {
             yield return new WaitForSeconds( 2.0f );
-            OnCmd( 2 );
+            OnCmd( listenModuleCanBeUsedAndLoaded );
             yield return new WaitForSeconds( 0.5f );
 
             StartOnlineListening();
@@ -635,9 +632,9 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
             {
                 mHeartBeatTime = Time.timeSinceLevelLoad;
             }
-            else if( ( origin & 0X0000F0000000 ) > 0 )
+            else if( ( origin & 0xF0000000 ) > 0 )
             {
-                switch( ( origin & 0X0000F0000000 ) )
+                switch( ( origin & 0xF0000000 ) )
                 {
                     case listenNoMatch:
                         statStr = "没有网络";
@@ -649,7 +646,7 @@ public class VoiceController : MonoBehaviour , VoiceControlInterface , EagleList
                         break;
                     // Permission error only updates the status text; no state change or event is
                     // sent.
-                    case 0x30000000:
+                    case Notify.NO_PERMISSION:
                         statStr = "没有权限";
                         break;
                     case listenStart:
