@@ -442,13 +442,13 @@ public class Player : CommonBehaviour {
 	/// current and duration are in milliseconds. For example, 125000 gives the pair 02 and 05.
 	/// </summary>
 	private string FormatTime(int current, int duration) {
-		int sec = current / 1000 / 60;
-        int min = current / 1000 % 60;
+		int min = current / 1000 / 60;
+        int sec = current / 1000 % 60;
 
-        int sec1 = duration / 1000 / 60;
-        int min1 = duration / 1000 % 60;
+        int min1 = duration / 1000 / 60;
+        int sec1 = duration / 1000 % 60;
 
-        string msg = string.Format("{0:00}:{1:00}/{2:00}:{3:00}", sec, min, sec1, min1);
+        string msg = string.Format("{0:00}:{1:00}/{2:00}:{3:00}", min, sec, min1, sec1);
 
         return msg;
 	}
