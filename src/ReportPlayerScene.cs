@@ -283,11 +283,11 @@ public class ReportPlayerScene : DataReport
         // STATUS_PLAY and STATUS_CTRL_PLAY. Pause sends 1.
         if (bCtrl == false)
         {
-            param.Add(m_cmdClickPlay, 2);//播放
+            param.Add(m_cmdClickPlay, (int)PLAY_STATUS.STATUS_PLAY);//播放
         }
         else
         {
-            param.Add(m_cmdClickPlay, 4);//播放
+            param.Add(m_cmdClickPlay, (int)PLAY_STATUS.STATUS_CTRL_PLAY);//播放
         }
         param.Add(ReportPlayerScene.m_cmdTitle, m_curTitle);
         param.Add(ReportPlayerScene.m_cmdVideoId, m_curVideoId);
@@ -300,7 +300,7 @@ public class ReportPlayerScene : DataReport
     static public void ReportClickPause()
     {
         Dictionary<string, object> param = new Dictionary<string, object>();
-        param.Add(m_cmdClickPlay, 1); //暂停
+        param.Add(m_cmdClickPlay, (int)PLAY_STATUS.STATUS_PAUSE); //暂停
         param.Add(ReportPlayerScene.m_cmdTitle, m_curTitle);
         param.Add(ReportPlayerScene.m_cmdVideoId, m_curVideoId);
         param.Add(ReportPlayerScene.m_cmdModule, m_curModule);
