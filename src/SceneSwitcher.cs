@@ -258,13 +258,13 @@ public class SceneSwitcher : MonoBehaviour
 
     public SceneSwitcher.SceneEnum GetReqeustDestScene(RequestArgs request)
     {
-        SceneSwitcher.SceneEnum neweRequest = SceneSwitcher.SceneEnum.EnNoScene;
+        SceneSwitcher.SceneEnum destScene = SceneSwitcher.SceneEnum.EnNoScene;
         // Only generic requests carry a scene choice. Non-generic ones yield EnNoScene, which
         // SwitchScene ignores.
         Type[] t = request.GetType().GetGenericArguments();
         if (t.Length < 1)
         {
-            return neweRequest;
+            return destScene;
         }
         ///MainSceneHandle
         if (t[0] == typeof(EMainSceneAction))
@@ -274,34 +274,32 @@ public class SceneSwitcher : MonoBehaviour
             // SwitchScene then ignores.
             if ((int)_mainSceneReq.action > 100)
             {
-                neweRequest = SceneSwitcher.SceneEnum.EnMainScene;
+                destScene = SceneSwitcher.SceneEnum.EnMainScene;
             }
             else
             {
                 //活动处理--当前场景
-                SceneSwitcher.SceneEnum _currScene = GetCurrentScene();
-                neweRequest = _currScene;
+                destScene = GetCurrentScene();
             }
         }
         else if (t[0] == typeof(EWebAction))
         {
-            neweRequest = SceneSwitcher.SceneEnum.EnWebScene;
+            destScene = SceneSwitcher.SceneEnum.EnWebScene;
         }
         else if (t[0] == typeof(EVideoAction))
         {
-            neweRequest = SceneSwitcher.SceneEnum.En3DScene; ;
+            destScene = SceneSwitcher.SceneEnum.En3DScene;
         }
         else if (t[0] == typeof(EPictureAction))
         {
-            neweRequest = SceneSwitcher.SceneEnum.EnPictureScene;
+            destScene = SceneSwitcher.SceneEnum.EnPictureScene;
         }
         else
         {
             // Unknown action types keep the current scene, so no switch follows.
-            SceneSwitcher.SceneEnum _currScene = GetCurrentScene();
-            neweRequest = _currScene;
+            destScene = GetCurrentScene();
         }
-        return neweRequest;
+        return destScene;
     }
 
     #region 电视版调起VRScene接口
