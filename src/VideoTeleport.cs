@@ -78,14 +78,14 @@ public class VideoTeleport : Teleport
     public override bool OnGazeStay(Vector3 intersectionPosition)
     {
         Vector3 local = gameObject.transform.InverseTransformPoint(intersectionPosition);
-        float val_x = 0.4f;
-        float val_y = 0.3f;
-        float playeronly_y = 0.5f;
-        float playerAreay_y = -0.5f;
+        float centreHalfWidth = 0.4f;
+        float centreHalfHeight = 0.3f;
+        float ctrlHalfWidth = 0.5f;
+        float ctrlTop = -0.5f;
 
-        float val_x1 = System.Math.Abs(local.x);
-        float val_y1 = System.Math.Abs(local.y);
-        if(val_x1-val_x < 0 && val_y1 - val_y < 0)
+        float absX = System.Math.Abs(local.x);
+        float absY = System.Math.Abs(local.y);
+        if(absX-centreHalfWidth < 0 && absY - centreHalfHeight < 0)
         {
             HideVideoNameArea();
             if(!m_stop)
@@ -106,7 +106,7 @@ public class VideoTeleport : Teleport
 
         // The playback controls show only near the bottom, below local y -0.5 and within 0.5 of
         // centre horizontally.
-        if(local.y - playerAreay_y < 0 && val_x1 < playeronly_y)
+        if(local.y - ctrlTop < 0 && absX < ctrlHalfWidth)
         {
             ShowPlayCtrlArea();
         }
