@@ -101,11 +101,11 @@ public class MsgCenter : UnityEngine.MonoBehaviour {
         // object, ToString does not give JSON, parsing throws, and the node is serialized with
         // ToJson instead.
         try {
-            string pageListJD = pageListDataJD["pagelist"].ToString();
-            Snapshot.PageListInfo.pageList = JsonMapper.ToObject<PageListConfigInfo>(pageListJD);
+            string pageListJson = pageListDataJD["pagelist"].ToString();
+            Snapshot.PageListInfo.pageList = JsonMapper.ToObject<PageListConfigInfo>(pageListJson);
         } catch (JsonException) {
-            string pageListJD = pageListDataJD["pagelist"].ToJson();
-            Snapshot.PageListInfo.pageList = JsonMapper.ToObject<PageListConfigInfo>(pageListJD);
+            string pageListJson = pageListDataJD["pagelist"].ToJson();
+            Snapshot.PageListInfo.pageList = JsonMapper.ToObject<PageListConfigInfo>(pageListJson);
         }
     }
 
@@ -217,8 +217,8 @@ public class MsgCenter : UnityEngine.MonoBehaviour {
         }
 
         try {
-            JsonData js_从native = JsonMapper.ToObject(jsString);
-            if (js_从native.IsObject) {
+            JsonData jsData = JsonMapper.ToObject(jsString);
+            if (jsData.IsObject) {
                 // The string is parsed a second time here, now into the typed event args.
                 T t = JsonMapper.ToObject<T>(jsString);
                 if (eHandleEvent != null)
