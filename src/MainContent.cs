@@ -91,26 +91,26 @@ public class MainContent : MonoBehaviour
     /// </summary>
     void UpdateAngles()
     {
-        int m_childTransIndex = 0;
+        int childIndex = 0;
         int i = 0;
-        Vector3[] m_childCorners = new Vector3[4];
-        foreach (RectTransform ChildTransform in m_childTransform)
+        Vector3[] corners = new Vector3[4];
+        foreach (RectTransform childTransform in m_childTransform)
         {
-            ChildTransform.GetWorldCorners(m_childCorners);
+            childTransform.GetWorldCorners(corners);
 
             Vector2 selfRight = new Vector2(transform.right.x, transform.right.z);
 
             // top-right point
-            m_angles[2 * m_childTransIndex] = CalcAngle(m_childCorners[2].x, m_childCorners[2].z, selfRight.x, selfRight.y);
+            m_angles[2 * childIndex] = CalcAngle(corners[2].x, corners[2].z, selfRight.x, selfRight.y);
             // bottom-left point
-            m_angles[2 * m_childTransIndex + 1] = CalcAngle(m_childCorners[0].x, m_childCorners[0].z, selfRight.x, selfRight.y);
+            m_angles[2 * childIndex + 1] = CalcAngle(corners[0].x, corners[0].z, selfRight.x, selfRight.y);
 
-            m_childTransIndex++;
+            childIndex++;
         }
 
         // With n children there are only n - 1 inner edges to average.
-        --m_childTransIndex;
-        for (; i < m_childTransIndex; ++i)
+        --childIndex;
+        for (; i < childIndex; ++i)
         {
             // Example: if panel 0 ends at 50 degrees and panel 1 starts at 54, both become 52.
             float half = (m_angles[i * 2 + 1] + m_angles[(i + 1) * 2]) / 2;
@@ -154,9 +154,9 @@ public class MainContent : MonoBehaviour
             Stages.EnStage2, Stages.EnStage3, Stages.EnNone
         };
         int index = 0;
-        foreach (float m_angle in m_angles)
+        foreach (float angle in m_angles)
         {
-            if (diff < m_angle)
+            if (diff < angle)
             {
                 break;
             }
