@@ -43,10 +43,10 @@ public class VRConfigure
 			JsonData jsData = JsonMapper.ToObject(result);
 			if (jsData.IsObject)
 			{
-				bool a = GetScreenData(jsData, profile);
+				bool screenFilled = GetScreenData(jsData, profile);
 				// Both readers always run so each part is filled even when the other is missing.
-				bool b = GetGlassData(jsData, profile);
-				return a || b;
+				bool glassFilled = GetGlassData(jsData, profile);
+				return screenFilled || glassFilled;
 			}
 		}
 		catch (JsonException)
@@ -62,7 +62,7 @@ public class VRConfigure
 	/// <param name="profile">Profile.</param>
 	public static bool GetScreenData(JsonData jsData, float[] profile)
 	{
-		bool wa = false;
+		bool filled = false;
 		if(((IDictionary)jsData).Contains("ScreenInfo"))
 		{
 			JsonData screenInfoJS = jsData["ScreenInfo"];
@@ -85,7 +85,7 @@ public class VRConfigure
 			profile[4] = (float)(mScreenInfo.height >= mScreenInfo.width ? mScreenInfo.height : mScreenInfo.width);
 			profile[5] = (float)(mScreenInfo.height < mScreenInfo.width ? mScreenInfo.height : mScreenInfo.width);
 			profile[6] = (float)mScreenInfo.border;
-			wa = true;
+			filled = true;
 		}
 
 		else if (profile[4] < profile[5])
@@ -94,7 +94,7 @@ public class VRConfigure
 			profile[4] = profile[5];
 			profile[5] = f;
 		}
-		return wa;
+		return filled;
 	}
 	/// <summary>
 	/// 获取眼镜参数
@@ -103,7 +103,7 @@ public class VRConfigure
 	/// <param name="profile">Profile.</param>
 	public static bool GetGlassData(JsonData jsData, float[] profile)
 	{
-		bool wa = false;
+		bool filled = false;
 		if(((IDictionary)jsData).Contains("GlassInfo"))
 		{
 			JsonData glassInfoJS = jsData["GlassInfo"];
@@ -129,8 +129,8 @@ public class VRConfigure
 			profile[10] = mGlassInfo.alignment;
 			profile[11] = (float)mGlassInfo.k1;
 			profile[12] = (float)mGlassInfo.k2;
-			wa = true;
+			filled = true;
 		}
-		return wa;
+		return filled;
 	}
 }
