@@ -28,8 +28,7 @@ public class MainFrameEnviro : MonoBehaviour
         if (cubeContent == null)
         {
             // 创建内容
-            Vector3 pos = new Vector3(0.0f, 0.0f, 0.0f);
-            Instantiate(content, pos, Quaternion.identity);
+            Instantiate(content, new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity);
         }
     }
 

@@ -314,9 +314,7 @@ public class MainSceneItem : MonoBehaviour {
                     if (mDescription)
                     {
                         // The description line shows the score text.
-                        string storeCompany = _info.score;
-
-                        mDescription.text = storeCompany;
+                        mDescription.text = _info.score;
                     }
 
                     
@@ -355,8 +353,7 @@ public class MainSceneItem : MonoBehaviour {
                     }
                     if (mDescription)
                     {
-                        string storeCompany = _info.score  ;
-                        mDescription.text = storeCompany;
+                        mDescription.text = _info.score;
                     }
                 }
                 break;

@@ -13,8 +13,7 @@ public class MainSceneLeftFlipBtn : Teleport {
     void Start () {
 
         // Culled so it draws nothing while still taking gaze.
-        CanvasRenderer _cr = GetComponent<CanvasRenderer>();
-        _cr.cull = true;
+        GetComponent<CanvasRenderer>().cull = true;
     }
 
     // Update is called once per frame

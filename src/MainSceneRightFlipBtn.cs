@@ -15,8 +15,7 @@ public class MainSceneRightFlipBtn : Teleport {
     // Use this for initialization
     void Start()
     {
-        CanvasRenderer cr = this.GetComponent<CanvasRenderer>();
-        cr.cull = true;
+        this.GetComponent<CanvasRenderer>().cull = true;
 
     }
 

@@ -14,8 +14,7 @@ public class MainSceneSearchResult : MonoBehaviour {
     void SetResultCount(int resultCount)
     {
         // Shows the count inside the text "全部{0}条结果"; zero is shown as 0.
-        string resultNum = string.Format("全部{0}条结果", resultCount);
-        mSearchResultCount.text = resultNum;
+        mSearchResultCount.text = string.Format("全部{0}条结果", resultCount);
 
     }
 	public void SetQueryAndResultCount(string query, int resultCount)
