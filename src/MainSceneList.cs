@@ -74,7 +74,7 @@ public class MainSceneList : MonoBehaviour {
 
         // A page leaving slot 0, the one hidden behind, is reloaded with the next page's content
         // from the list now sitting in its new slot.
-        if( mNowInAnimationRotationIndex == 0 )
+        if( mNowInAnimationRotationIndex == gNullStateBehideIndex )
         {
             //find An rotation animation rotation index 
             MainSceneList _list = MainSceneViewController.Instance.FindMainSceneListByAnimationRotationIndex(animationIndex);
@@ -189,7 +189,6 @@ public class MainSceneList : MonoBehaviour {
         try
         {
             MainSceneViewController.Instance.RequestData(mRange.GetStartRange(), mRange.GetEndRange());
-            string _typeKey = mContentListType == EContentListType.Video3D ? "Video3D" : mContentListType == EContentListType.VideoVR ? "VideoVR" : mContentListType == EContentListType.Web ? "Web" : mContentListType == EContentListType.Search ? "Search" : string.Empty;
         }
         catch (System.Exception e)
         {
@@ -293,9 +292,7 @@ public class MainSceneList : MonoBehaviour {
     public void DistributeVideoData( VideoListArgs _args )
     {
         int _lowIndex = (int)_args.range.x;
-        int _maxIndex = (int)_args.range.y;
         int _adjust = _lowIndex - mRange.GetStartRange();
-        int _jump = 0;
         foreach (VideoInfo info in _args.data)
         {
             if (_adjust < mItems.Length)
@@ -309,9 +306,7 @@ public class MainSceneList : MonoBehaviour {
     public void DistributeWebData( WebListArgs _args )
     {
         int _lowIndex = (int)_args.range.x;
-        int _maxIndex = (int)_args.range.y;
         int _adjust = _lowIndex - mRange.GetStartRange();
-        int _jump = 0;
         foreach (WebInfo info in _args.data)
         {
             if (_adjust < mItems.Length)
