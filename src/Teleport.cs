@@ -299,7 +299,7 @@ public class Teleport : MonoBehaviour, IPseudoVRGazeResponder
     public bool autoEnterExit = true;
 
     // The last gaze point.
-    protected Vector3 cz;
+    protected Vector3 m_gazePoint;
 
     // The object that the synthetic pointer events go to; null means this object.
     public GameObject m_EventObject;
@@ -314,7 +314,7 @@ public class Teleport : MonoBehaviour, IPseudoVRGazeResponder
 
     public virtual bool OnGazeStay(Vector3 intersectionPosition)
     {
-        cz = intersectionPosition;
+        m_gazePoint = intersectionPosition;
         return true;
     }
 

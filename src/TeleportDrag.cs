@@ -66,8 +66,8 @@ public class TeleportDrag : Teleport, IDragHandler, IBeginDragHandler, IEndDragH
         {
             // 启动拖动事件
             PointerEventData pointData = new PointerEventData(EventSystem.current);
-            // The pointer position is the x and y of the last gaze hit stored in cz.
-            pointData.position = new Vector2(cz.x, cz.y);
+            // The pointer position is the x and y of the last gaze hit stored in m_gazePoint.
+            pointData.position = new Vector2(m_gazePoint.x, m_gazePoint.y);
             // 拖动开始
             ExecuteEvents.Execute<IBeginDragHandler>(ExecuteEvents.GetEventHandler<IBeginDragHandler>(eventData), pointData, ExecuteEvents.beginDragHandler);
             // 拖动中
@@ -87,7 +87,7 @@ public class TeleportDrag : Teleport, IDragHandler, IBeginDragHandler, IEndDragH
         {
             // 启动拖动事件
             PointerEventData pointData = new PointerEventData(EventSystem.current);
-            pointData.position = new Vector2(cz.x, cz.y);
+            pointData.position = new Vector2(m_gazePoint.x, m_gazePoint.y);
             // Drag中
             ExecuteEvents.Execute<IDragHandler>(ExecuteEvents.GetEventHandler<IDragHandler>(eventData), pointData, ExecuteEvents.dragHandler);
         }
@@ -169,7 +169,7 @@ public class TeleportDrag : Teleport, IDragHandler, IBeginDragHandler, IEndDragH
     
     public bool TeleportDragGazeStay(Vector3 intersectionPosition)
     {
-        cz = intersectionPosition;
+        m_gazePoint = intersectionPosition;
         bool bDone = false;
 		// Zero marks an unstarted timer. It is set once here and never reset.
 		if (m_lastTick == 0) 

@@ -74,7 +74,7 @@ public class VolumeAreaTeleport : TeleportDrag
     public override bool OnGazeStay(Vector3 intersectionPosition)
     {
         // Stored for the drag base class.
-        cz = intersectionPosition;
+        m_gazePoint = intersectionPosition;
 
         bool bShowSlider = true;
 
