@@ -59,37 +59,37 @@ public class TeleportDrag : Teleport, IDragHandler, IBeginDragHandler, IEndDragH
     public void  TeleportDragClick()
     {
         // 记录相应的游戏物体
-        GameObject eventData = GetEventObject();
+        GameObject eventObject = GetEventObject();
 
         // 获取拖动事件句柄
-        if (ExecuteEvents.GetEventHandler<IDragHandler>(eventData) != null)
+        if (ExecuteEvents.GetEventHandler<IDragHandler>(eventObject) != null)
         {
             // 启动拖动事件
             PointerEventData pointData = new PointerEventData(EventSystem.current);
             // The pointer position is the x and y of the last gaze hit stored in m_gazePoint.
             pointData.position = new Vector2(m_gazePoint.x, m_gazePoint.y);
             // 拖动开始
-            ExecuteEvents.Execute<IBeginDragHandler>(ExecuteEvents.GetEventHandler<IBeginDragHandler>(eventData), pointData, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute<IBeginDragHandler>(ExecuteEvents.GetEventHandler<IBeginDragHandler>(eventObject), pointData, ExecuteEvents.beginDragHandler);
             // 拖动中
-            ExecuteEvents.Execute<IDragHandler>(ExecuteEvents.GetEventHandler<IDragHandler>(eventData), pointData, ExecuteEvents.dragHandler);
+            ExecuteEvents.Execute<IDragHandler>(ExecuteEvents.GetEventHandler<IDragHandler>(eventObject), pointData, ExecuteEvents.dragHandler);
             // 拖动结束
-            ExecuteEvents.Execute<IEndDragHandler>(ExecuteEvents.GetEventHandler<IEndDragHandler>(eventData), pointData, ExecuteEvents.endDragHandler);
+            ExecuteEvents.Execute<IEndDragHandler>(ExecuteEvents.GetEventHandler<IEndDragHandler>(eventObject), pointData, ExecuteEvents.endDragHandler);
         }
     }
 
     public void TeleportDragHandler()
     {
         // 记录相应的游戏物体
-        GameObject eventData = GetEventObject();
+        GameObject eventObject = GetEventObject();
 
         // 获取拖动事件句柄
-        if (ExecuteEvents.GetEventHandler<IDragHandler>(eventData) != null)
+        if (ExecuteEvents.GetEventHandler<IDragHandler>(eventObject) != null)
         {
             // 启动拖动事件
             PointerEventData pointData = new PointerEventData(EventSystem.current);
             pointData.position = new Vector2(m_gazePoint.x, m_gazePoint.y);
             // Drag中
-            ExecuteEvents.Execute<IDragHandler>(ExecuteEvents.GetEventHandler<IDragHandler>(eventData), pointData, ExecuteEvents.dragHandler);
+            ExecuteEvents.Execute<IDragHandler>(ExecuteEvents.GetEventHandler<IDragHandler>(eventObject), pointData, ExecuteEvents.dragHandler);
         }
     }
 
