@@ -31,12 +31,12 @@ public class DistanceCtrl : MonoBehaviour {
 	{
 		if(m_AdjustDirect != null && m_AdjustDirect.Length > 0)
 		{
-			foreach(GameObject AdjustDirect in m_AdjustDirect)
+			foreach(GameObject obj in m_AdjustDirect)
 			{
-				AdjustDirect.transform.LookAt(m_Camera.transform);
+				obj.transform.LookAt(m_Camera.transform);
 				// LookAt points the forward axis at the camera; the 180° turn makes the front face
 				// the viewer.
-				AdjustDirect.transform.Rotate(new Vector3(0.0f, 180.0f, 0.0f));
+				obj.transform.Rotate(new Vector3(0.0f, 180.0f, 0.0f));
 			}
 		}
 	}
@@ -46,11 +46,11 @@ public class DistanceCtrl : MonoBehaviour {
 		float fDistance = m_DistanceArr[index];
 		if (m_AdjustDistance.Length > 0)
 		{
-			foreach(GameObject AdjustDirect in m_AdjustDistance)
+			foreach(GameObject obj in m_AdjustDistance)
 			{
-				Vector3 v = AdjustDirect.transform.localPosition;
+				Vector3 v = obj.transform.localPosition;
 				// Only local z changes; x and y keep their values.
-				AdjustDirect.transform.localPosition = new Vector3(v.x, v.y, fDistance);			
+				obj.transform.localPosition = new Vector3(v.x, v.y, fDistance);			
 			}
 		}
 	}
