@@ -12,10 +12,10 @@ public class UpDownBtn : Teleport {
 	private bool gazeStay_;
 	private Scrollbar scrollScript_;//used to execute scroll behivour in real,it's as same as the one in gameobject scrollView_+
 	/// <summary>
-	/// Despite the name, this holds the realtimeSinceStartup of the last scroll step, not a frame
+	/// Holds the realtimeSinceStartup of the last scroll step, not a frame
 	/// delta.
 	/// </summary>
-	private float latestDeltaTime_;//record the delta time of current gaze focus time and last one
+	private float lastScrollTime_;//record the delta time of current gaze focus time and last one
 
 	/// <summary>
 	/// At most one 0.01 step per 0.3 s while gazed at, so crossing the whole 0–1 range takes about
@@ -50,7 +50,7 @@ public class UpDownBtn : Teleport {
 	{
 		// Seeded with a small frame delta, so a gaze after the first 0.3 s of runtime scrolls at
 		// once.
-		latestDeltaTime_ = Time.deltaTime;
+		lastScrollTime_ = Time.deltaTime;
 	}
 
 	
@@ -72,7 +72,7 @@ public class UpDownBtn : Teleport {
 	public override bool OnGazeStay(Vector3 intersectionPosition)
 	{
 		// Uses unscaled real time, so the rate holds when Time.timeScale changes.
-		if (Time.realtimeSinceStartup - latestDeltaTime_ > minScrollInterval_)
+		if (Time.realtimeSinceStartup - lastScrollTime_ > minScrollInterval_)
 		{
 			if (goDown_)
 			{
@@ -83,7 +83,7 @@ public class UpDownBtn : Teleport {
 				GoUpScrollStep();
 			}
 
-			latestDeltaTime_ = Time.realtimeSinceStartup;
+			lastScrollTime_ = Time.realtimeSinceStartup;
 		}
 		return false;
 	}
