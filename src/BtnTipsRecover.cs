@@ -12,7 +12,7 @@ public class BtnTipsRecover : Teleport
 	private GameObject m_ControlBtnArea;
 	private Transform m_objTrans;
 
-	private bool m_isDisable;
+	private bool m_recoverPending;
 
 	void Start () 
 	{
@@ -31,13 +31,13 @@ public class BtnTipsRecover : Teleport
 	{
 		// If the object was disabled while the delay was pending, the coroutine died with it, so
 		// the recovery is applied here instead.
-		if (m_isDisable)
+		if (m_recoverPending)
 		{
 			if (m_BtnTips && m_PlayerCtrlArea){
 				m_BtnTips.SetActive(true);
 				m_PlayerCtrlArea.SetActive(false);
 			}
-			m_isDisable = false;
+			m_recoverPending = false;
 		}
 	}
 
@@ -48,7 +48,7 @@ public class BtnTipsRecover : Teleport
 	public override bool OnGazeEnter()
 	{
 		StopCoroutine("Delay");
-		m_isDisable = false;
+		m_recoverPending = false;
 		return true;
 	}
 	
@@ -66,7 +66,7 @@ public class BtnTipsRecover : Teleport
 		{
 			// The coroutine is started by name so that StopCoroutine("Delay") can cancel it.
 			StartCoroutine("Delay",2);
-			m_isDisable = true;
+			m_recoverPending = true;
 		}
 	}
 	
@@ -77,7 +77,7 @@ public class BtnTipsRecover : Teleport
 			m_BtnTips.SetActive(true);
 			m_PlayerCtrlArea.SetActive(false);
 		}
-		m_isDisable = false;
+		m_recoverPending = false;
 	}
 
 	/// <summary>
