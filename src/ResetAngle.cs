@@ -79,11 +79,11 @@ public class ResetAngle : MonoBehaviour
 			progress.fillAmount = time / seconds;
 			// Each sprite covers seconds/num.Length; with 5 s and 5 sprites, time 1.2 s is past
 			// 5-4*1=1, so num[3] shows.
-			float beginl = (float)seconds / (float)num.Length;
+			float spriteSpan = (float)seconds / (float)num.Length;
 			for (int i = 0; i < this.num.Length; i++) 
 			{
-				float all = seconds - (i + 1) * beginl;
-				if(time > all)
+				float spriteStart = seconds - (i + 1) * spriteSpan;
+				if(time > spriteStart)
 				{
 					number.sprite = this.num[i];
 					break;
