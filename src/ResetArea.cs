@@ -78,8 +78,7 @@ public class ResetArea : Teleport
 
 	private bool CheckRaycast()
 	{
-		bool ret = PseudoGazeInputModule.GetCurrentGazeCount() > 0 ? true : false;
-		return ret;
+		return PseudoGazeInputModule.GetCurrentGazeCount() > 0;
 	}
 
 	private void ShowAreaCanvas()
