@@ -12,7 +12,7 @@ public class test : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		var go = new GameObject();
-		MeshFilter Mesh = (MeshFilter)go.AddComponent(typeof(MeshFilter));
+		MeshFilter meshFilter = (MeshFilter)go.AddComponent(typeof(MeshFilter));
 		MeshRenderer render = (MeshRenderer)go.AddComponent(typeof(MeshRenderer));;
 		
 		//文件路径＋文件名
@@ -23,7 +23,7 @@ public class test : MonoBehaviour {
 		{
 			mesh = CreateSkyMesh(go.name);
 		}
-		Mesh.sharedMesh = mesh;
+		meshFilter.sharedMesh = mesh;
 		mesh.RecalculateBounds();
 
 	}
