@@ -83,8 +83,8 @@ public class WebExecutor : MonoBehaviour
 		// ShowVedioControl restores from these values.
 		mFixMenuInitPostion = mVideoCtrlFixMenu.GetComponent<RectTransform> ().anchoredPosition3D;
 		mFixMenuInitRotation = mVideoCtrlFixMenu.GetComponent<RectTransform> ().localEulerAngles;
-		mVedioCtrlInitPostion = mVideoCtlArea.GetComponent<RectTransform> ().localEulerAngles;
-		mVedioCtrlInitRotation = mVideoCtlArea.GetComponent<RectTransform> ().anchoredPosition3D;
+		mVedioCtrlInitRotation = mVideoCtlArea.GetComponent<RectTransform> ().localEulerAngles;
+		mVedioCtrlInitPostion = mVideoCtlArea.GetComponent<RectTransform> ().anchoredPosition3D;
 
 		mXBaseView = FindObjectOfType<XBaseViewPlugin>();
 		if (mXBaseView == null)
@@ -931,8 +931,8 @@ public class WebExecutor : MonoBehaviour
 				mVideoCtrlFixMenu.GetComponent<RectTransform> ().localEulerAngles = mFixMenuInitRotation;
 				mVideoCtrlFixMenu.GetComponent<RectTransform> ().anchoredPosition3D = mFixMenuInitPostion;
 
-				mVideoCtlArea.GetComponent<RectTransform> ().localEulerAngles = mVedioCtrlInitPostion;
-				mVideoCtlArea.GetComponent<RectTransform> ().anchoredPosition3D = mVedioCtrlInitRotation;
+				mVideoCtlArea.GetComponent<RectTransform> ().localEulerAngles = mVedioCtrlInitRotation;
+				mVideoCtlArea.GetComponent<RectTransform> ().anchoredPosition3D = mVedioCtrlInitPostion;
 			} 
 			else 
 			{
