@@ -37,38 +37,38 @@ public class WebVRLR : MonoBehaviour
 
         Vector4 projLeft = new Vector4();
         Vector4 projRight = new Vector4();
-        Vector2 frustumHVFovLeft = new Vector2();
-        Vector2 frustumHVFovRight = new Vector2();
+        Vector2 nearFarLeft = new Vector2();
+        Vector2 nearFarRight = new Vector2();
 
         foreach (PseudoEye rend in renderers)
         {
             if (rend.eye == PseudoEye.Eye.Left)
             {
                 rend.cam.targetTexture = null;
-                Matrix4x4 rightProj = rend.cam.projectionMatrix;
-                frustumHVFovLeft.x = rend.cam.nearClipPlane;
-                frustumHVFovLeft.y = rend.cam.farClipPlane;
+                Matrix4x4 leftProj = rend.cam.projectionMatrix;
+                nearFarLeft.x = rend.cam.nearClipPlane;
+                nearFarLeft.y = rend.cam.farClipPlane;
 
                 // Recovers frustum extents at the near plane from the projection's scale (m00,
                 // m11) and off-center terms (m02, m12).
-                float left = 2.0f * rend.cam.nearClipPlane / rightProj.m00;
-                float up = rightProj.m02 * left;
-                float right = 2.0f * rend.cam.nearClipPlane / rightProj.m11;
-                float down = rightProj.m12 * right;
-                projLeft = new Vector4((up - left) / 2, (down + right) / 2, (up + left) / 2, (down - right) / 2);
+                float width = 2.0f * rend.cam.nearClipPlane / leftProj.m00;
+                float rightPlusLeft = leftProj.m02 * width;
+                float height = 2.0f * rend.cam.nearClipPlane / leftProj.m11;
+                float topPlusBottom = leftProj.m12 * height;
+                projLeft = new Vector4((rightPlusLeft - width) / 2, (topPlusBottom + height) / 2, (rightPlusLeft + width) / 2, (topPlusBottom - height) / 2);
             }
             else if (rend.eye == PseudoEye.Eye.Right)
             {
                 rend.cam.targetTexture = null;
                 Matrix4x4 rightProj = rend.cam.projectionMatrix;
-                frustumHVFovRight.x = rend.cam.nearClipPlane;
-                frustumHVFovRight.y = rend.cam.farClipPlane;
+                nearFarRight.x = rend.cam.nearClipPlane;
+                nearFarRight.y = rend.cam.farClipPlane;
 
-                float left = 2.0f * rend.cam.nearClipPlane / rightProj.m00;
-                float up = rightProj.m02 * left;
-                float right = 2.0f * rend.cam.nearClipPlane / rightProj.m11;
-                float down = rightProj.m12 * right;
-                projRight = new Vector4((up - left) / 2, (down + right) / 2, (up + left) / 2, (down - right) / 2);
+                float width = 2.0f * rend.cam.nearClipPlane / rightProj.m00;
+                float rightPlusLeft = rightProj.m02 * width;
+                float height = 2.0f * rend.cam.nearClipPlane / rightProj.m11;
+                float topPlusBottom = rightProj.m12 * height;
+                projRight = new Vector4((rightPlusLeft - width) / 2, (topPlusBottom + height) / 2, (rightPlusLeft + width) / 2, (topPlusBottom - height) / 2);
             }
         }
 
@@ -77,13 +77,13 @@ public class WebVRLR : MonoBehaviour
 
         // Average near-plane distance of both eyes; extents measured there scale linearly to the
         // panel's depth.
-        float fovHV = (frustumHVFovLeft.x + frustumHVFovRight.x) / 2;
+        float meanNear = (nearFarLeft.x + nearFarRight.x) / 2;
 
         if (lGameObject != null)
         {
             // Ratio of panel depth to near plane, e.g. depth 10 with near 0.1 scales extents by
             // 100.
-            float z = lGameObject.transform.localPosition.z / fovHV;
+            float z = lGameObject.transform.localPosition.z / meanNear;
 
             Vector4 leftScale = projLeft * z;
 
@@ -98,7 +98,7 @@ public class WebVRLR : MonoBehaviour
         }
         if (rGameObject != null)
         {
-            float z = rGameObject.transform.localPosition.z / fovHV;
+            float z = rGameObject.transform.localPosition.z / meanNear;
 
             Vector4 rightScale = projRight * z;
 

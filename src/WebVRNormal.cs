@@ -122,18 +122,18 @@ public class WebVRNormal : MonoBehaviour {
         fov.y = Mathf.Max(edgeLeft.y, edgeRight.y) - Mathf.Min(edgeLeft.w, edgeRight.w);
         // Guards the division on the next lines.
         if (nearFar_left.x + nearFar_right.x == 0) { return false; }
-        float near2far = (nearFar_left.x + nearFar_right.x) / 2;
+        float meanNear = (nearFar_left.x + nearFar_right.x) / 2;
         // Panel depth over mean near distance. Near-plane sizes scale by this to the panel's
         // depth. Example: z 10 and near 0.3 give about 33.3, so a fov.x of 0.6 becomes 20.
-        float tan = transform.localPosition.z / near2far;
+        float depthScale = transform.localPosition.z / meanNear;
         Vector2 center = new Vector2();
         center.x = (edgeLeft.x + edgeLeft.z + edgeRight.x + edgeRight.z) / 4;
         center.y = (edgeLeft.y + edgeLeft.w + edgeRight.y + edgeRight.w) / 4;
 
         Vector3 newLocalPos = transform.localPosition;
-        newLocalPos.x = fov.x * tan;
-        newLocalPos.y = fov.y * tan;
-        transform.localScale = new Vector3(fov.x * tan, fov.y * tan, 1.0f);
+        newLocalPos.x = fov.x * depthScale;
+        newLocalPos.y = fov.y * depthScale;
+        transform.localScale = new Vector3(fov.x * depthScale, fov.y * depthScale, 1.0f);
         // The near-plane center is used unscaled, plus a fixed 1.5 upward.
         transform.localPosition = new Vector3(center.x, center.y+1.5f, transform.localPosition.z);
         ret = true;
