@@ -231,10 +231,10 @@ public class WebImaxTeleport : Teleport
 
                 // Distance to the left edge is the horizontal offset and distance to the top edge
                 // the vertical one, both in world units from the top-left corner.
-                float left2bottomDistance = DistanceFromPointToLine(intersectionPosition, mMeshBottomLeft, mMeshTopLeft);
-                float left2rightDistance = DistanceFromPointToLine(intersectionPosition, mMeshTopLeft, mMeshTopRight);
+                float distanceDX = DistanceFromPointToLine(intersectionPosition, mMeshBottomLeft, mMeshTopLeft);
+                float distanceDY = DistanceFromPointToLine(intersectionPosition, mMeshTopLeft, mMeshTopRight);
 
-                CheckDetailVisibility(new Vector2(left2bottomDistance, left2rightDistance), new Vector2(mGoWidth, mGoHeight));
+                CheckDetailVisibility(new Vector2(distanceDX, distanceDY), new Vector2(mGoWidth, mGoHeight));
 
                 // 计算网页的当前点
                 // 按webwidth vs goWidth 计算出的比例点, 就是web网页上点.注意，这样的算法会隐含要求网页container区域的宽高比和整个网页要保持严格一致！
@@ -246,8 +246,8 @@ public class WebImaxTeleport : Teleport
 
                     // Proportional mapping: with a 2-unit wide quad and a 1280 px page, a gaze 0.5
                     // units from the left edge maps to x = 0.5*1280/2 = 320.
-                    mCurrPoint.x = left2bottomDistance * mWebWidth / mGoWidth;
-                    mCurrPoint.y = left2rightDistance * mWebHeight / mGoHeight;
+                    mCurrPoint.x = distanceDX * mWebWidth / mGoWidth;
+                    mCurrPoint.y = distanceDY * mWebHeight / mGoHeight;
 
                     mXBaseView.GenericMotionEvent(mCurrPoint.x, mCurrPoint.y);
 
