@@ -283,9 +283,9 @@ public class FavScrollViewPresenter : CommonPresenter<EFavScrollAction>
             return;
 
         WebFavPresenter.FavItemInfo info = infoList[0];
-        int totCount = scrollViewController_.GetActiveItemCount();
+        int activeItemCount = scrollViewController_.GetActiveItemCount();
         // The recycled row is now the last active row.
-        GameObject item = scrollViewController_.GetActiveItemByIndex(totCount - 1);
+        GameObject item = scrollViewController_.GetActiveItemByIndex(activeItemCount - 1);
         if(item == null)
         {
             return;

@@ -159,8 +159,8 @@ public class ScrollViewController : MonoBehaviour {
 				// row still visible so only rows scrolled off the top are recycled.
 				for (int l = 0; l < size-1; l++)
 				{
-					GameObject lastGo = tmpList[l] as GameObject;
-					if (wasItemCoveredByTopEdge(lastGo))
+					GameObject go = tmpList[l] as GameObject;
+					if (wasItemCoveredByTopEdge(go))
 					{
 						MoveFirstToLast();
 					}
@@ -220,8 +220,8 @@ public class ScrollViewController : MonoBehaviour {
 				// itemList_.
 				for (int l = size-1; l > 0; l--)
 				{
-					GameObject firstGo = tmpList[l] as GameObject;
-					if (wasItemCoveredByBottomEdge(firstGo))
+					GameObject go = tmpList[l] as GameObject;
+					if (wasItemCoveredByBottomEdge(go))
 					{
 						MoveLastToFirst();
 					}
