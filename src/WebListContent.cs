@@ -17,20 +17,20 @@ public class WebListContent : MonoBehaviour
         MainSceneModule.Instance.eHandleUpdateVRWebInfoList += EHandleUpdateVRWebInfoList;
         // FindChild returns null if the child is missing, and .gameObject then throws, so both
         // page buttons must exist as direct children.
-        GameObject goNextPage = transform.FindChild("PageUp").gameObject;
-        if(goNextPage)
+        GameObject goPageUp = transform.FindChild("PageUp").gameObject;
+        if(goPageUp)
         {
-            WebListTurnPageController ctrler = goNextPage.GetComponent<WebListTurnPageController>();
+            WebListTurnPageController ctrler = goPageUp.GetComponent<WebListTurnPageController>();
             if (ctrler)
             {
                 ctrler.eHandleClickPageDownUp += EHandlePageDownUp;
             }
         }
 
-        GameObject goPrewPage = transform.FindChild("PageDown").gameObject;
-        if (goPrewPage)
+        GameObject goPageDown = transform.FindChild("PageDown").gameObject;
+        if (goPageDown)
         {
-            WebListTurnPageController ctrler = goPrewPage.GetComponent<WebListTurnPageController>();
+            WebListTurnPageController ctrler = goPageDown.GetComponent<WebListTurnPageController>();
             if (ctrler)
             {
                 ctrler.eHandleClickPageDownUp += EHandlePageDownUp;
@@ -64,20 +64,20 @@ public class WebListContent : MonoBehaviour
     void OnDestroy()
     {
         MainSceneModule.Instance.eHandleUpdateVRWebInfoList -= EHandleUpdateVRWebInfoList;
-        GameObject goNextPage = transform.FindChild("PageUp").gameObject;
-        if (goNextPage)
+        GameObject goPageUp = transform.FindChild("PageUp").gameObject;
+        if (goPageUp)
         {
-            WebListTurnPageController ctrler = goNextPage.GetComponent<WebListTurnPageController>();
+            WebListTurnPageController ctrler = goPageUp.GetComponent<WebListTurnPageController>();
             if (ctrler)
             {
                 ctrler.eHandleClickPageDownUp -= EHandlePageDownUp;
             }
         }
 
-        GameObject goPrewPage = transform.FindChild("PageDown").gameObject;
-        if (goPrewPage)
+        GameObject goPageDown = transform.FindChild("PageDown").gameObject;
+        if (goPageDown)
         {
-            WebListTurnPageController ctrler = goPrewPage.GetComponent<WebListTurnPageController>();
+            WebListTurnPageController ctrler = goPageDown.GetComponent<WebListTurnPageController>();
             if (ctrler)
             {
                 ctrler.eHandleClickPageDownUp -= EHandlePageDownUp;
@@ -108,11 +108,11 @@ public class WebListContent : MonoBehaviour
     private void ApplyWebInfo()
     {
         int index = 0;
-        foreach (var WebInfo in mWebInfo)
+        foreach (var webInfo in mWebInfo)
         {
             // One download per entry in the list; the grid slots are filled as each download
             // completes, in any order.
-            StartCoroutine(RequestSiteData(index, WebInfo));
+            StartCoroutine(RequestSiteData(index, webInfo));
             ++index;
         }
     }
@@ -192,14 +192,14 @@ public class WebListContent : MonoBehaviour
     private void ApplyWebInfoByStartIndex(int startIndexOfWebInfoArray)
     {
         int startIndex = startIndexOfWebInfoArray;
-        int endIndex = 0;
+        int slotIndex = 0;
 
         // Fills slots from Item0 onward until the list runs out; a slot missing for the page
         // simply gets skipped.
-        for (; startIndex < mWebInfo.Count; ++startIndex, ++endIndex)
+        for (; startIndex < mWebInfo.Count; ++startIndex, ++slotIndex)
         {
-            string Item = @"Item" + endIndex;
-            GameObject goIcon = FindObject(this.gameObject, Item);
+            string itemName = @"Item" + slotIndex;
+            GameObject goIcon = FindObject(this.gameObject, itemName);
             if (null == goIcon)
                 continue;
 
@@ -215,8 +215,8 @@ public class WebListContent : MonoBehaviour
         // so Item2 to Item11 are hidden. Find skips inactive objects, which are already hidden.
         for (int startIndex2 = mWebInfo.Count - startIndexOfWebInfoArray; startIndex2 < (mColumnCnt * mRowsPerPage); ++startIndex2)
         {
-            string strParentName_2 = "Item" + startIndex2;
-            GameObject go = GameObject.Find(strParentName_2);
+            string itemName = "Item" + startIndex2;
+            GameObject go = GameObject.Find(itemName);
             if (go != null)
             {
                 go.SetActive(false);
