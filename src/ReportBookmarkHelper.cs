@@ -24,15 +24,15 @@ public class ReportBookmarkHelper:DataReport
 	public static void ReportGotoBookmark()
 	{
 		Dictionary<string,object> paras = new Dictionary<string, object>();
-		paras.Add(((int)ENBookmarkReportKey.GotoBookmark).ToString(),((int)1).ToString());
-		paras.Add(((int)ENBookmarkReportKey.Mode).ToString(),((int)2).ToString());
+		paras.Add(((int)ENBookmarkReportKey.GotoBookmark).ToString(),1.ToString());
+		paras.Add(((int)ENBookmarkReportKey.Mode).ToString(),2.ToString());
 		Report(m_cmdUseData,paras);
 	}
 
 	public static void ReportLoadBookmarkUrl(string url)
 	{
 		Dictionary<string,object> paras = new Dictionary<string, object>();
-		paras.Add(((int)ENBookmarkReportKey.BookmarkClick).ToString(),((int)1).ToString());
+		paras.Add(((int)ENBookmarkReportKey.BookmarkClick).ToString(),1.ToString());
 		paras.Add(((int)ENBookmarkReportKey.URL).ToString(),url);
 		Report(m_cmdUseData,paras);
 	}
@@ -42,7 +42,7 @@ public class ReportBookmarkHelper:DataReport
 		Dictionary<string,object> paras = new Dictionary<string, object>();
 		// The url is stored under the AddBookmark key as well as under URL.
 		paras.Add(((int)ENBookmarkReportKey.AddBookmark).ToString(),url);
-		paras.Add(((int)ENBookmarkReportKey.Mode).ToString(),((int)2).ToString());
+		paras.Add(((int)ENBookmarkReportKey.Mode).ToString(),2.ToString());
 		paras.Add(((int)ENBookmarkReportKey.URL).ToString(),url);
 		Report(m_cmdUseData,paras);
 	}
