@@ -57,7 +57,7 @@ public class InputBar : CommonPresenter<EInputBarAction>
 	public void OnVoiceClick()
 	{
 		ReportVoiceHelper.VoiceReport (ReportVoiceHelper.ENVoiceKey.callOrgin, 
-			3, new string[]{});
+			(int)ReportVoiceHelper.ENCallOriginSubKey.webSceneSearch, new string[]{});
 		Request<EVoiceAction> reqs = new Request<EVoiceAction > (EVoiceAction.ShowSearch);
 		VRPresenter.Instance.Request (reqs);
 	}
