@@ -52,8 +52,7 @@ public class FixedMenu : MonoBehaviour {
 
 		
 		//1.calc the camera angle view direction
-		Quaternion rot = m_Camera.transform.rotation;
-		Vector3 rotV3 = rot.eulerAngles;
+		Vector3 rotV3 = m_Camera.transform.rotation.eulerAngles;
 		// Only the yaw is kept, so tilting or rolling the head does not move the menu.
 		m_gameobject.transform.localRotation = Quaternion.Euler(new Vector3(0.0f, rotV3.y, 0.0f));
 		Vector3 camDirection = m_gameobject.transform.forward;

@@ -310,8 +310,7 @@ public class ScrollViewController : MonoBehaviour {
 	{
 		if (scrollRect_ != null)
 		{
-			float h = Mathf.Abs(scrollRect_.content.offsetMax.y - scrollRect_.content.offsetMin.y);
-			return h;
+			return Mathf.Abs(scrollRect_.content.offsetMax.y - scrollRect_.content.offsetMin.y);
 		}
 		return .0f;
 	}

@@ -367,8 +367,7 @@ public class WebExecutor : MonoBehaviour
 
 	public void WebPageUpStop()
 	{
-		System.DateTime currTime = System.DateTime.Now;
-		System.TimeSpan diffTime = currTime - m_pageUpAndDownStartTime;
+		System.TimeSpan diffTime = System.DateTime.Now - m_pageUpAndDownStartTime;
 		// Scrolled distance is estimated from hold time. Each whole 500 ms counts as one cached
 		// step. For example, holding for 1600 ms with a step size of 20 reports (int)(1600/500)*20
 		// = 60. Before the first tick the step size is 0, so the estimate is 0.
@@ -404,8 +403,7 @@ public class WebExecutor : MonoBehaviour
 
 	public void WebPageDownStop()
 	{
-		System.DateTime currTime = System.DateTime.Now;
-		System.TimeSpan diffTime = currTime - m_pageUpAndDownStartTime;
+		System.TimeSpan diffTime = System.DateTime.Now - m_pageUpAndDownStartTime;
 		// Same estimate as page-up, with direction code 2 instead of 1.
 		ReportWebScene.ReportPageUpOrDown (2, (int)(diffTime.TotalMilliseconds / 500 ) * m_pageUpAndDownStepSize);
 
@@ -1202,9 +1200,8 @@ public class WebExecutor : MonoBehaviour
 	{
 		// Play time is reported only for video and panorama video.
 		if (mWebMediaArgs != null && isVideoType ()) {
-			System.TimeSpan nowtime = new System.TimeSpan(System.DateTime.Now.Ticks);
 			// Duration() makes the difference non-negative even if the clock goes backwards.
-			System.TimeSpan playtime = nowtime.Subtract(mVediocurrTime).Duration();
+			System.TimeSpan playtime = new System.TimeSpan(System.DateTime.Now.Ticks).Subtract(mVediocurrTime).Duration();
 			ReportWebScene.ReportVideoDuration ((int)playtime.TotalSeconds, Snapshot.WebpageInfo.mWebpageTitle, Snapshot.WebpageInfo.mWebpageUrl);
 		}
 	}

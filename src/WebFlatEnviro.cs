@@ -54,10 +54,9 @@ public class WebFlatEnviro : MonoBehaviour
 
     private void ReportCurrDuration()
     {
-        TimeSpan end = new TimeSpan(DateTime.Now.Ticks);
         // Duration() makes the result non-negative even if the clock moved backwards; the cast to
         // int truncates, so 59.9 s reports as 59.
-        TimeSpan last = end.Subtract(currTime).Duration();
+        TimeSpan last = new TimeSpan(DateTime.Now.Ticks).Subtract(currTime).Duration();
         ReportWebScene.ReportWebXbaseDuration((int)last.TotalSeconds, Snapshot.WebpageInfo.mWebpageTitle, Snapshot.WebpageInfo.mWebpageUrl);
         ReportWebScene.ReportDuration((int)last.TotalSeconds, Snapshot.WebpageInfo.mWebpageTitle, Snapshot.WebpageInfo.mWebpageUrl);
     }

@@ -815,8 +815,7 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
 
         int durationMinute = duration / 1000 / 60;
         int durationSecond = duration / 1000 % 60;
-        string str = string.Format("{0:00}:{1:00}/{2:00}:{3:00}", currentMinute, currentSecond, durationMinute, durationSecond);
-        return str;
+        return string.Format("{0:00}:{1:00}/{2:00}:{3:00}", currentMinute, currentSecond, durationMinute, durationSecond);
     }
 
     public void OnBeginDrag()

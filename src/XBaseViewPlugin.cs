@@ -700,8 +700,7 @@ public class XBaseViewPlugin : MonoBehaviour
 					return;
 				}
 
-				string error_code = dict["errorCode"].ToString();//错误码
-				int errorCode = int.Parse(error_code);
+				int errorCode = int.Parse(dict["errorCode"].ToString());//错误码
 				
 				//错误码不为0才上报，0（ERROR_OK）表示没错。
 				if(errorCode != 0){
