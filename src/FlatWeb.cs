@@ -27,12 +27,12 @@ public class FlatWeb : MonoBehaviour
 	{
 		if(!init)
 		{
-			Transform tempT = m_camera.GetComponent<Transform>();
+			Transform camTransform = m_camera.GetComponent<Transform>();
 			// If the camera looks straight up or down this vector is near zero and the rotation is
 			// undefined.
-			Vector3 temp_target = new Vector3 (tempT.forward.x, 0.0f, tempT.forward.z);
-			Quaternion tempQuat = Quaternion.FromToRotation (Vector3.forward, temp_target);
-			Rotation.RotateGameObjectWithQuaternion(gameObject, tempQuat);
+			Vector3 flatForward = new Vector3 (camTransform.forward.x, 0.0f, camTransform.forward.z);
+			Quaternion facing = Quaternion.FromToRotation (Vector3.forward, flatForward);
+			Rotation.RotateGameObjectWithQuaternion(gameObject, facing);
 			init = true;
 		}
 	}

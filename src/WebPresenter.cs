@@ -47,13 +47,13 @@ public class WebPresenter : CommonPresenter2<ECommonAction, EWebAction>
         if (m_Slider)
         {
 
-            TeleportDrag[] temps = m_Slider.GetComponentsInParent<TeleportDrag>(true);
-            if (temps.Length > 0)
+            TeleportDrag[] drags = m_Slider.GetComponentsInParent<TeleportDrag>(true);
+            if (drags.Length > 0)
             {
-                temps[0].eventHandleBeginDrag = OnBeginDrag;
-                temps[0].eventHandleDrag = OnDrag;
-                temps[0].eventHandleEndDrag = OnEndDrag;
-                temps[0].eventHandleClick = OnHandleClick;
+                drags[0].eventHandleBeginDrag = OnBeginDrag;
+                drags[0].eventHandleDrag = OnDrag;
+                drags[0].eventHandleEndDrag = OnEndDrag;
+                drags[0].eventHandleClick = OnHandleClick;
             }
 
             m_Slider.value = 0.0f;
